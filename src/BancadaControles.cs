@@ -267,7 +267,7 @@ public class BancadaControles
             else if (clicouInstall)
             {
                 // tut
-                if (LevelMain.tutPasso > TutPassos.ConectarPinoLuzSaida3)
+                if (LevelMain.tutPasso > TutPassos.CliqueBorneNegativo)
                     LevelMain.SetTutPasso(TutPassos.CliqueExecucao);
 
                 // continua
@@ -287,24 +287,24 @@ public class BancadaControles
             // tabs replace the install and run tabs.
             if (LevelMain.g_modo == ModosEnum.INSTALACAO)
             {
-                GUI.DrawTexture(new Rect(Screen.width / 2 - 560, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)(LevelMain.g_modo == ModosEnum.EXECUCAO ? TexturasEnum.TAB_INSTALACAO : TexturasEnum.TAB_EXECUCAO)]);
-                GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)(LevelMain.g_modo == ModosEnum.INSTALACAO ? TexturasEnum.TAB_INSTALACAO_SEL : TexturasEnum.TAB_EXECUCAO_SEL)]);
+                GUI.DrawTexture(new Rect(Screen.width / 2 - 560, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)(LevelMain.g_modo == ModosEnum.EXECUCAO ? TexEnum.AbaEsqOff : TexEnum.AbaDirOff)]);
+                GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)(LevelMain.g_modo == ModosEnum.INSTALACAO ? TexEnum.AbaEsqOn : TexEnum.AbaDirOn)]);
             }
             else
             {
                 if (!WinStatusUsuario.g_verCkt)
                 {
-                    GUI.DrawTexture(new Rect(Screen.width / 2 - 560, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)TexturasEnum.TAB_INSTALACAO]);
-                    GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)TexturasEnum.TAB_EXECUCAO_SEL]);
+                    GUI.DrawTexture(new Rect(Screen.width / 2 - 560, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)TexEnum.AbaEsqOff]);
+                    GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 517, 85), Win.g_res.vetTex[(int)TexEnum.AbaDirOn]);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(Screen.width / 2 - 245, Screen.height - 95, 202, 85), Win.g_res.vetTex[(int)TexturasEnum.TAB_VER_CKT]);
-                    GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 202, 85), Win.g_res.vetTex[(int)TexturasEnum.TAB_VER_CKT_SEL]);
+                    GUI.DrawTexture(new Rect(Screen.width / 2 - 245, Screen.height - 95, 202, 85), Win.g_res.vetTex[(int)TexEnum.AbaEsqVis]);
+                    GUI.DrawTexture(new Rect(Screen.width / 2 + 40, Screen.height - 95, 202, 85), Win.g_res.vetTex[(int)TexEnum.AbaDirVis]);
                 }
             }
 
-            GUI.DrawTexture(_rtBaseCamera, Win.g_res.vetTex[(int)TexturasEnum.PAINEL_CONTROLES]);
+            GUI.DrawTexture(_rtBaseCamera, Win.g_res.vetTex[(int)TexEnum.BaseCamera]);
 
             // tut
             if (LevelMain.tutPasso == TutPassos.CameraPadrao)
@@ -320,13 +320,13 @@ public class BancadaControles
 
             // The camera and arrow textures switch with the hover flags from CalcMouseItem. Those
             // flags come from Update, so they lag by at most one frame.
-            GUI.DrawTexture(_rtCam, Win.g_res.vetTex[(int)(_overCam ? TexturasEnum.CAMERA : TexturasEnum.CAMERA_LARANJA)]);
-            GUI.DrawTexture(_rtSetaTurnEsq, Win.g_res.vetTex[(int)(_overSetaTurnEsq ? TexturasEnum.SETA_TURN_ESQ : TexturasEnum.SETA_TURN_ESQ_LARANJA)]);
-            GUI.DrawTexture(_rtSetaTurnDir, Win.g_res.vetTex[(int)(_overSetaTurnDir ? TexturasEnum.SETA_TURN_DIR : TexturasEnum.SETA_TURN_DIR_LARANJA)]);
-            GUI.DrawTexture(_rtSetaEsq, Win.g_res.vetTex[(int)(_overSetaEsq ? TexturasEnum.SETA_ESQ : TexturasEnum.SETA_ESQ_LARANJA)]);
-            GUI.DrawTexture(_rtSetaDir, Win.g_res.vetTex[(int)(_overSetaDir ? TexturasEnum.SETA_DIR : TexturasEnum.SETA_DIR_LARANJA)]);
-            GUI.DrawTexture(_rtSetaUp, Win.g_res.vetTex[(int)(_overSetaUp ? TexturasEnum.SETA_UP : TexturasEnum.SETA_UP_LARANJA)]);
-            GUI.DrawTexture(_rtSetaDown, Win.g_res.vetTex[(int)(_overSetaDown ? TexturasEnum.SETA_DOWN : TexturasEnum.SETA_DOWN_LARANJA)]);
+            GUI.DrawTexture(_rtCam, Win.g_res.vetTex[(int)(_overCam ? TexEnum.CamOn : TexEnum.CamOff)]);
+            GUI.DrawTexture(_rtSetaTurnEsq, Win.g_res.vetTex[(int)(_overSetaTurnEsq ? TexEnum.SetaTurnEsqOn : TexEnum.SetaTurnEsqOff)]);
+            GUI.DrawTexture(_rtSetaTurnDir, Win.g_res.vetTex[(int)(_overSetaTurnDir ? TexEnum.SetaTurnDirOn : TexEnum.SetaTurnDirOff)]);
+            GUI.DrawTexture(_rtSetaEsq, Win.g_res.vetTex[(int)(_overSetaEsq ? TexEnum.SetaEsqOn : TexEnum.SetaEsqOff)]);
+            GUI.DrawTexture(_rtSetaDir, Win.g_res.vetTex[(int)(_overSetaDir ? TexEnum.SetaDirOn : TexEnum.SetaDirOff)]);
+            GUI.DrawTexture(_rtSetaUp, Win.g_res.vetTex[(int)(_overSetaUp ? TexEnum.SetaUpOn : TexEnum.SetaUpOff)]);
+            GUI.DrawTexture(_rtSetaDown, Win.g_res.vetTex[(int)(_overSetaDown ? TexEnum.SetaDownOn : TexEnum.SetaDownOff)]);
 
             if (LevelMain.g_modo == ModosEnum.INSTALACAO)
             {
@@ -334,7 +334,7 @@ public class BancadaControles
                 if (LevelMain.tutPasso == TutPassos.CliqueResetPinos)
                     LevelMain.AlphaTex(new Rect(_rtBtReset.x - 5, _rtBtReset.y - 5, _rtBtReset.width + 10, _rtBtReset.height + 15));
 
-                GUI.DrawTexture(_rtBtReset, Win.g_res.vetTex[(int)(_overResetFios ? TexturasEnum.BT_RESET_FIOS : TexturasEnum.BT_RESET_FIOS_VERD)]);
+                GUI.DrawTexture(_rtBtReset, Win.g_res.vetTex[(int)(_overResetFios ? TexEnum.ResetOn : TexEnum.ResetOff)]);
 
                 // tut
                 if (LevelMain.tutPasso == TutPassos.CliquePinoBananaLiga || LevelMain.tutPasso == TutPassos.CliquePinoBananaDesliga || LevelMain.tutPasso == TutPassos.CliquePinoBananaLigaCerto)
@@ -342,28 +342,28 @@ public class BancadaControles
 
                 // clicouPino doubles as the plug's on/off state. Both the plug and its status
                 // indicator are drawn from it.
-                GUI.DrawTexture(_rtPinoBanana, Win.g_res.vetTex[(int)(clicouPino ? TexturasEnum.PINO_BANANA_PG : TexturasEnum.PINO_BANANA_RD)]);
-                GUI.DrawTexture(_rtStatusPino, Win.g_res.vetTex[(int)(clicouPino ? TexturasEnum.PINO_BANANA_LIGADO : TexturasEnum.PINO_BANANA_DESLIGADO)]);
+                GUI.DrawTexture(_rtPinoBanana, Win.g_res.vetTex[(int)(clicouPino ? TexEnum.PinoOn : TexEnum.PinoOff)]);
+                GUI.DrawTexture(_rtStatusPino, Win.g_res.vetTex[(int)(clicouPino ? TexEnum.StatusOn : TexEnum.StatusOff)]);
 
-                GUI.DrawTexture(_rtBtInstall, Win.g_res.vetTex[(int)TexturasEnum.BT_INSTALACAO]);
+                GUI.DrawTexture(_rtBtInstall, Win.g_res.vetTex[(int)TexEnum.InstallOn]);
 
                 // tut
                 if (LevelMain.tutPasso == TutPassos.CliqueExecucao)
                     LevelMain.AlphaTex(new Rect(_rtBtExecucao.x+2, _rtBtExecucao.y+4, _rtBtExecucao.width-3, _rtBtExecucao.height+3));
 
-                GUI.DrawTexture(_rtBtExecucao, Win.g_res.vetTex[(int)TexturasEnum.BT_EXECUCAO]);
+                GUI.DrawTexture(_rtBtExecucao, Win.g_res.vetTex[(int)TexEnum.ExecOff]);
 
                 // In wiring mode the lamp is drawn with its disabled art and does not respond to
                 // clicks.
-                GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)TexturasEnum.STATUS_DESABILITADO]);
-                GUI.DrawTexture(_rtLampada, Win.g_res.vetTex[(int)TexturasEnum.LAMPADA_VERMELHA]);
+                GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)TexEnum.StatusDisp]);
+                GUI.DrawTexture(_rtLampada, Win.g_res.vetTex[(int)TexEnum.LampDisp]);
                 GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[4]);
             }
             else
             {
                 // This is the lamp's three-state art: off when inactive, or, when active, lit or
                 // unlit according to LampadaTeste.g_ligada.
-                GUI.DrawTexture(_rtLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? (LampadaTeste.g_ligada ? TexturasEnum.LAMPADA_LIGADA : TexturasEnum.LAMPADA_DESLIGADA_BOTAO) : TexturasEnum.LAMPADA_DESLIGADA)]);
+                GUI.DrawTexture(_rtLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? (LampadaTeste.g_ligada ? TexEnum.LampLigOn : TexEnum.LampOn) : TexEnum.LampOff)]);
 
                 if (!WinStatusUsuario.g_verCkt)
                 {
@@ -372,18 +372,18 @@ public class BancadaControles
                         LevelMain.AlphaTex(new Rect(_rtStatusLampada.x - 2, _rtLampada.y + 17, _rtLampada.width + 43, _rtLampada.height - 8));
 
                     GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[4]);
-                    GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexturasEnum.PINO_BANANA_LIGADO : TexturasEnum.PINO_BANANA_DESLIGADO)]);
+                    GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexEnum.StatusOn : TexEnum.StatusOff)]);
                     // In run mode the wiring controls are still drawn, using their disabled
                     // textures, so the panel layout stays the same.
-                    GUI.DrawTexture(_rtBtReset, Win.g_res.vetTex[(int)TexturasEnum.BT_RESET_FIOS_DISABLE]);
-                    GUI.DrawTexture(_rtPinoBanana, Win.g_res.vetTex[(int)TexturasEnum.PINO_BANANA_RD_DISABLE]);
-                    GUI.DrawTexture(_rtStatusPino, Win.g_res.vetTex[(int)TexturasEnum.STATUS_DESABILITADO]);
-                    GUI.DrawTexture(_rtBtInstall, Win.g_res.vetTex[(int)TexturasEnum.BT_INSTALACAO_DISABLE]);
-                    GUI.DrawTexture(_rtBtExecucao, Win.g_res.vetTex[(int)TexturasEnum.BT_EXECUCAO_VERD]);
+                    GUI.DrawTexture(_rtBtReset, Win.g_res.vetTex[(int)TexEnum.ResetDisp]);
+                    GUI.DrawTexture(_rtPinoBanana, Win.g_res.vetTex[(int)TexEnum.PinoDisp]);
+                    GUI.DrawTexture(_rtStatusPino, Win.g_res.vetTex[(int)TexEnum.StatusDisp]);
+                    GUI.DrawTexture(_rtBtInstall, Win.g_res.vetTex[(int)TexEnum.InstallOff]);
+                    GUI.DrawTexture(_rtBtExecucao, Win.g_res.vetTex[(int)TexEnum.ExecOn]);
                 }
                 else
                 {
-                    GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexturasEnum.BOTAO_LIGADO : TexturasEnum.BOTAO_DESLIGADO)]);
+                    GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexEnum.VisuOn : TexEnum.VisuOff)]);
                     // These two boxes are at fixed positions measured from the top-right corner,
                     // not from the panel. AtualizaRect does not move them.
                     GUI.Box(new Rect(Screen.width - 161, 113, 25, 25), string.Empty, GUI.skin.customStyles[20]);
@@ -417,7 +417,7 @@ public class BancadaControles
                     // While the tutorial is running, the run tab works only from
                     // ConectarPinoLuzSaida3 onward. A click in wiring mode opens the confirmation
                     // prompt instead of switching at once.
-                    if (LevelMain.tutPasso == TutPassos.Nenhum || LevelMain.tutPasso >= TutPassos.ConectarPinoLuzSaida3)
+                    if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso >= TutPassos.CliqueBorneNegativo)
                     {
                         if (LevelMain.tutPasso == TutPassos.CliqueExecucao)
                             LevelMain.SetTutPasso(LevelMain.tutPasso + 1);
@@ -430,7 +430,7 @@ public class BancadaControles
                 {
                     // During the tutorial, reset is accepted only at its own step. The click opens
                     // the prompt, and RemoverTodosFios runs only after Si.
-                    if (LevelMain.tutPasso == TutPassos.Nenhum || LevelMain.tutPasso == TutPassos.CliqueResetPinos)
+                    if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso == TutPassos.CliqueResetPinos)
                     {
                         if (LevelMain.tutPasso == TutPassos.CliqueResetPinos)
                             LevelMain.SetTutPasso(LevelMain.tutPasso + 1);
@@ -443,13 +443,13 @@ public class BancadaControles
                     // Each click toggles the plug. During the tutorial any accepted click advances
                     // one step, which takes the user through the Liga, Desliga and LigaCerto steps
                     // in order.
-                    if (LevelMain.tutPasso == TutPassos.Nenhum || LevelMain.tutPasso == TutPassos.CliquePinoBananaLiga || LevelMain.tutPasso == TutPassos.CliquePinoBananaDesliga || LevelMain.tutPasso == TutPassos.CliquePinoBananaLigaCerto)
+                    if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso == TutPassos.CliquePinoBananaLiga || LevelMain.tutPasso == TutPassos.CliquePinoBananaDesliga || LevelMain.tutPasso == TutPassos.CliquePinoBananaLigaCerto)
                     {
                         // This clears the GUI flag that CalcMouseItem set for this frame.
                         Win.g_mouseOverGui = false;
                         clicouPino = !clicouPino;
 
-                        if (LevelMain.tutPasso != TutPassos.Nenhum)
+                        if (LevelMain.tutPasso != TutPassos.Nada)
                             LevelMain.SetTutPasso(LevelMain.tutPasso+1);
 
                         Win.g_res.levelMain.AtivaDesativaPinosBanana(clicouPino);
@@ -457,7 +457,7 @@ public class BancadaControles
                 }
                 else if (_mouseItem == ItensInteracaoEnum.BT_LAMPADA_TESTE)
                 {
-                    if (LevelMain.tutPasso == TutPassos.Nenhum || LevelMain.tutPasso == TutPassos.CliqueLampTeste || LevelMain.tutPasso == TutPassos.CliqueLampTesteX1 || LevelMain.tutPasso == TutPassos.CliqueLampTesteX2 || LevelMain.tutPasso == TutPassos.CliqueLampTesteBotoeira)
+                    if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso == TutPassos.CliqueLampTeste || LevelMain.tutPasso == TutPassos.CliqueLampTesteX1 || LevelMain.tutPasso == TutPassos.CliqueLampTesteX2 || LevelMain.tutPasso == TutPassos.CliqueLampTesteBotoeira)
                     {
                         Win.g_mouseOverGui = false;
                         LampadaTeste.g_ativado = !LampadaTeste.g_ativado;

@@ -58,6 +58,13 @@ public enum CustomStyle
 	Highlight = 24,
 	
 	LabelPequeno = 25,
+
+	btGrayClaroSmall = 26,
+	FundoAzul = 27,
+	Debug = 28,
+	TextFieldDialogo = 29,
+	IcoContainer = 30,
+	btImageAmarelo = 31,
 }
 
 public enum ErroEnum

@@ -104,7 +104,7 @@ public static class Funcoes
             Vector2 tamCursor = new Vector2(Win.g_res.vetCursores[(int)LevelMain.g_Cursor].width, Win.g_res.vetCursores[(int)LevelMain.g_Cursor].height);
 
             Vector2 posHint = new Vector2(Input.mousePosition.x + tamCursor.x, Win.g_mouseY + 3);
-            Vector2 tamHint = GUI.skin.customStyles[(int)GUI_Style.GUI_Style_HintText].CalcSize(new GUIContent(LevelMain.g_hint));
+            Vector2 tamHint = GUI.skin.customStyles[(int)CustomStyle.LabelHint].CalcSize(new GUIContent(LevelMain.g_hint));
             // If the hint would run past the right edge, it is pushed left and dropped by one
             // cursor height so it does not cover the cursor.
             if (posHint.x + tamHint.x + 7 > Screen.width)
@@ -116,7 +116,7 @@ public static class Funcoes
             {
                 posHint.y = Screen.height - tamHint.y - 5;
             }
-            GUI.Label(new Rect(posHint.x, posHint.y, tamHint.x, tamHint.y), LevelMain.g_hint, GUI.skin.customStyles[(int)GUI_Style.GUI_Style_HintText]);
+            GUI.Label(new Rect(posHint.x, posHint.y, tamHint.x, tamHint.y), LevelMain.g_hint, GUI.skin.customStyles[(int)CustomStyle.LabelHint]);
         }
     }
 

@@ -81,13 +81,13 @@ public class Level2D : MonoBehaviour
                 {
                     // Clicking again while editing returns to the role's main screen: EditarAula
                     // for teachers, EditarMao otherwise.
-                    Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.EditarLogin) ? WinEnum.EditarLogin : ((!this.winLogin.EhProf) ? WinEnum.EditarMao : WinEnum.EditarAula);
+                    Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.EditarLogin) ? WinEnum.EditarLogin : ((!this.winLogin.EhProf) ? WinEnum.StatusUsuario : WinEnum.StatusUsuarios);
                 }
                 GUI.Box(new Rect((float) (Screen.width - 0x66), 65f, 1f, 20f), string.Empty, GUI.skin.customStyles[2]);
             }
             if (GUI.Button(new Rect((float) (Screen.width - 0x56), 8f, 58f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(Win.g_res.WinVisible == WinEnum.Opcoes) ? 0x33 : 50]), GUI.skin.customStyles[0x17]) || GUI.Button(new Rect((float) (Screen.width - 96f), 63f, 80f, 25f), "Opciones", GUI.skin.customStyles[(Win.g_res.WinVisible == WinEnum.Opcoes) ? 3 : 4]))
             {
-                Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.Opcoes) ? WinEnum.Opcoes : ((!this.winLogin.EhProf) ? WinEnum.EditarMao : WinEnum.EditarAula);
+                Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.Opcoes) ? WinEnum.Opcoes : ((!this.winLogin.EhProf) ? WinEnum.StatusUsuario : WinEnum.StatusUsuarios);
             }
         }
         // Drawn after the header buttons so it sits on top of them; y of -2 shifts it slightly

@@ -137,7 +137,7 @@ public class LevelMain : MonoBehaviour
         _qtdAlternouModos = 0;
         // The tutorial only runs for circuit 0 when no finished circuit is being viewed. Any other
         // circuit starts with no tutorial step.
-        SetTutPasso(WinCkt.g_idCkt > 0 || WinStatusUsuario.g_verCkt ? TutPassos.NADA : TutPassos.CliqueCircuito);
+        SetTutPasso(WinCkt.g_idCkt > 0 || WinStatusUsuario.g_verCkt ? TutPassos.Nada : TutPassos.CliqueCircuito);
 
         // Every session starts in installation mode. Viewing a saved circuit switches to execution
         // mode further down.
@@ -284,7 +284,7 @@ public class LevelMain : MonoBehaviour
                 }
 			}
             else if (Win.g_res.WinVisible != WinEnum.Opcoes ||
-                ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == WinOpcoes.Opcoes.Continuar)
+                ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
             {
                 Win.g_res.WinVisible = (Win.g_res.WinVisible == WinEnum.Opcoes ? WinEnum.Nada : 
                         Win.g_res.WinVisible == WinEnum.Nada ? WinEnum.Opcoes : WinEnum.Nada);
@@ -297,13 +297,13 @@ public class LevelMain : MonoBehaviour
 
                 // The banana-pin tool can be toggled with F only outside the tutorial or on the
                 // three steps that ask for it. Each such step then advances by one.
-                if (LevelMain.tutPasso == TutPassos.NADA ||
+                if (LevelMain.tutPasso == TutPassos.Nada ||
                     LevelMain.tutPasso == TutPassos.CliquePinoBananaLiga ||
                     LevelMain.tutPasso == TutPassos.CliquePinoBananaDesliga ||
                     LevelMain.tutPasso == TutPassos.CliquePinoBananaLigaCerto)
                 {
                     bancadaControles.clicouPino = !bancadaControles.clicouPino;
-                    if (LevelMain.tutPasso != TutPassos.NADA)
+                    if (LevelMain.tutPasso != TutPassos.Nada)
                     {
                         SetTutPasso(LevelMain.tutPasso + 1);
                     }
@@ -315,7 +315,7 @@ public class LevelMain : MonoBehaviour
                 // In execution mode, F toggles the test lamp. During the lamp steps, any toggle
                 // other than the first sends the tutorial back to CliqueLampTeste so the probing
                 // sequence restarts.
-                if (LevelMain.tutPasso == TutPassos.NADA ||
+                if (LevelMain.tutPasso == TutPassos.Nada ||
                     LevelMain.tutPasso == TutPassos.CliqueLampTeste||
                     LevelMain.tutPasso == TutPassos.CliqueLampTesteX1 ||
                     LevelMain.tutPasso == TutPassos.CliqueLampTesteX2 ||
@@ -738,17 +738,17 @@ public class LevelMain : MonoBehaviour
         {
             if (ModuloBase.g_modulo)
             {
-                if (LevelMain.tutPasso == TutPassos.NADA)
+                if (LevelMain.tutPasso == TutPassos.Nada)
                 {
                     ModuloBase.g_VetModulos.Remove(ModuloBase.g_modulo);
                     ModuloBase.g_modulo.Destroy();
                     ModuloBase.g_modulo = null;
-                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)Sons.DELETE_MODULO]);
+                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.RemoveModulo]);
                 }
             }
             else if (Fio.g_fio)
             {
-                if (LevelMain.tutPasso == TutPassos.NADA || LevelMain.tutPasso == TutPassos.DelPino)
+                if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso == TutPassos.DelPino)
                 {
                     if (LevelMain.tutPasso == TutPassos.DelPino)
                     {
@@ -792,7 +792,7 @@ public class LevelMain : MonoBehaviour
         // The system cursor is hidden because a texture cursor is drawn at the end of OnGUI.
         Cursor.visible = false;
 
-        if (tutPasso != TutPassos.NADA) 
+        if (tutPasso != TutPassos.Nada) 
         {
             // g_acum only advances while a tutorial step is active.
             LevelMain.g_acum += Time.deltaTime;
@@ -864,7 +864,7 @@ public class LevelMain : MonoBehaviour
         // The icon and the text button below it act as one control, joined with ||.
         if (GUI.Button(new Rect(Screen.width - 469, 8, 82, 50),
                 new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.Ckt ?
-                                    TexEnum.ICO_CIRCUITO_AZUL : TexEnum.ICO_CIRCUITO)]),
+                                    TexEnum.BtCircuitoOn : TexEnum.BtCircuitoOff)]),
                 GUI.skin.customStyles[23])
             ||
             GUI.Button(new Rect(Screen.width - 483, 63, 110, 25),
@@ -878,7 +878,7 @@ public class LevelMain : MonoBehaviour
                 // This guard also protects the other top-bar buttons: a click is ignored while the
                 // options window shows anything other than Continuar.
                 if (Win.g_res.WinVisible != WinEnum.Opcoes || 
-                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == WinOpcoes.Opcoes.Continuar)
+                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
                 {
                     Win.g_res.WinVisible = (Win.g_res.WinVisible == WinEnum.Ckt ? WinEnum.Nada : WinEnum.Ckt);
                     if (LevelMain.tutPasso == TutPassos.CliqueCircuito)
@@ -894,11 +894,11 @@ public class LevelMain : MonoBehaviour
         {
             // When viewing a saved circuit, the same slot opens the report instead of the
             // component list.
-            icoOpcao = (Win.g_res.WinVisible == WinEnum.Componentes ? TexEnum.ICO_RELATORIO_AZUL : TexEnum.ICO_RELATORIO);
+            icoOpcao = (Win.g_res.WinVisible == WinEnum.Componentes ? TexEnum.BtRelatorioOn : TexEnum.BtRelatorioOff);
         }
         else 
         {
-            icoOpcao = (Win.g_res.WinVisible == WinEnum.Componentes ? TexEnum.ICO_COMPONENTES_AZUL : TexEnum.ICO_COMPONENTES);
+            icoOpcao = (Win.g_res.WinVisible == WinEnum.Componentes ? TexEnum.BtComponentesOn : TexEnum.BtComponentesOff);
         }
 
         GUI.Box(new Rect(Screen.width - 368, 65, 1, 20), string.Empty, GUI.skin.customStyles[2]);
@@ -916,12 +916,12 @@ public class LevelMain : MonoBehaviour
         {
             // During the tutorial, the components button responds only on its own step and on the
             // drag step. Closing the window on the drag step goes back one step.
-            if (LevelMain.tutPasso == TutPassos.NADA ||
+            if (LevelMain.tutPasso == TutPassos.Nada ||
                 LevelMain.tutPasso == TutPassos.CliqueComponentes ||
                 LevelMain.tutPasso == TutPassos.ArrasteSinaleiro)
             {
                 if (Win.g_res.WinVisible != WinEnum.Opcoes || 
-                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == WinOpcoes.Opcoes.Continuar)
+                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
                 {
                     if (LevelMain.g_modo == ModosEnum.INSTALACAO || WinStatusUsuario.g_verCkt)
                     {
@@ -959,16 +959,16 @@ public class LevelMain : MonoBehaviour
 		GUI.Box(new Rect(Screen.width - 222, 65, 1, 20), string.Empty, GUI.skin.customStyles[2]);
         if (GUI.Button(new Rect(Screen.width - 203, 8, 82, 50), 
 				new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.EditarLogin ? 
-									TexEnum.ICO_EDITAR_AZUL : TexEnum.ICO_EDITAR)]), 
+									TexEnum.BtEditarOn : TexEnum.BtEditarOff)]), 
 				GUI.skin.customStyles[23])
 				|| 
 				GUI.Button(new Rect(Screen.width - 216, 63, 110, 25), 
 				"Editar login", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.EditarLogin ? 3 : 4)]))
 		{
-            if (LevelMain.tutPasso == TutPassos.NADA)
+            if (LevelMain.tutPasso == TutPassos.Nada)
             {
                 if (Win.g_res.WinVisible != WinEnum.Opcoes ||
-                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == WinOpcoes.Opcoes.Continuar)
+                    ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
                 {
                     Win.g_res.WinVisible = (Win.g_res.WinVisible == WinEnum.EditarLogin ? WinEnum.Nada : WinEnum.EditarLogin);
                 }
@@ -982,14 +982,14 @@ public class LevelMain : MonoBehaviour
         }
         if (GUI.Button(new Rect(Screen.width - 86, 8, 58, 50),
                 new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.Opcoes ? 
-                                    TexEnum.ICO_OPCOES_AZUL : TexEnum.ICO_OPCOES)]), 
+                                    TexEnum.BtOpcoesOn : TexEnum.BtOpcoesOff)]), 
                 GUI.skin.customStyles[23])
                 || 
                 GUI.Button(new Rect(Screen.width - 96, 63, 80, 25), 
                     "Opciones", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Opcoes ? 3 : 4)]))            
         {
             if (Win.g_res.WinVisible != WinEnum.Opcoes ||
-                ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == WinOpcoes.Opcoes.Continuar)
+                ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
             {
                 // Opening options also moves on from the close-components step. On the drag step
                 // and the finish step it goes back one step instead.
@@ -1061,13 +1061,13 @@ public class LevelMain : MonoBehaviour
 #endregion INDICADOR CIRCUITO
 
 
-        GUI.DrawTexture(new Rect(0, -2, Win.g_res.vetTex[(int)TexEnum.HEADER].width, Win.g_res.vetTex[(int)TexEnum.HEADER].height), 
-                                                Win.g_res.vetTex[(int)TexEnum.HEADER]);
+        GUI.DrawTexture(new Rect(0, -2, Win.g_res.vetTex[(int)TexEnum.Logo].width, Win.g_res.vetTex[(int)TexEnum.Logo].height), 
+                                                Win.g_res.vetTex[(int)TexEnum.Logo]);
 
         _msg.Draw();
         bancadaControles.Draw();
         
-		if (tutPasso > TutPassos.NADA)
+		if (tutPasso > TutPassos.Nada)
 		{
 			// The caption is centred in a 610-pixel box placed 210 pixels above the bottom edge.
 			GUI.Label(new Rect((Screen.width - 610) / 2, Screen.height - 210, 610, 43), tutVetPassosLb[(int)tutPasso], GUI.skin.customStyles[22]);
@@ -1209,7 +1209,7 @@ public class LevelMain : MonoBehaviour
 		ModuloBase.g_VetModulos.Add(ModuloBase.g_modulo);
 		
 		// motor
-        if (LevelMain.tutPasso == TutPassos.NADA)
+        if (LevelMain.tutPasso == TutPassos.Nada)
         {
             ModuloEnum tipoMotor;
             // The motor is chosen by circuit id. 1 is single-phase. Up to 7, plus 11, is

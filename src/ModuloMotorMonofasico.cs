@@ -38,12 +38,12 @@ public class ModuloMotorMonofasico : ModuloBase
             if (!_tocandoSom)
             {
                 _tocandoSom = true;
-                Camera.main.GetComponent<AudioSource>().clip = Win.g_res.vetSons[(int)SomEnum.Moving];
+                Camera.main.GetComponent<AudioSource>().clip = Win.g_res.vetSons[(int)SomEnum.Motor];
                 Camera.main.GetComponent<AudioSource>().Play();
             }
             else if (!Camera.main.GetComponent<AudioSource>().isPlaying)
             {
-                Camera.main.GetComponent<AudioSource>().clip = Win.g_res.vetSons[(int)SomEnum.Moving];
+                Camera.main.GetComponent<AudioSource>().clip = Win.g_res.vetSons[(int)SomEnum.Motor];
                 Camera.main.GetComponent<AudioSource>().Play();
             }
         }

@@ -49,10 +49,10 @@ public class WinCkt : Win
   public override void Draw()
   {
     // A full-width grey backdrop below the 97 px top bar hides the scene behind the diagram.
-    GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Cinza]);
+    GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
     base.Draw();
     Rect rImg = new Rect(Rc.x + 30, Rc.y + 60, 685, 453);
-    GUI.Box(new Rect(Rc.x + 30, Rc.y + 42, Rc.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.LineUnPressed]);
+    GUI.Box(new Rect(Rc.x + 30, Rc.y + 42, Rc.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
     GUI.DrawTexture(rImg, g_res.vetImgCkt[g_idCkt]);
     if (GUI.Button(new Rect(Rc.x + Rc.width - 103, Rc.y + 10, 73, 25), "cerrar", GUI.skin.customStyles[(int)CustomStyle.btGrayClaroSmall]))
     {

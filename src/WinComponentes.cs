@@ -33,7 +33,7 @@ public class WinComponentes : Win
     }
     base.Draw();
     Rect rw = Rc;
-    GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.LineUnPressed]);
+    GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
     if (GUI.Button(new Rect(rw.x + rw.width - 103, rw.y + 10, 73, 25), "cerrar", GUI.skin.customStyles[(int)CustomStyle.btGrayClaroSmall]))
     {
       if (LevelMain.tutPasso == TutPassos.FechaComponentes)
@@ -46,12 +46,12 @@ public class WinComponentes : Win
     for (int i = 0; i < g_res.vetIcoModels.Length; i++)
     {
       // These modules are never offered in the palette, and their slots leave no gap in the grid.
-      if (i == (int)ModuloEnum.DISJUNTOR ||
-        i == (int)ModuloEnum.MOTOR_MONO ||
-        i == (int)ModuloEnum.MOTOR_TRI ||
-        i == (int)ModuloEnum.MOTOR_TRI_REV ||
-        i == (int)ModuloEnum.CHAVE_ESTREL_TRI ||
-        i == (int)ModuloEnum.CHAVE_ESTREL_TRI_REV ||
+      if (i == (int)ModuloEnum.ALIMENTACAO ||
+        i == (int)ModuloEnum.MOTOR_MONOFASICO ||
+        i == (int)ModuloEnum.MOTOR_TRIFASICO6 ||
+        i == (int)ModuloEnum.MOTOR_TRIFASICO12 ||
+        i == (int)ModuloEnum.MOTOR_DAHLANDER ||
+        i == (int)ModuloEnum.AUTOTRANSFORMADOR ||
         i == (int)ModuloEnum.NADA)
         continue;
 

@@ -21,7 +21,7 @@ public class WinCreditos : Win
     // Closing returns to the login window rather than to no window.
     if (GUI.Button(new Rect(rw.x + rw.width - 98, rw.y + 10, 73, 25), "cerrar", GUI.skin.customStyles[(int)CustomStyle.btGrayClaroSmall]))
       g_res.WinVisible = WinEnum.Login;
-    GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 55, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.LineUnPressed]);
+    GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 55, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
     // The content height passed here is the scrollH total measured on the previous frame. This
     // means layout changes show up one frame late.
     scrollPos = GUI.BeginScrollView(new Rect(rw.x + 30, rw.y + 60, rw.width - 60, rw.height - 80), scrollPos, new Rect(0, 0, rw.width - 78, scrollH));

@@ -43,7 +43,7 @@ public class WinCriarLogin : Win
     if (_msg != string.Empty)
     {
       GUI.Box(new Rect(rw.x, rw.y, rw.width, 145), tit);
-      GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.LineUnPressed]);
+      GUI.Box(new Rect(rw.x + 30, rw.y + 42, rw.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
       GUI.Label(new Rect(rw.x + 30, rw.y + 49, rw.width - 60, 44), _msg);
       if (GUI.Button(new Rect(rw.x + 30, rw.y + 103, 90, 25), "OK") || Input.GetKeyUp(KeyCode.Escape) || Event.current.Equals(Event.KeyboardEvent("return")))
         _msg = string.Empty;

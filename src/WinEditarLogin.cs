@@ -47,13 +47,13 @@ public class WinEditarLogin: Win
 
 	public override void Draw()
 	{
-		GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), "", GUI.skin.customStyles[(int)CustomStyle.M1_DefaultStyle]);
+		GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), "", GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
 		if (_msg != "")
 		{
 			Rect r = new Rect((Screen.width - 300) / 2, y, 300, 145);
 
 			GUI.Box(r, tit);
-			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.SeparadorHorizontal]);
+			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 			GUI.Label(new Rect(r.x + 30, r.y + 49, r.width - 60, 44), _msg);
 			if (GUI.Button(new Rect(r.x + 30, r.y + 103, 90, 25), "OK") || Input.GetKeyUp(KeyCode.Escape) || Event.current.Equals(Event.KeyboardEvent("return")))
 			{
@@ -144,12 +144,12 @@ public class WinEditarLogin: Win
 					}
 				}
 			}
-			if (GUI.Button(new Rect(r.x + r.width - 98, r.y + 10, 73, 25), "fechar", GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto]))
+			if (GUI.Button(new Rect(r.x + r.width - 98, r.y + 10, 73, 25), "fechar", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
 			{
 				g_res.WinVisible = (g_res.winVisibleOld == WinEnum.StatusUsuario) ? WinEnum.StatusUsuario : WinEnum.Nada;
 			}
 
-			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 55, 2), "", GUI.skin.customStyles[(int)CustomStyle.SeparadorHorizontal]);
+			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 55, 2), "", GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 			GUI.skin.label.alignment = TextAnchor.UpperLeft;
 			GUI.skin.label.fontStyle = FontStyle.Bold;
 			GUI.skin.label.fontSize = 18;

@@ -189,7 +189,7 @@ public class WinImportarExportar: Win
 		Rect r = Rc;
 
 		// caminho
-		GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.SeparadorHorizontal]);
+		GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 		GUI.TextField(new Rect(r.x + 30, r.y + 47, r.width - 60, 22), _pasta, st);
 
 		numItens = Mathf.FloorToInt((r.height - 165) / 25);
@@ -227,9 +227,9 @@ public class WinImportarExportar: Win
 
 		GUI.Box(new Rect(r.x + 29, r.y + 94, 54, 25 * numItens), "", st);
 
-		GUI.skin.customStyles[(int)CustomStyle.BotaoInterna].alignment = TextAnchor.MiddleLeft;
-		GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto].alignment = TextAnchor.MiddleLeft;
-		GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto].fontStyle = FontStyle.Normal;
+		GUI.skin.customStyles[(int)CustomStyle.BtTransp].alignment = TextAnchor.MiddleLeft;
+		GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda].alignment = TextAnchor.MiddleLeft;
+		GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda].fontStyle = FontStyle.Normal;
 		if (_drives.Length <= numItens)
 		{
 			driveScrollTop = 0;
@@ -244,7 +244,7 @@ public class WinImportarExportar: Win
 			{
 				break;
 			}
-			if (GUI.Button(new Rect(r.x + 30, r.y + 94 + 25 * i, 37, 22), _drives[i + driveScrollTop] + ":\\", GUI.skin.customStyles[(int)((_drive == _drives[i + driveScrollTop]) ? CustomStyle.TextoBotaoFlatCurto : CustomStyle.BotaoInterna)]))
+			if (GUI.Button(new Rect(r.x + 30, r.y + 94 + 25 * i, 37, 22), _drives[i + driveScrollTop] + ":\\", GUI.skin.customStyles[(int)((_drive == _drives[i + driveScrollTop]) ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
 			{
 				Drive = _drives[i + driveScrollTop];
 			}
@@ -292,8 +292,8 @@ public class WinImportarExportar: Win
 			// se estiver exportando jogos, desabilita pastas
 			if (Win.g_res.WinVisible == WinEnum.Importar || (Win.g_res.WinVisible == WinEnum.Exportar && !_arqs[i + arqScrollTop].ehArq))
 			{
-				st = GUI.skin.customStyles[(int)((_arqs[i + arqScrollTop].selec) ? CustomStyle.TextoBotaoFlatCurto : CustomStyle.BotaoInterna)];
-				if (GUI.Button(new Rect(r.x + 89, r.y + 94 + 25 * i, r.width - 199, 22), new GUIContent(" " + _arqs[i + arqScrollTop].nome, Win.g_res.vetTex[_arqs[i + arqScrollTop].ehArq ? (int)TexEnum.TEX_ARQ : (int)TexEnum.TEX_PASTA]), st) ||
+				st = GUI.skin.customStyles[(int)((_arqs[i + arqScrollTop].selec) ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)];
+				if (GUI.Button(new Rect(r.x + 89, r.y + 94 + 25 * i, r.width - 199, 22), new GUIContent(" " + _arqs[i + arqScrollTop].nome, Win.g_res.vetTex[_arqs[i + arqScrollTop].ehArq ? (int)TexEnum.Arq : (int)TexEnum.Pasta]), st) ||
 					GUI.Button(new Rect(r.x + r.width - 110, r.y + 94 + 25 * i, 65, 22), _arqs[i + arqScrollTop].ext, st))
 				{
 					if (!_arqs[i + arqScrollTop].ehArq)
@@ -308,12 +308,12 @@ public class WinImportarExportar: Win
 			}
 		}
 
-		GUI.skin.customStyles[(int)CustomStyle.BotaoInterna].alignment = TextAnchor.MiddleCenter;
-		GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto].alignment = TextAnchor.MiddleCenter;
-		GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto].fontStyle = FontStyle.Bold;
+		GUI.skin.customStyles[(int)CustomStyle.BtTransp].alignment = TextAnchor.MiddleCenter;
+		GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda].alignment = TextAnchor.MiddleCenter;
+		GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda].fontStyle = FontStyle.Bold;
 
 		GUI.Label(new Rect(r.x + 30, r.y + r.height - 85, r.width - 60, 40), _msg);
-		if (GUI.Button(new Rect(r.x + r.width - 98, r.y + 10, 68, 25), "voltar", GUI.skin.customStyles[(int)CustomStyle.TextoBotaoFlatCurto]))
+		if (GUI.Button(new Rect(r.x + r.width - 98, r.y + 10, 68, 25), "voltar", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
 		{
 			_msg = "";
 			Win.g_res.WinVisible = (Win.g_res.winVisibleOld == WinEnum.StatusUsuarios || Win.g_res.winVisibleOld == WinEnum.StatusUsuario || Win.g_res.winVisibleOld == WinEnum.Login) ? Win.g_res.winVisibleOld : WinEnum.Nada;

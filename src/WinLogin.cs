@@ -35,7 +35,7 @@ public class WinLogin: Win
 		if (_msg != "")
 		{
 			GUI.Box(new Rect(r.x, r.y, r.width, 145), tit);
-			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.SeparadorHorizontal]);
+			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), "", GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 			GUI.Label(new Rect(r.x + 30, r.y + 49, r.width - 60, 44), _msg);
 			if (GUI.Button(new Rect(r.x + 30, r.y + 103, 90, 25), "OK") || Input.GetKeyUp(KeyCode.Escape) || Event.current.Equals(Event.KeyboardEvent("return")))
 			{
@@ -69,11 +69,11 @@ public class WinLogin: Win
 				DoLogin();
 			}
 
-			if (GUI.Button(new Rect(r.x + w / 2 - 125, r.y + h + 5, 140, 28), new GUIContent("importar datos", Win.g_res.vetTex[(int)TexEnum.TEX_IMPORTAR]), GUI.skin.customStyles[(int)CustomStyle.BotaoInterna]))
+			if (GUI.Button(new Rect(r.x + w / 2 - 125, r.y + h + 5, 140, 28), new GUIContent("importar datos", Win.g_res.vetTex[(int)TexEnum.Import]), GUI.skin.customStyles[(int)CustomStyle.BtTransp]))
 			{
 				Win.g_res.WinVisible = WinEnum.Importar;
 			}
-			if (GUI.Button(new Rect(r.x + w / 2 + 20, r.y + h + 5, 100, 28), new GUIContent("créditos", Win.g_res.vetTex[(int)TexEnum.TEX_CREDITOS]), GUI.skin.customStyles[(int)CustomStyle.BotaoInterna]))
+			if (GUI.Button(new Rect(r.x + w / 2 + 20, r.y + h + 5, 100, 28), new GUIContent("créditos", Win.g_res.vetTex[(int)TexEnum.Creditos]), GUI.skin.customStyles[(int)CustomStyle.BtTransp]))
 			{
 				Win.g_res.WinVisible = WinEnum.Creditos;
 			}

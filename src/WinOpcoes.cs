@@ -94,7 +94,7 @@ public class WinOpcoes : Win
     {
         // Full-screen grey box below the 97-pixel top bar blocks clicks to the scene behind the
         // menu.
-        GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxGrayFull]);
+        GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
         base.Draw();
 
         Rect r = Rc;
@@ -198,7 +198,7 @@ public class WinOpcoes : Win
 
             if (_opcao == OpcoesEnum.TutConcluiu)
             {
-                GUI.Label(new Rect(r.x, r.y + 20, r.width, 25), "Felicitaciones, ha completado el tutorial.", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x, r.y + 20, r.width, 25), "Felicitaciones, ha completado el tutorial.", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 if (GUI.Button(new Rect(r.x + (r.width - 50) / 2, r.y + 20 + 33, 50, 25), "OK"))
                 {
                     g_res.WinVisible = WinEnum.StatusUsuario;
@@ -207,7 +207,7 @@ public class WinOpcoes : Win
             }
             else if (_opcao == OpcoesEnum.Salvar)
             {
-                GUI.Label(new Rect(r.x + 30, r.y + 20, 190, 25), "Tarea guardada con éxito", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x + 30, r.y + 20, 190, 25), "Tarea guardada con éxito", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 if (GUI.Button(new Rect(r.x + 100, r.y + 53, 50, 25), "OK"))
                 {
                     g_res.WinVisible = WinEnum.Nada;
@@ -218,7 +218,7 @@ public class WinOpcoes : Win
                 // "Si" grades the task, then clears the circuit id both on the status window and
                 // globally before leaving the scene.
                 h = 150;
-                GUI.Label(new Rect(r.x, r.y, 250, 100), "¿Seguro que quieres terminar?\n Recuerde: Después de terminar, no podrá modificar esta tarea, \n simplemente rehágala", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x, r.y, 250, 100), "¿Seguro que quieres terminar?\n Recuerde: Después de terminar, no podrá modificar esta tarea, \n simplemente rehágala", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 if (GUI.Button(new Rect(r.x + 30, r.y + 100, 90, 25), "Si"))
                 {
                     CorrecaoManager.Corrigir();
@@ -256,7 +256,7 @@ public class WinOpcoes : Win
                     ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt] == null ||
                     ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt].nota == -1);
 
-                GUI.Label(new Rect(r.x + 20, r.y, 210, 50), salvarAntes ? "¿Quieres ahorrar antes de salir?" : "¿De verdad quieres irte?", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x + 20, r.y, 210, 50), salvarAntes ? "¿Quieres ahorrar antes de salir?" : "¿De verdad quieres irte?", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 // Without the save question only Si/No are drawn, so they shift right to stay
                 // centred.
                 if (GUI.Button(new Rect(r.x + (salvarAntes ? 30 : 72), r.y + 60, 50, 25), "Si"))
@@ -307,7 +307,7 @@ public class WinOpcoes : Win
             {
                 w = 350; h = 200;
                 tit = "Configuración de mensajería";
-                GUI.Label(new Rect(r.x + 20, r.y + 60, 300, 25), "Haga clic para habilitar / deshabilitar el tipo de mensaje.", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x + 20, r.y + 60, 300, 25), "Haga clic para habilitar / deshabilitar el tipo de mensaje.", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 // Toggles write straight into the user object; only Cancelar restores the values
                 // captured in Show.
                 user.msgDica = GUI.Toggle(new Rect(r.x + 62, r.y + 100, 110, 25), user.msgDica, "Habilitar consejo.");
@@ -334,7 +334,7 @@ public class WinOpcoes : Win
                                ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt].nota == -1
                               );
 
-                GUI.Label(new Rect(r.x + 20, r.y, 210, 50), salvarAntes ? "¿Quieres guardar antes de regresar?" : "Desea realmente volver?", GUI.skin.customStyles[(int)CustomStyle.LabelCenter]);
+                GUI.Label(new Rect(r.x + 20, r.y, 210, 50), salvarAntes ? "¿Quieres guardar antes de regresar?" : "Desea realmente volver?", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 if (GUI.Button(new Rect(r.x + (salvarAntes ? 30 : 72), r.y + 60, 50, 25), "Si"))
                 {
                     if (salvarAntes)

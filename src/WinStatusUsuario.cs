@@ -82,7 +82,7 @@ public class WinStatusUsuario : Win
         //pega a referência para WinLogin 
         _winLogin = (WinLogin)g_res.vetWin[(int)WinEnum.Login];
         //pega a referência para WinImportarExportar 
-        _winImpExp = (WinImportarExportar)g_res.vetWin[(int)WinEnum.ImpExp];
+        _winImpExp = (WinImportarExportar)g_res.vetWin[(int)WinEnum.Importar];
     }
 
     /// <summary>
@@ -92,7 +92,7 @@ public class WinStatusUsuario : Win
     public void DrawRel()
     {
         //desenha a janela de diálogo
-        GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxGrayFull]);
+        GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
         base.Draw();
 
         // Nothing below the frame is drawn if the user or task is missing; only a task with a
@@ -101,7 +101,7 @@ public class WinStatusUsuario : Win
 
         Rect r = Rc;
         //a janela é desenhada relativa ao retângulo Rc
-        GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.TracoVerdeEscuro]);
+        GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
         GUI.skin.label.alignment = TextAnchor.UpperLeft;
         GUI.skin.label.fontSize = 14;
         // Measured with the same width of 78 less than the window, as used for the label below, so
@@ -133,7 +133,7 @@ public class WinStatusUsuario : Win
             if (_msg != string.Empty)
             {
                 GUI.Box(new Rect(r.x, r.y, r.width, 145), tit);
-                GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.TracoVerdeEscuro]);
+                GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
                 GUI.Label(new Rect(r.x + 30, r.y + 49, r.width - 60, 44), _msg);
                 if (GUI.Button(new Rect(r.x + 30, r.y + 103, 90, 25), "OK"))
                 {
@@ -149,7 +149,7 @@ public class WinStatusUsuario : Win
                 Rect buttonR;
                 CustomStyle status;
 
-                GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.TracoVerdeEscuro]);
+                GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 60, 2), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 
                 if (_idCkt == -3)
                 {
@@ -254,7 +254,7 @@ public class WinStatusUsuario : Win
                     GUI.skin.label.fontStyle = FontStyle.Bold;
                     // The bold size 12 is also used by the row background style and is set back to
                     // 14 after the loop.
-                    GUI.skin.label.fontSize = GUI.skin.customStyles[(int)CustomStyle.FundoMarromMedioClaro].fontSize = 12;
+                    GUI.skin.label.fontSize = GUI.skin.customStyles[(int)CustomStyle.BoxMedio2RectSemBorda].fontSize = 12;
 
                     GUI.Label(new Rect(r.x + 30, r.y + 57, 380, 22), "TAREA");
                     GUI.Label(new Rect(r.x + 406, r.y + 57, 50, 22), "STATUS");
@@ -272,7 +272,7 @@ public class WinStatusUsuario : Win
                         }
                         else
                         {
-                            GUI.Label(new Rect(r.x + 30, r.y + 84 + i * 33, r.width - 60, 33), i.ToString("d2") + " - " + WinCkt.vetLbCkt[i], GUI.skin.customStyles[(int)CustomStyle.FundoMarromMedioClaro]);
+                            GUI.Label(new Rect(r.x + 30, r.y + 84 + i * 33, r.width - 60, 33), i.ToString("d2") + " - " + WinCkt.vetLbCkt[i], GUI.skin.customStyles[(int)CustomStyle.BoxMedio2RectSemBorda]);
                         }
 
                         if (user.vetCkts[i] == null)
@@ -349,9 +349,9 @@ public class WinStatusUsuario : Win
                         if (user.vetCkts[i] == null || user.vetCkts[i].nota < 0)
                         {
                             //Não mostra o "olho" que serve para corrigir
-                            GUI.Label(buttonR, string.Empty, GUI.skin.customStyles[(int)CustomStyle.VerUnsel]);
+                            GUI.Label(buttonR, string.Empty, GUI.skin.customStyles[(int)CustomStyle.BtOlhoOff]);
                         }
-                        else if (GUI.Button(buttonR, string.Empty, GUI.skin.customStyles[(int)CustomStyle.VerSel]))
+                        else if (GUI.Button(buttonR, string.Empty, GUI.skin.customStyles[(int)CustomStyle.BtOlhoOn]))
                         {
                             g_res.WinVisible = WinEnum.Nada;
                             IdCkt = i;
@@ -364,7 +364,7 @@ public class WinStatusUsuario : Win
                         }
                     }
                     //retorna o tamanho da fonte ao normal
-                    GUI.skin.label.fontSize = GUI.skin.customStyles[(int)CustomStyle.FundoMarromMedioClaro].fontSize = 14;
+                    GUI.skin.label.fontSize = GUI.skin.customStyles[(int)CustomStyle.BoxMedio2RectSemBorda].fontSize = 14;
 
                     if (g_res.protecao.Status == StatusProtEnum.OK)
                     {

@@ -38,9 +38,9 @@ public class InteracaoCenario {
 				ModuloBase moduloBase = Funcoes.AchaBasePai(go);
 
 				// primeiro passo, permite conectar terminais em qualquer ordem
-				if (LevelMain.tutPasso == TutPassos.NAO_TEM || (moduloBase != null && (LevelMain.tutPasso == TutPassos.CliqueLampTesteX1 || LevelMain.tutPasso == TutPassos.CliqueLampTesteX2) && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)) {
+				if (LevelMain.tutPasso == TutPassos.Nada || (moduloBase != null && (LevelMain.tutPasso == TutPassos.CliqueLampTesteX1 || LevelMain.tutPasso == TutPassos.CliqueLampTesteX2) && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)) {
 					int id;
-					if (LevelMain.tutPasso != TutPassos.NAO_TEM) {
+					if (LevelMain.tutPasso != TutPassos.Nada) {
 						// The terminal index is read from the characters after the first five of
 						// the object's name, so a terminal name that doesn't fit that pattern
 						// makes int.Parse throw. In tutorial steps only terminal 2 (X1 step) or 3
@@ -59,7 +59,7 @@ public class InteracaoCenario {
 
 					if (id > -1) {
 
-						if (LevelMain.tutPasso != TutPassos.NAO_TEM) {
+						if (LevelMain.tutPasso != TutPassos.Nada) {
 							LevelMain.SetTutPasso(LevelMain.tutPasso + 1);
 						}
 
@@ -82,7 +82,7 @@ public class InteracaoCenario {
 				ModuloBase moduloBase = Funcoes.AchaBasePai(LevelMain.g_mouseHitTransform.gameObject);
 
 				// primeiro passo, permite conectar terminais em qualquer ordem
-				if (LevelMain.tutPasso == TutPassos.NAO_TEM || ((LevelMain.tutPasso == TutPassos.CliqueSinaleiroVmX1 || LevelMain.tutPasso == TutPassos.CliqueBotoeira13 || LevelMain.tutPasso == TutPassos.CliqueBotoeiraVm13 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroX1) && (moduloBase != null && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES) || (LevelMain.tutPasso == TutPassos.CliqueBorneNegativo && moduloBase != null && moduloBase.Modulo == ModuloEnum.ALIMENTACAO))) {
+				if (LevelMain.tutPasso == TutPassos.Nada || ((LevelMain.tutPasso == TutPassos.CliqueSinaleiroVmX1 || LevelMain.tutPasso == TutPassos.CliqueBotoeira13 || LevelMain.tutPasso == TutPassos.CliqueBotoeiraVm13 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroX1) && (moduloBase != null && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES) || (LevelMain.tutPasso == TutPassos.CliqueBorneNegativo && moduloBase != null && moduloBase.Modulo == ModuloEnum.ALIMENTACAO))) {
 					int id;
 					// Outside these tutorial steps id stays -1, yet the click still goes through
 					// below when no tutorial is running.
@@ -98,7 +98,7 @@ public class InteracaoCenario {
 						}
 					}
 
-					if (LevelMain.tutPasso == TutPassos.NAO_TEM || id > -1) {
+					if (LevelMain.tutPasso == TutPassos.Nada || id > -1) {
 						// The wire is stored and released only when the second pin attaches. If
 						// AdicionaPinosBanana refuses, the wire stays in progress and the tutorial
 						// step doesn't advance.
@@ -117,7 +117,7 @@ public class InteracaoCenario {
 				ModuloBase moduloBase = Funcoes.AchaBasePai(LevelMain.g_mouseHitTransform.gameObject);
 
 				// primeiro passo, permite conectar terminais em qualquer ordem
-				if (LevelMain.tutPasso == TutPassos.NAO_TEM || (moduloBase != null && ((LevelMain.tutPasso == TutPassos.CliqueBorneR || LevelMain.tutPasso == TutPassos.CliqueBornePositivo) && moduloBase.Modulo == ModuloEnum.ALIMENTACAO) || (moduloBase != null && (LevelMain.tutPasso == TutPassos.CliqueBotoeira14 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroX2 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroVmX2) && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES))) {
+				if (LevelMain.tutPasso == TutPassos.Nada || (moduloBase != null && ((LevelMain.tutPasso == TutPassos.CliqueBorneR || LevelMain.tutPasso == TutPassos.CliqueBornePositivo) && moduloBase.Modulo == ModuloEnum.ALIMENTACAO) || (moduloBase != null && (LevelMain.tutPasso == TutPassos.CliqueBotoeira14 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroX2 || LevelMain.tutPasso == TutPassos.CliqueSinaleiroVmX2) && moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES))) {
 					int id;
 					if (LevelMain.tutPasso != TutPassos.CliqueBorneR && LevelMain.tutPasso != TutPassos.CliqueBornePositivo && LevelMain.tutPasso != TutPassos.CliqueBotoeira14 && LevelMain.tutPasso != TutPassos.CliqueSinaleiroX2 && LevelMain.tutPasso != TutPassos.CliqueSinaleiroVmX2) {
 						id = -1;
@@ -133,7 +133,7 @@ public class InteracaoCenario {
 						}
 					}
 
-					if (LevelMain.tutPasso == TutPassos.NAO_TEM || id > -1) {
+					if (LevelMain.tutPasso == TutPassos.Nada || id > -1) {
 						// -1 is passed as the id, the same as for modules dragged in from the
 						// menu.
 						Fio.g_fio = (Fio)ModuloBase.GetInstance(-1, LevelMain.g_Instancia, false, null, Vector3.zero);
@@ -440,7 +440,7 @@ public class LampadaTeste {
 				// Any type above Z other than NEGATIVO counts as "des", which can only light the
 				// lamp against a negative terminal.
 				if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao <= TpTensaoEnum.Z) {
-					if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.DC) {
+					if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.R) {
 						vcc = true;
 					} else if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.S) {
 						vS = true;
@@ -459,7 +459,7 @@ public class LampadaTeste {
 			}
 			for (i = 0; i < _vetModulo[0].VetTensaoBornesSaida[_vetId[0]].Count; i++) {
 				if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao <= TpTensaoEnum.Z) {
-					if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.DC) {
+					if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.R) {
 						vcc = true;
 					} else if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.S) {
 						vS = true;
@@ -478,7 +478,7 @@ public class LampadaTeste {
 			}
 			for (i = 0; i < _vetModulo[1].VetTensaoBornesEntrada[_vetId[1]].Count; i++) {
 				if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao <= TpTensaoEnum.Z) {
-					if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.DC) {
+					if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.R) {
 						vcc2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.S) {
 						vS2 = true;
@@ -497,7 +497,7 @@ public class LampadaTeste {
 			}
 			for (i = 0; i < _vetModulo[1].VetTensaoBornesSaida[_vetId[1]].Count; i++) {
 				if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao <= TpTensaoEnum.Z) {
-					if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.DC) {
+					if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.R) {
 						vcc2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.S) {
 						vS2 = true;

@@ -1,0 +1,177 @@
+// Plays the Unity player's part: builds each scene's objects when it loads, runs frames, and turns
+// the user's commands into pointer, click, key and typing input.
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Jogador
+{
+	/// <summary>Starts the program: loads scene "levelIni" and runs until the login screen is drawn.</summary>
+	public Jogador(string pastaDados)
+	{
+		Application.dataPath = pastaDados;
+		Cena.Reiniciar();
+		SceneManager.sceneLoaded -= MontarCena;
+		SceneManager.sceneLoaded += MontarCena;
+		Cena.CarregarAgora("levelIni");
+		Quadros(3);
+	}
+
+	public bool Encerrou { get { return Cena.Encerrou; } }
+
+	/// <summary>Builds just the objects the scripts look up in each scene.</summary>
+	static void MontarCena(Scene cena, LoadSceneMode modo)
+	{
+		if (cena.name == "levelIni")
+		{
+			GameObject objs = new GameObject("Objs");
+			objs.AddComponent<Res>();
+			objs.AddComponent<Msg>();
+			new GameObject("LevelIni").AddComponent<LevelIni>();
+		}
+		else if (cena.name == "level2D")
+		{
+			Camera();
+			new GameObject("Level2D").AddComponent<Level2D>();
+		}
+		else if (cena.name == "levelMain")
+		{
+			Camera().AddComponent<CameraMoveSimple>();
+			new GameObject("bancada_atras");
+			for (int i = 1; i <= 5; i++)
+			{
+				GameObject pos = new GameObject("pos_modulos_" + i);
+				pos.tag = "PosModulo";
+				pos.layer = LayerMask.NameToLayer("Modulo");
+				pos.AddComponent<Collider>();
+				pos.transform.position = new Vector3((i - 3) * 2.5f, 0, 0);
+			}
+			new GameObject("LevelMain").AddComponent<LevelMain>();
+		}
+	}
+
+	static GameObject Camera()
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioSource>();
+		cam.transform.position = new Vector3(0, 2, -10);
+		return cam;
+	}
+
+	public void Quadros(int n)
+	{
+		for (int i = 0; i < n && !Cena.Encerrou; i++)
+			Cena.RodarQuadro();
+	}
+
+	static Vector2 Tela(Vector2 gui)
+	{
+		Input.mousePosition = new Vector3(gui.x, Screen.height - gui.y, 0);
+		return gui;
+	}
+
+	/// <summary>The control the last frame drew with that text, texture name or control name; clickable ones first.</summary>
+	public static Controle Achar(string texto)
+	{
+		var comTexto = GUI.Desenhados.Where(c => c.Texto == texto || c.Imagem == texto || c.Nome == texto).ToList();
+		return comTexto.FirstOrDefault(c => c.Tipo != "Label" && c.Tipo != "Box" && c.Tipo != "Texture") ?? comTexto.FirstOrDefault();
+	}
+
+	/// <summary>Runs one command line and returns what it prints.</summary>
+	public string Executar(string linha)
+	{
+		linha = linha.Trim();
+		int esp = linha.IndexOf(' ');
+		string cmd = esp < 0 ? linha : linha.Substring(0, esp);
+		string arg = esp < 0 ? string.Empty : linha.Substring(esp + 1);
+		switch (cmd)
+		{
+			case "":
+				return string.Empty;
+			case "show":
+				return Mostrar();
+			case "click":
+			{
+				Controle c = Achar(arg);
+				if (c == null) return "no control: " + arg + "\n";
+				Physics.sobOPonteiro = null;
+				Vector2 p = Tela(c.Rect.center);
+				Input.PressionarMouse(0);
+				Quadros(1);
+				GUI.Clicar(p);
+				Input.SoltarMouse(0);
+				Quadros(2);
+				return string.Empty;
+			}
+			case "type":
+			{
+				int e = arg.IndexOf(' ');
+				GUI.Digitar(e < 0 ? arg : arg.Substring(0, e), e < 0 ? string.Empty : arg.Substring(e + 1));
+				Quadros(2);
+				return string.Empty;
+			}
+			case "key":
+			{
+				KeyCode k;
+				if (arg.Equals("return", StringComparison.OrdinalIgnoreCase)) { Event.Teclar("return"); k = KeyCode.Return; }
+				else if (!Enum.TryParse(arg, true, out k)) return "no key: " + arg + "\n";
+				Input.Pressionar(k);
+				Quadros(1);
+				Input.Soltar(k);
+				Quadros(2);
+				return string.Empty;
+			}
+			case "point":
+			{
+				GameObject g = GameObject.Find(arg);
+				if (!g) return "no object: " + arg + "\n";
+				Physics.sobOPonteiro = g.GetComponent<Collider>();
+				Tela(new Vector2(Screen.width / 2, Screen.height / 2));
+				Quadros(2);
+				return string.Empty;
+			}
+			case "press":
+			{
+				if (arg != string.Empty)
+				{
+					Controle c = Achar(arg);
+					if (c == null) return "no control: " + arg + "\n";
+					Physics.sobOPonteiro = null;
+					Tela(c.Rect.center);
+				}
+				Input.PressionarMouse(0);
+				Quadros(2);
+				return string.Empty;
+			}
+			case "release":
+				Input.SoltarMouse(0);
+				Quadros(2);
+				return string.Empty;
+			case "frames":
+				Quadros(int.Parse(arg));
+				return string.Empty;
+			case "quit":
+				Application.Quit();
+				return string.Empty;
+			default:
+				return "unknown command: " + cmd + "\n";
+		}
+	}
+
+	/// <summary>What the last frame drew, and the messages since the last show.</summary>
+	public string Mostrar()
+	{
+		StringBuilder sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
+		foreach (Controle c in GUI.Desenhados)
+			if (c.Texto != string.Empty || c.Tipo != "Box" && c.Tipo != "Texture" && c.Tipo != "Label")
+				sb.Append("  ").Append(c).Append('\n');
+		foreach (string m in Cena.Mensagens)
+			sb.Append("message: ").Append(m).Append('\n');
+		Cena.Mensagens.Clear();
+		return sb.ToString();
+	}
+}

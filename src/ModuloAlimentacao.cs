@@ -1,0 +1,4 @@
+public class ModuloAlimentacao : ModuloBase
+{
+	public static bool g_caiuDisjuntorGeral;
+}

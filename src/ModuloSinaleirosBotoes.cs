@@ -1,0 +1,4 @@
+public class ModuloSinaleirosBotoes : ModuloBase
+{
+	public bool botaoVerdePress, botaoVermelhoPress, sinaleiroVerdeOn;
+}

@@ -1,0 +1,5 @@
+public class ModuloTemporizadorEstrelaTriangulo : ModuloBase
+{
+	public bool forcaTrocarContatos;
+	public float _tempoSelec;
+}

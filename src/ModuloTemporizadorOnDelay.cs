@@ -1,0 +1,5 @@
+public class ModuloTemporizadorOnDelay : ModuloBase
+{
+	public bool forcaTrocarContatos;
+	public float _tempoSelec;
+}
