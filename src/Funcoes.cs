@@ -17,8 +17,8 @@ public static class Funcoes
 
 	public static bool IsEmail(string mail)
 	{
-        // The TLD must be 2 to 4 letters long. Addresses with longer TLDs fail the check.
-        Regex rgx = new Regex(@"^[a-zA-Z0-9-_\.]+\@[a-zA-Z0-9-_\.]+\.[a-zA-Z]{2,4}$");
+        // The TLD must be at least 2 letters long, so the teacher's own address passes.
+        Regex rgx = new Regex(@"^[a-zA-Z0-9-_\.]+\@[a-zA-Z0-9-_\.]+\.[a-zA-Z]{2,}$");
         return rgx.IsMatch(mail);
 	}
 

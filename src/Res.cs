@@ -64,7 +64,9 @@ public class Res : MonoBehaviour
 
 	public void Start()
 	{
-		vetWin = new Win[] { new WinLogin(), new WinImportarExportar(), new WinImportarExportar(), new WinCriarLogin(),
+		// Import and export are one window, in the mode WinVisible names.
+		WinImportarExportar winImpExp = new WinImportarExportar();
+		vetWin = new Win[] { new WinLogin(), winImpExp, winImpExp, new WinCriarLogin(),
 			new WinEditarLogin(), new WinCkt(), new WinComponentes(), new WinOpcoes(), new WinStatusUsuarios(), new WinStatusUsuario(),
 			new WinCreditos() };
 		WinVisible = WinEnum.Login;

@@ -52,7 +52,13 @@ public class Usuario : IComparable<Usuario>
 
 	public static Usuario LoadArq(string path)
 	{
-		return JsonMapper.ToObject<Usuario>(Zipper.UnzipString(File.ReadAllText(path)));
+		// LitJson writes and reads public static fields too: the lists' sort stays as it is.
+		int col = sortCol;
+		bool asc = sortAsc;
+		Usuario user = JsonMapper.ToObject<Usuario>(Zipper.UnzipString(File.ReadAllText(path)));
+		sortCol = col;
+		sortAsc = asc;
+		return user;
 	}
 
 	public static Usuario LoadArqByEmail(string email)

@@ -74,11 +74,18 @@ public class Jogador
 		return gui;
 	}
 
-	/// <summary>The control the last frame drew with that text, texture name or control name; clickable ones first.</summary>
+	/// <summary>
+	/// The control the last frame drew with that text, texture name, control name, style name or kind,
+	/// clickable ones first; "TEXT#N" takes the N-th of them.
+	/// </summary>
 	public static Controle Achar(string texto)
 	{
-		var comTexto = GUI.Desenhados.Where(c => c.Texto == texto || c.Imagem == texto || c.Nome == texto).ToList();
-		return comTexto.FirstOrDefault(c => c.Tipo != "Label" && c.Tipo != "Box" && c.Tipo != "Texture") ?? comTexto.FirstOrDefault();
+		int n = 1, h = texto.LastIndexOf('#');
+		if (h > 0 && int.TryParse(texto.Substring(h + 1), out n)) texto = texto.Substring(0, h);
+		else n = 1;
+		var achados = GUI.Desenhados.Where(c => c.Texto == texto || c.Imagem == texto || c.Nome == texto || c.Estilo == texto || c.Tipo == texto)
+			.OrderBy(c => c.Tipo == "Label" || c.Tipo == "Box" || c.Tipo == "Texture").ToList();
+		return n >= 1 && n <= achados.Count ? achados[n - 1] : null;
 	}
 
 	/// <summary>Runs one command line and returns what it prints.</summary>
@@ -104,7 +111,8 @@ public class Jogador
 				Quadros(1);
 				GUI.Clicar(p);
 				Input.SoltarMouse(0);
-				Quadros(2);
+				// IMGUI lays a changed window out one frame late: two more frames let it settle.
+				Quadros(3);
 				return string.Empty;
 			}
 			case "type":
@@ -167,7 +175,7 @@ public class Jogador
 	{
 		StringBuilder sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
 		foreach (Controle c in GUI.Desenhados)
-			if (c.Texto != string.Empty || c.Tipo != "Box" && c.Tipo != "Texture" && c.Tipo != "Label")
+			if (c.Texto != string.Empty || !string.IsNullOrEmpty(c.Imagem) || !string.IsNullOrEmpty(c.Estilo) || c.Tipo != "Box" && c.Tipo != "Label")
 				sb.Append("  ").Append(c).Append('\n');
 		foreach (string m in Cena.Mensagens)
 			sb.Append("message: ").Append(m).Append('\n');

@@ -102,13 +102,14 @@ namespace UnityEngine
     /// <summary>One control drawn in a frame.</summary>
     public class Controle
     {
-        public string Tipo, Texto, Imagem, Nome;
+        public string Tipo, Texto, Imagem, Nome, Estilo;
         public Rect Rect;
         public override string ToString()
         {
             string s = Tipo + " \"" + Texto + "\"";
             if (!string.IsNullOrEmpty(Imagem)) s += " [" + Imagem + "]";
             if (!string.IsNullOrEmpty(Nome)) s += " name=" + Nome;
+            if (!string.IsNullOrEmpty(Estilo)) s += " {" + Estilo + "}";
             return s + " " + Rect;
         }
     }
@@ -161,10 +162,10 @@ namespace UnityEngine
             _digitado.Clear();
         }
 
-        static Controle Registrar(string tipo, Rect r, string texto, Texture img = null)
+        static Controle Registrar(string tipo, Rect r, string texto, Texture img = null, GUIStyle estilo = null)
         {
             Vector2 d = _areas.Count > 0 ? _areas.Peek().desloc : Vector2.zero;
-            var c = new Controle { Tipo = tipo, Rect = new Rect(r.x + d.x, r.y + d.y, r.width, r.height), Texto = texto ?? string.Empty, Imagem = img ? img.name : null, Nome = _proximoNome };
+            var c = new Controle { Tipo = tipo, Rect = new Rect(r.x + d.x, r.y + d.y, r.width, r.height), Texto = texto ?? string.Empty, Imagem = img ? img.name : null, Nome = _proximoNome, Estilo = estilo?.name };
             _proximoNome = string.Empty;
             _quadro.Add(c);
             return c;
@@ -180,27 +181,27 @@ namespace UnityEngine
         }
 
         public static void Label(Rect position, string text) { Registrar("Label", position, text); }
-        public static void Label(Rect position, string text, GUIStyle style) { Registrar("Label", position, text); }
+        public static void Label(Rect position, string text, GUIStyle style) { Registrar("Label", position, text, null, style); }
         public static void Label(Rect position, GUIContent content) { Registrar("Label", position, content.text, content.image); }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { Registrar("Label", position, content.text, content.image); }
+        public static void Label(Rect position, GUIContent content, GUIStyle style) { Registrar("Label", position, content.text, content.image, style); }
         public static void Label(Rect position, Texture image) { Registrar("Label", position, null, image); }
 
         public static void Box(Rect position, string text) { Registrar("Box", position, text); }
-        public static void Box(Rect position, string text, GUIStyle style) { Registrar("Box", position, text); }
-        public static void Box(Rect position, GUIContent content, GUIStyle style) { Registrar("Box", position, content.text, content.image); }
+        public static void Box(Rect position, string text, GUIStyle style) { Registrar("Box", position, text, null, style); }
+        public static void Box(Rect position, GUIContent content, GUIStyle style) { Registrar("Box", position, content.text, content.image, style); }
 
         public static void DrawTexture(Rect position, Texture image) { Registrar("Texture", position, null, image); }
 
         public static bool Button(Rect position, string text) { return Clicado(Registrar("Button", position, text)); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return Clicado(Registrar("Button", position, text, null, style)); }
         public static bool Button(Rect position, Texture image) { return Clicado(Registrar("Button", position, null, image)); }
-        public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
+        public static bool Button(Rect position, Texture image, GUIStyle style) { return Clicado(Registrar("Button", position, null, image, style)); }
         public static bool Button(Rect position, GUIContent content) { return Clicado(Registrar("Button", position, content.text, content.image)); }
-        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content); }
+        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicado(Registrar("Button", position, content.text, content.image, style)); }
 
         public static bool Toggle(Rect position, bool value, string text) { return Clicado(Registrar(value ? "Toggle+" : "Toggle-", position, text)) ? !value : value; }
-        public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Toggle(position, value, text); }
-        public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return Clicado(Registrar(value ? "Toggle+" : "Toggle-", position, content.text, content.image)) ? !value : value; }
+        public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Clicado(Registrar(value ? "Toggle+" : "Toggle-", position, text, null, style)) ? !value : value; }
+        public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return Clicado(Registrar(value ? "Toggle+" : "Toggle-", position, content.text, content.image, style)) ? !value : value; }
 
         public static string TextField(Rect position, string text, int maxLength) { return Campo("TextField", position, text, maxLength); }
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return TextField(position, text, maxLength); }
