@@ -23,7 +23,7 @@ public class Res : MonoBehaviour
 	protected Material _matUI;
 
 	/// <summary>Terminals of each module's model, by ModuloEnum: as many as its class names in vetNomeBornes.</summary>
-	public static readonly int[] vetQtdBornes = { 0, 0, 7, 7, 13, 7, 0, 0, 0, 0, 0, 16, 0, 0, 0, 0, 0, 4, 0, 0, 0, 0 };
+	public static readonly int[] vetQtdBornes = { 0, 20, 7, 7, 13, 7, 0, 0, 0, 0, 0, 16, 0, 0, 0, 0, 0, 4, 12, 0, 0, 0 };
 
 	/// <summary>The window on screen; opening one keeps the one it replaces in winVisibleOld and calls its Show.</summary>
 	public WinEnum WinVisible
@@ -110,7 +110,8 @@ public class Res : MonoBehaviour
 
 	/// <summary>
 	/// A placeholder model: a collider, a child "bases" with one terminal "base_i" per terminal, the
-	/// children its class looks up, and the selection outline's renderer.
+	/// parts its class looks up (the controls clicked on it, the motor's rotor), and the selection
+	/// outline's renderer.
 	/// </summary>
 	static GameObject Modelo(ModuloEnum modulo)
 	{
@@ -134,11 +135,27 @@ public class Res : MonoBehaviour
 			b.AddComponent<Renderer>();
 		}
 		Filho(obj, "selecao").AddComponent<Renderer>().enabled = false;
-		if (modulo == ModuloEnum.BOTAO_EMERGENCIA)
-			Filho(obj, "botao");
-		else if (modulo >= ModuloEnum.MOTOR_MONOFASICO && modulo <= ModuloEnum.MOTOR_DAHLANDER)
+		foreach (string nome in Controles(modulo))
+		{
+			GameObject controle = Filho(obj, nome);
+			controle.layer = obj.layer;
+			controle.AddComponent<Collider>();
+		}
+		if (modulo >= ModuloEnum.MOTOR_MONOFASICO && modulo <= ModuloEnum.MOTOR_DAHLANDER)
 			Filho(Filho(obj, "ModeloPecas"), "motor_rotacao");
 		return obj;
+	}
+
+	/// <summary>The parts of a module that a click works in execution mode.</summary>
+	static string[] Controles(ModuloEnum modulo)
+	{
+		switch (modulo)
+		{
+			case ModuloEnum.ALIMENTACAO: return new string[] { "chave" };
+			case ModuloEnum.BOTAO_EMERGENCIA: return new string[] { "botao" };
+			case ModuloEnum.SINALEIROS_BOTOES: return new string[] { "botao_verde", "botao_vermelho" };
+			default: return new string[0];
+		}
 	}
 
 	static GameObject Filho(GameObject pai, string nome)

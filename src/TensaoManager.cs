@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>A voltage on a terminal: its phase or polarity, its value and the modules it passes through.</summary>
+/// <summary>A voltage on a terminal: its phase or polarity, its value and the loads it has met.</summary>
 public class TensaoManager
 {
 	protected TpTensaoEnum _tpTensao;
@@ -17,6 +17,7 @@ public class TensaoManager
 	public TensaoManager(TensaoManager t, ModuloBase modulo)
 		: this(t.TpTensao, t.Tensao)
 	{
+		_vetModulosResistencia.AddRange(t.VetModulosResistencia);
 	}
 
 	public TpTensaoEnum TpTensao

@@ -84,8 +84,8 @@ public class WinComponentes : Win
   public override void Update()
   {
     base.Update();
-    // Picking stays disabled while g_Instancia is NADA.
-    if (LevelMain.g_Instancia == ModuloEnum.NADA)
+    // Picking waits while a module or the plug tool is being placed.
+    if (LevelMain.g_Instancia != ModuloEnum.NADA)
       return;
     _mouseItem = CalcMouseItem();
     // Outside the tutorial, any module can be picked. During the drag step, only the signal/button

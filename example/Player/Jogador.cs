@@ -106,7 +106,9 @@ public class Jogador
 				Controle c = Achar(arg);
 				if (c == null) return "no control: " + arg + "\n";
 				Physics.sobOPonteiro = null;
+				// The pointer moves there first, as a hand does, then presses.
 				Vector2 p = Tela(c.Rect.center);
+				Quadros(1);
 				Input.PressionarMouse(0);
 				Quadros(1);
 				GUI.Clicar(p);
@@ -150,6 +152,7 @@ public class Jogador
 					if (c == null) return "no control: " + arg + "\n";
 					Physics.sobOPonteiro = null;
 					Tela(c.Rect.center);
+					Quadros(1);
 				}
 				Input.PressionarMouse(0);
 				Quadros(2);

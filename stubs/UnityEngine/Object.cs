@@ -164,21 +164,17 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-        /// <summary>The first active live object with that name, or a path "a/b/c" from a root.</summary>
+        /// <summary>The first active live object with that name, or with the path "a/b/c" ("/a/b" from a root).</summary>
         public static GameObject Find(string name)
         {
+            bool raiz = name.StartsWith("/");
+            string[] partes = name.TrimStart('/').Split('/');
             foreach (GameObject g in Cena.objetos)
             {
-                if (g._destroyed || !g.activeInHierarchy) continue;
-                if (name.Contains('/'))
-                {
-                    if (g._transform.parent != null) continue;
-                    string[] partes = name.Split('/');
-                    if (g.name != partes[0]) continue;
-                    Transform t = g._transform.Find(string.Join("/", partes.Skip(1)));
-                    if (t) return t.gameObject;
-                }
-                else if (g.name == name) return g;
+                if (g._destroyed || !g.activeInHierarchy || g.name != partes[0] || raiz && g._transform.parent != null) continue;
+                if (partes.Length == 1) return g;
+                Transform t = g._transform.Find(string.Join("/", partes.Skip(1)));
+                if (t && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
         }
