@@ -84,9 +84,19 @@ public class Fio : ModuloBase
 
 		for (int i = 0; i < 2; i++)
 			vetModulo[i].vetFios[VetIdBornes[i]].Add(this);
-		// A tower stands where more than one lead shares the terminal.
-		torreBaseId = vetModulo[0].vetFios[VetIdBornes[0]].Count > 1 || vetModulo[1].vetFios[VetIdBornes[1]].Count == 1 ? 0 : 1;
-		VetTorreFios = vetModulo[torreBaseId].vetFios[VetIdBornes[torreBaseId]];
+		// A tower stands where more than one lead shares a terminal; each of its leads knows it.
+		torreBaseId = 0;
+		VetTorreFios = vetModulo[0].vetFios[VetIdBornes[0]];
+		for (int i = 0; i < 2; i++)
+		{
+			List<Fio> torre = vetModulo[i].vetFios[VetIdBornes[i]];
+			if (torre.Count > 1)
+				foreach (Fio f in torre)
+				{
+					f.VetTorreFios = torre;
+					f.torreBaseId = f.vetModulo[0] == vetModulo[i] && f.VetIdBornes[0] == VetIdBornes[i] ? 0 : 1;
+				}
+		}
 		UpdateChildren();
 		return true;
 	}

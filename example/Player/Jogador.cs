@@ -46,7 +46,9 @@ public class Jogador
 				pos.tag = "PosModulo";
 				pos.layer = LayerMask.NameToLayer("Modulo");
 				pos.AddComponent<Collider>();
-				pos.transform.position = new Vector3((i - 3) * 2.5f, 0, 0);
+				// The slots are rails across the bench, one below the other, from slot 1 where the
+				// supply stands to slot 5 where the motor does.
+				pos.transform.position = new Vector3(0, 0.8175f - (i - 1) * 0.5735f, -2.37f + (i - 1) * 0.477f);
 			}
 			new GameObject("LevelMain").AddComponent<LevelMain>();
 		}
@@ -140,7 +142,12 @@ public class Jogador
 				GameObject g = GameObject.Find(arg);
 				if (!g) return "no object: " + arg + "\n";
 				Physics.sobOPonteiro = g.GetComponent<Collider>();
-				Tela(new Vector2(Screen.width / 2, Screen.height / 2));
+				// The pointer goes where the object shows on screen, kept on the bench between the
+				// top bar and the bench controls.
+				Vector3 p = UnityEngine.Camera.main.WorldToScreenPoint(g.transform.position);
+				Vector2 gui = new Vector2(p.x, Screen.height - p.y);
+				bool naBancada = p.z > 0 && gui.x >= 0 && gui.x < Screen.width && gui.y > 100 && gui.y < Screen.height - 160;
+				Tela(naBancada ? gui : new Vector2(Screen.width / 2, Screen.height / 2));
 				Quadros(2);
 				return string.Empty;
 			}
