@@ -2,26 +2,36 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// One propagation pass over the bench: every module's voltages are cleared, the supply feeds its
+/// Propagation over the bench. A pass clears every module's voltages, the supply feeds its
 /// terminals, each module passes them on over wires and closed contacts (Replicar), protections
-/// trip on a short circuit, each module checks itself (Validar), then the test lamp.
+/// trip on a short circuit and each module checks itself (Validar); then the test lamp.
 /// </summary>
 public class ValidaManager
 {
 	/// <summary>Potentials that must never meet on one terminal without a load between them.</summary>
 	protected static readonly TpTensaoEnum[] vetPotenciais = { TpTensaoEnum.R, TpTensaoEnum.S, TpTensaoEnum.T, TpTensaoEnum.N, TpTensaoEnum.Z, TpTensaoEnum.POSITIVO, TpTensaoEnum.NEGATIVO };
 
+	/// <summary>Passes at most, for contacts that keep switching each other.</summary>
+	protected const int c_maxPassos = 10;
+
+	/// <summary>Repeats the pass while a module's contacts changed in it, so the bench settles.</summary>
 	public void Validar()
 	{
-		Propagar();
-		// The protections on the shorted circuit trip first; a short they leave trips the supply's
-		// general breaker.
-		if (Proteger(false))
+		for (int passo = 0; passo < c_maxPassos; passo++)
+		{
+			List<bool> ligados = ModuloBase.g_VetModulos.ConvertAll(m => m.taLigado);
 			Propagar();
-		if (Proteger(true))
-			Propagar();
-		foreach (ModuloBase m in ModuloBase.g_VetModulos)
-			m.Validar();
+			// The protections on the shorted circuit trip first; a short they leave trips the
+			// supply's general breaker.
+			if (Proteger(false))
+				Propagar();
+			if (Proteger(true))
+				Propagar();
+			foreach (ModuloBase m in ModuloBase.g_VetModulos)
+				m.Validar();
+			if (ligados.SequenceEqual(ModuloBase.g_VetModulos.ConvertAll(m => m.taLigado)))
+				break;
+		}
 		Win.g_res.levelMain.lampadaTeste.Validar();
 	}
 
