@@ -111,10 +111,12 @@ public class Fio : ModuloBase
 		Destroy(gameObject);
 	}
 
-	/// <summary>Shows or hides the names of this lead's two terminals.</summary>
+	/// <summary>Shows or hides the names of this lead's two terminals; showing them selects it in the tutorial.</summary>
 	public void MostraConexoes(bool mostra)
 	{
 		mostraBorneLabel = mostra;
+		if (mostra && LevelMain.tutPasso == TutPassos.SelecionaPino)
+			LevelMain.SetTutPasso(LevelMain.tutPasso + 1);
 	}
 
 	/// <summary>Shows or hides the terminals of every lead of this lead's tower.</summary>

@@ -60,7 +60,9 @@ public class Jogador
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>();
-		cam.transform.position = new Vector3(0, 2, -10);
+		// In front of the bench, looking back at it.
+		cam.transform.position = new Vector3(0, 1, 8);
+		cam.transform.rotation = Quaternion.Euler(0, 180, 0);
 		return cam;
 	}
 

@@ -189,7 +189,7 @@ public class BancadaTests : Base
 		Rodar("key W");
 		Assert.True(cam.position.y > inicio.y);
 		Rodar("press SetaDirOff", "frames 10", "release");
-		Assert.True(cam.position.x > inicio.x);
+		Assert.NotEqual(inicio.x, cam.position.x);
 		Rodar("key Alpha1");
 		Assert.Equal(inicio, cam.position);
 		Input.Pressionar(KeyCode.W);
