@@ -488,6 +488,24 @@ public class ModuloBase:MonoBehaviour
 
     }
 
+    /// <summary>A protection opens its contacts and the bench shows the protection notice.</summary>
+    protected void Dispara()
+    {
+        taLigado = false;
+        g_caiuModuloProtecao = true;
+    }
+
+    /// <summary>A click on that part in execution mode switches the module over and revalidates.</summary>
+    protected void AlternaAoClicar(GameObject parte, SomEnum som)
+    {
+        if (LevelMain.g_modo == ModosEnum.EXECUCAO && Input.GetMouseButtonDown(0) && LevelMain.g_mouseHitTransform == parte.transform)
+        {
+            taLigado = !taLigado;
+            Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)som]);
+            Win.g_res.levelMain.validaManager.Validar();
+        }
+    }
+
     #endregion
 
     #region Validar
@@ -642,6 +660,31 @@ public class ModuloBase:MonoBehaviour
         _erro.Clear();
 
         if (queimado) _erro.Add(ErroEnum.QUEIMADO);
+    }
+
+    /// <summary>True when a voltage of that type reaches the terminal.</summary>
+    protected bool TemTensao(int borne, TpTensaoEnum tp)
+    {
+        return _vetTensaoBornesEntrada[borne].Exists(t => t.TpTensao == tp);
+    }
+
+    /// <summary>+ on one terminal and − on the other: the 24 V control voltage across them.</summary>
+    protected bool TemTensaoControle(int borne1, int borne2)
+    {
+        return TemTensao(borne1, TpTensaoEnum.POSITIVO) && TemTensao(borne2, TpTensaoEnum.NEGATIVO) ||
+            TemTensao(borne1, TpTensaoEnum.NEGATIVO) && TemTensao(borne2, TpTensaoEnum.POSITIVO);
+    }
+
+    /// <summary>DESENERGIZADO unless some voltage reaches one of the module's terminals.</summary>
+    protected void ValidaEnergizado()
+    {
+        bool energizado = false;
+        for (int i = 0; i < _vetTensaoBornesEntrada.Length; i++)
+            energizado |= _vetTensaoBornesEntrada[i].Count > 0;
+        if (energizado)
+            _erro.Remove(ErroEnum.DESENERGIZADO);
+        else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
+            _erro.Add(ErroEnum.DESENERGIZADO);
     }
 
     public virtual void Validar()

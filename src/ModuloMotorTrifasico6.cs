@@ -97,8 +97,8 @@ public class ModuloMotorTrifasico6 : ModuloBase
             for (int i = 0; i < 3; i++)
             {
                 int oposto = vetOpostos[a][i];
-                estrela &= Tem(oposto, TpTensaoEnum.MOTOR1) && Tem(oposto, TpTensaoEnum.MOTOR2) && Tem(oposto, TpTensaoEnum.MOTOR3);
-                triangulo &= Tem(alim[i], vetTriangulo[a][i]);
+                estrela &= TemTensao(oposto, TpTensaoEnum.MOTOR1) && TemTensao(oposto, TpTensaoEnum.MOTOR2) && TemTensao(oposto, TpTensaoEnum.MOTOR3);
+                triangulo &= TemTensao(alim[i], vetTriangulo[a][i]);
             }
             if (estrela || triangulo)
             {
@@ -127,10 +127,5 @@ public class ModuloMotorTrifasico6 : ModuloBase
                 fase = (int)t.TpTensao;
             }
         return fase;
-    }
-
-    private bool Tem(int borne, TpTensaoEnum tp)
-    {
-        return _vetTensaoBornesEntrada[borne].Exists(t => t.TpTensao == tp);
     }
 }

@@ -80,28 +80,9 @@ public class ModuloSinaleirosBotoes : ModuloBase
 
 	public override void Validar()
 	{
-		sinaleiroVermelhoOn = TensaoControle(0, 1);
-		sinaleiroVerdeOn = TensaoControle(2, 3);
-
-		bool energizado = false;
-		for (int i = 0; i < _vetTensaoBornesEntrada.Length; i++)
-			energizado |= _vetTensaoBornesEntrada[i].Count > 0;
-		if (energizado)
-			_erro.Remove(ErroEnum.DESENERGIZADO);
-		else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
-			_erro.Add(ErroEnum.DESENERGIZADO);
-
+		sinaleiroVermelhoOn = TemTensaoControle(0, 1);
+		sinaleiroVerdeOn = TemTensaoControle(2, 3);
+		ValidaEnergizado();
 		base.Validar();
-	}
-
-	/// <summary>+ on one terminal and − on the other.</summary>
-	protected bool TensaoControle(int x1, int x2)
-	{
-		return Tem(x1, TpTensaoEnum.POSITIVO) && Tem(x2, TpTensaoEnum.NEGATIVO) || Tem(x1, TpTensaoEnum.NEGATIVO) && Tem(x2, TpTensaoEnum.POSITIVO);
-	}
-
-	protected bool Tem(int borne, TpTensaoEnum tp)
-	{
-		return _vetTensaoBornesEntrada[borne].Exists(t => t.TpTensao == tp);
 	}
 }

@@ -23,7 +23,7 @@ public class Res : MonoBehaviour
 	protected Material _matUI;
 
 	/// <summary>Terminals of each module's model, by ModuloEnum: as many as its class names in vetNomeBornes.</summary>
-	public static readonly int[] vetQtdBornes = { 0, 20, 7, 7, 13, 7, 0, 0, 0, 0, 0, 16, 0, 0, 0, 0, 0, 4, 12, 0, 0, 0 };
+	public static readonly int[] vetQtdBornes = { 0, 20, 7, 7, 13, 7, 18, 6, 10, 2, 10, 16, 16, 26, 6, 5, 5, 4, 12, 5, 4, 3 };
 
 	/// <summary>The window on screen; opening one keeps the one it replaces in winVisibleOld and calls its Show.</summary>
 	public WinEnum WinVisible
@@ -154,6 +154,15 @@ public class Res : MonoBehaviour
 			case ModuloEnum.ALIMENTACAO: return new string[] { "chave" };
 			case ModuloEnum.BOTAO_EMERGENCIA: return new string[] { "botao" };
 			case ModuloEnum.SINALEIROS_BOTOES: return new string[] { "botao_verde", "botao_vermelho" };
+			case ModuloEnum.DISJUNTOR_TRIPOLAR:
+			case ModuloEnum.DISJUNTOR_MOTOR:
+			case ModuloEnum.DISJUNTOR_MONOPOLAR: return new string[] { "alavanca" };
+			case ModuloEnum.CONTATOR_TEMPORIZADOR:
+			case ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO:
+			case ModuloEnum.TEMPORIZADOR_ONDELAY:
+			case ModuloEnum.TEMPORIZADOR_OFFDELAY: return new string[] { "ajuste" };
+			case ModuloEnum.FIM_CURSO: return new string[] { "rolete" };
+			case ModuloEnum.SENSOR_INDUTIVO: return new string[] { "alvo" };
 			default: return new string[0];
 		}
 	}

@@ -14,12 +14,12 @@ public class ValidaManager
 	/// <summary>Passes at most, for contacts that keep switching each other.</summary>
 	protected const int c_maxPassos = 10;
 
-	/// <summary>Repeats the pass while a module's contacts changed in it, so the bench settles.</summary>
+	/// <summary>Repeats the pass while a module's contacts or errors changed in it, so the bench settles.</summary>
 	public void Validar()
 	{
 		for (int passo = 0; passo < c_maxPassos; passo++)
 		{
-			List<bool> ligados = ModuloBase.g_VetModulos.ConvertAll(m => m.taLigado);
+			List<string> estados = ModuloBase.g_VetModulos.ConvertAll(Estado);
 			Propagar();
 			// The protections on the shorted circuit trip first; a short they leave trips the
 			// supply's general breaker.
@@ -29,10 +29,15 @@ public class ValidaManager
 				Propagar();
 			foreach (ModuloBase m in ModuloBase.g_VetModulos)
 				m.Validar();
-			if (ligados.SequenceEqual(ModuloBase.g_VetModulos.ConvertAll(m => m.taLigado)))
+			if (estados.SequenceEqual(ModuloBase.g_VetModulos.ConvertAll(Estado)))
 				break;
 		}
 		Win.g_res.levelMain.lampadaTeste.Validar();
+	}
+
+	protected static string Estado(ModuloBase m)
+	{
+		return m.taLigado + string.Join(",", m.Erro);
 	}
 
 	protected void Propagar()
