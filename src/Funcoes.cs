@@ -258,9 +258,9 @@ public static class Funcoes
                 qdr = GameObject.Find("pos_modulos_" + pos);
                 // Panel 5 sits a further 0.225 forward on z than the other panels.
                 if (pos == 5)
-                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, null, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f + 0.225f));
+                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f + 0.225f));
                 else
-                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, null, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f));
+                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f));
                 mod.transform.parent = qdr.transform; 
                 // Power supply and motor modules are always locked after loading.
                 if (mod.Modulo == ModuloEnum.ALIMENTACAO || mod.Modulo == ModuloEnum.MOTOR_MONOFASICO || mod.Modulo == ModuloEnum.MOTOR_TRIFASICO6)

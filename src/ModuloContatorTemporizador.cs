@@ -15,7 +15,7 @@ public class ModuloContatorTemporizador : ModuloContator
     protected override void Inicializa(int id, ModuloEnum modulo, bool preDefinida, List<float> parametrosEspecificos)
     {
         base.Inicializa(id, modulo, preDefinida, parametrosEspecificos);
-        if (parametrosEspecificos != null)
+        if (parametrosEspecificos != null && parametrosEspecificos.Count > 0)
             _tempoSelec = parametrosEspecificos[0];
         _ajuste = transform.Find("ajuste").gameObject;
     }

@@ -19,7 +19,7 @@ public class ModuloTemporizadorOnDelay : ModuloBase
         base.Inicializa(id, modulo, preDefinida, parametrosEspecificos);
         _erro.Add(ErroEnum.DESENERGIZADO);
         vetNomeBornes = new string[] { "A1", "A2", "15", "16", "18" };
-        if (parametrosEspecificos != null)
+        if (parametrosEspecificos != null && parametrosEspecificos.Count > 0)
             _tempoSelec = parametrosEspecificos[0];
         _ajuste = transform.Find("ajuste").gameObject;
     }
