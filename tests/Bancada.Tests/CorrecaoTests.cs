@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CorrecaoTests : Base
+{
+	/// <summary>
+	/// Opens a task, drags the modules on and wires "a.x-b.y" pairs, where a and b index the bench:
+	/// 0 the supply, 1 the task's motor, then the dragged modules in order.
+	/// </summary>
+	ModuloBase[] Montar(int tarefa, ModuloEnum[] modulos, string ligacoes)
+	{
+		AbrirTarefa(tarefa);
+		Rodar("click Componentes");
+		foreach (ModuloEnum m in modulos)
+			Assert.NotNull(Arrastar(m, 2 + modulos.Length % 2));
+		Rodar("click cerrar", "click PinoOff");
+		ModuloBase[] bancada = ModuloBase.g_VetModulos.ToArray();
+		foreach (string par in ligacoes.Split(' '))
+		{
+			int[] n = par.Split('-', '.').Select(int.Parse).ToArray();
+			Ligar(bancada[n[0]], n[1], bancada[n[2]], n[3]);
+		}
+		Rodar("click PinoOn");
+		return bancada;
+	}
+
+	string Terminar()
+	{
+		Rodar("click Opciones", "click Terminar");
+		Assert.True(Desenhou("¿Seguro que quieres terminar?\n Recuerde: Después de terminar, no podrá modificar esta tarea, \n simplemente rehágala"));
+		Rodar("click Si");
+		return ((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.vetCkts[1].relTxt;
+	}
+
+	/// <summary>Task 1: single-phase motor started by a contactor, behind a breaker, a thermal relay and the emergency button.</summary>
+	const string c_ckt1 = "0.0-3.0 3.1-4.10 0.6-4.12 4.11-5.4 4.13-5.6 5.5-1.0 5.9-1.1 5.7-5.8 1.0-1.2 1.2-1.4 1.1-1.3 1.3-1.5 0.8-1.6 " +
+		"0.10-5.2 5.3-6.2 6.3-2.6 2.7-2.8 2.9-4.5 4.5-4.8 2.8-4.4 4.9-0.11 2.8-4.0 4.1-2.2 2.3-0.13";
+	static readonly ModuloEnum[] c_modulos1 = { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_MONOPOLAR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA };
+
+	[Fact]
+	public void Task1sCircuitGrades100AndTheStatusShowsIt()
+	{
+		Montar(1, c_modulos1, c_ckt1);
+		string rel = Terminar();
+		Assert.Equal("level2D", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Ckt ckt = Usuario.LoadArqByEmail("ana@x.com").vetCkts[1];
+		Assert.True(ckt.nota == 100, rel);
+		Assert.Contains("Apto", ckt.relTxt);
+		Assert.NotNull(Jogador.Achar("SinalVd"));
+		SemErros();
+	}
+
+	[Fact]
+	public void AMissingWireLowersTheScoreAndNoClosesTheQuestion()
+	{
+		Montar(1, c_modulos1, c_ckt1.Replace(" 2.3-0.13", string.Empty).Replace("0.0-3.0 ", string.Empty));
+		Rodar("click Opciones", "click Terminar", "click No");
+		Assert.Equal(WinEnum.Nada, Win.g_res.WinVisible);
+		Terminar();
+		Ckt ckt = Usuario.LoadArqByEmail("ana@x.com").vetCkts[1];
+		Assert.True(ckt.nota < 100);
+		Assert.Contains("En desarrollo", ckt.relTxt);
+	}
+
+	[Fact]
+	public void TheReportCountsModeSwitchesShortsAndBurnedModules()
+	{
+		ModuloBase[] b = Montar(1, new[] { ModuloEnum.CONTATOR }, "0.0-2.8 0.2-2.9");
+		Rodar("click ExecOff", "click Si");
+		Clicar3D("obj0/chave");
+		Rodar("click OK", "click PinoOff");
+		Ligar(b[0], 1, b[0], 2);
+		Rodar("click PinoOn", "click ExecOff", "click Si");
+		Clicar3D("obj0/chave");
+		Rodar("click OK");
+		string rel = Terminar();
+		// Each fault's OK back to installation counts as a switch too; grading powers the short once more.
+		Assert.Contains("Quitar el candado:\n4 veces", rel);
+		Assert.Contains("Módulos quemados: *Módulo Contador Tripolar ID", rel);
+		Assert.Contains("Cortocircuitos ocurridos 2 veces", rel);
+		Assert.Equal(0, Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].nota);
+	}
+
+	[Fact]
+	public void TheTeacherViewsAGradedBenchLockedInExecution()
+	{
+		Montar(1, c_modulos1, c_ckt1);
+		Terminar();
+		Rodar("click Opciones", "click Logout", "click Si");
+		Logar(WinLogin.EmailProf, "prof_simul");
+		Rodar("click Ana", "click BtOlhoOn");
+		Assert.Equal("levelMain", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(WinStatusUsuario.g_verCkt);
+		Assert.Equal(ModosEnum.EXECUCAO, LevelMain.g_modo);
+		Assert.All(ModuloBase.g_VetModulos, m => Assert.True(m.preDefinida));
+		Assert.Equal(24, Fio.g_vetFio.Count);
+		Rodar("click Relatório");
+		Assert.True(Desenhou(Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].relTxt));
+		Rodar("click Relatório", "click Opciones");
+		Assert.False(Desenhou("Guardar") || Desenhou("Terminar"));
+		Rodar("click Volver al estado", "click Si");
+		Assert.Equal(WinEnum.StatusUsuario, Win.g_res.WinVisible);
+	}
+}
