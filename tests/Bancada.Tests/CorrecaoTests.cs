@@ -38,6 +38,25 @@ public class CorrecaoTests : Base
 		"0.10-5.2 5.3-6.2 6.3-2.6 2.7-2.8 2.9-4.5 4.5-4.8 2.8-4.4 4.9-0.11 2.8-4.0 4.1-2.2 2.3-0.13";
 	static readonly ModuloEnum[] c_modulos1 = { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_MONOPOLAR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA };
 
+	/// <summary>The control circuit of tasks 1 and 2: emergency button, stop and start buttons, the seal-in and the run lamp.</summary>
+	const string c_comando = "0.10-5.2 5.3-6.2 6.3-2.6 2.7-2.8 2.9-4.5 4.5-4.8 2.8-4.4 4.9-0.11 2.8-4.0 4.1-2.2 2.3-0.13";
+
+	public static readonly object[][] g_circuitos =
+	{
+		new object[] { 2, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA },
+			"0.0-3.0 0.2-3.2 0.4-3.4 3.1-4.10 3.3-4.12 3.5-4.14 4.11-5.4 4.13-5.6 4.15-5.8 5.5-1.0 5.7-1.1 5.9-1.2 1.3-1.4 1.4-1.5 0.8-1.6 " + c_comando },
+	};
+
+	[Theory]
+	[MemberData(nameof(g_circuitos))]
+	public void EachTasksCircuitGrades100(int tarefa, ModuloEnum[] modulos, string ligacoes)
+	{
+		Montar(tarefa, modulos, ligacoes);
+		Rodar("click Opciones", "click Terminar", "click Si");
+		Ckt ckt = Usuario.LoadArqByEmail("ana@x.com").vetCkts[tarefa];
+		Assert.True(ckt.nota == 100, ckt.relTxt);
+	}
+
 	[Fact]
 	public void Task1sCircuitGrades100AndTheStatusShowsIt()
 	{
