@@ -58,9 +58,14 @@ public class ModuloTemporizadorEstrelaTriangulo : ModuloBase
     public override void Validar()
     {
         _energizado = TemTensaoControle(0, 1);
+        // Once switched, the contacts stay so while the coil is energized.
         if (!_energizado)
+        {
             _tempo = 0;
-        taLigado = _energizado && (forcaTrocarContatos || _tempo >= _tempoSelec);
+            taLigado = false;
+        }
+        else if (forcaTrocarContatos || _tempo >= _tempoSelec)
+            taLigado = true;
         if (_energizado)
             _erro.Remove(ErroEnum.DESENERGIZADO);
         else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
