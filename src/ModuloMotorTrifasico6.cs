@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Three-phase motor with six winding ends, 1-4, 2-5 and 3-6 (terminals 0-3, 1-4, 2-5), and GND on
+/// Three-phase motor with six winding ends, 1-4, 2-5 and 3-6 (terminals 0-1, 2-3, 4-5), and GND on
 /// 6. It runs with R, S and T on one set of ends and the other set joined in star, or the windings
 /// joined in delta; a reversed phase order runs it the other way (FasesTrocadas).
 /// </summary>
@@ -14,8 +14,8 @@ public class ModuloMotorTrifasico6 : ModuloBase
     private bool _fasesTrocadas;
 
     /// <summary>For each set of ends fed, the other set and the winding mark each end carries in delta.</summary>
-    private static readonly int[][] vetAlimentados = { new int[] { 0, 1, 2 }, new int[] { 3, 4, 5 } };
-    private static readonly int[][] vetOpostos = { new int[] { 3, 4, 5 }, new int[] { 0, 1, 2 } };
+    private static readonly int[][] vetAlimentados = { new int[] { 0, 2, 4 }, new int[] { 1, 3, 5 } };
+    private static readonly int[][] vetOpostos = { new int[] { 1, 3, 5 }, new int[] { 0, 2, 4 } };
     private static readonly TpTensaoEnum[][] vetTriangulo = {
         new TpTensaoEnum[] { TpTensaoEnum.MOTOR3, TpTensaoEnum.MOTOR1, TpTensaoEnum.MOTOR2 },
         new TpTensaoEnum[] { TpTensaoEnum.MOTOR2, TpTensaoEnum.MOTOR3, TpTensaoEnum.MOTOR1 } };
@@ -54,7 +54,7 @@ public class ModuloMotorTrifasico6 : ModuloBase
         _tocandoSom = false;
         _valCorrenteSuportada = 1.2f;
         _erro.Add(ErroEnum.DESENERGIZADO);
-        vetNomeBornes = new string[7] { "1", "2", "3", "4", "5", "6", "GND" };
+        vetNomeBornes = new string[7] { "1", "4", "2", "5", "3", "6", "GND" };
         AtualizaObj();
     }
 
@@ -76,7 +76,7 @@ public class ModuloMotorTrifasico6 : ModuloBase
     public override void Replicar()
     {
         for (int i = 0; i < 6; i++)
-            _vetTensaoBornesSaida[i].Add(new TensaoManager(TpTensaoEnum.MOTOR1 + i % 3, -1));
+            _vetTensaoBornesSaida[i].Add(new TensaoManager(TpTensaoEnum.MOTOR1 + i / 2, -1));
         AddModulosResistenciasTensaoManager(new int[] { 0, 1, 2, 3, 4, 5 });
 
         for (int i = 0; i < _vetTensaoBornesSaida.Length; i++)

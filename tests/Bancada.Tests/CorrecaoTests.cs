@@ -44,10 +44,10 @@ public class CorrecaoTests : Base
 	public static readonly object[][] g_circuitos =
 	{
 		new object[] { 2, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA },
-			"0.0-3.0 0.2-3.2 0.4-3.4 3.1-4.10 3.3-4.12 3.5-4.14 4.11-5.4 4.13-5.6 4.15-5.8 5.5-1.0 5.7-1.1 5.9-1.2 1.3-1.4 1.4-1.5 0.8-1.6 " + c_comando },
+			"0.0-3.0 0.2-3.2 0.4-3.4 3.1-4.10 3.3-4.12 3.5-4.14 4.11-5.4 4.13-5.6 4.15-5.8 5.5-1.0 5.7-1.2 5.9-1.4 1.1-1.3 1.3-1.5 0.8-1.6 " + c_comando },
 		new object[] { 3, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA },
 			"0.0-4.0 0.2-4.2 0.4-4.4 4.1-5.10 4.3-5.12 4.5-5.14 5.10-6.10 5.12-6.12 5.14-6.14 5.11-7.4 5.13-7.6 5.15-7.8 6.11-7.8 6.13-7.6 6.15-7.4 " +
-			"7.5-1.0 7.7-1.1 7.9-1.2 1.3-1.4 1.4-1.5 0.8-1.6 0.10-7.2 7.3-8.2 8.3-2.6 2.7-2.8 2.9-5.5 2.8-5.4 5.5-6.2 6.3-5.8 5.9-0.11 " +
+			"7.5-1.0 7.7-1.2 7.9-1.4 1.1-1.3 1.3-1.5 0.8-1.6 0.10-7.2 7.3-8.2 8.3-2.6 2.7-2.8 2.9-5.5 2.8-5.4 5.5-6.2 6.3-5.8 5.9-0.11 " +
 			"2.7-3.8 3.9-6.5 3.8-6.4 6.5-5.2 5.3-6.8 6.9-0.13 2.8-5.0 5.1-2.2 2.3-0.15 3.8-6.0 6.1-3.2 3.3-0.17" },
 		new object[] { 4, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR,
 			ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA, ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO, ModuloEnum.RELE_FALTA_FASE }, c_estrelaTriangulo },
@@ -55,8 +55,8 @@ public class CorrecaoTests : Base
 
 	/// <summary>Task 4: star/delta start behind the phase-loss relay; main (4), star (5) and delta (6) contactors, the timer (9).</summary>
 	const string c_estrelaTriangulo = "0.0-3.0 0.2-3.2 0.4-3.4 3.0-10.0 3.2-10.1 3.4-10.2 0.12-10.3 10.5-7.2 3.1-4.10 3.3-4.12 3.5-4.14 " +
-		"4.11-7.4 4.13-7.6 4.15-7.8 7.5-1.0 7.7-1.1 7.9-1.2 0.8-1.6 1.3-5.11 1.4-5.13 1.5-5.15 5.10-5.12 5.12-5.14 " +
-		"4.11-6.10 4.13-6.12 4.15-6.14 6.11-1.5 6.13-1.3 6.15-1.4 " +
+		"4.11-7.4 4.13-7.6 4.15-7.8 7.5-1.0 7.7-1.2 7.9-1.4 0.8-1.6 1.1-5.11 1.3-5.13 1.5-5.15 5.10-5.12 5.12-5.14 " +
+		"4.11-6.10 4.13-6.12 4.15-6.14 6.11-1.5 6.13-1.1 6.15-1.3 " +
 		"7.3-8.2 8.3-2.6 2.7-2.8 2.9-4.5 2.8-4.4 4.5-4.8 4.9-0.11 2.8-4.0 4.1-2.2 2.3-0.17 " +
 		"4.5-9.0 9.1-0.19 4.5-9.2 9.3-6.2 6.3-5.8 5.9-0.13 9.4-5.2 5.3-6.8 6.9-0.15 5.9-6.9";
 

@@ -156,9 +156,9 @@ public class ModulosTests : Base
 		Ligar(inversor, 20, sinal, 6);
 		Ligar(sinal, 7, inversor, 5);
 		for (int i = 0; i < 3; i++)
-			Ligar(inversor, 23 + i, motor, i);
-		Ligar(motor, 3, motor, 4);
-		Ligar(motor, 4, motor, 5);
+			Ligar(inversor, 23 + i, motor, 2 * i);
+		Ligar(motor, 1, motor, 3);
+		Ligar(motor, 3, motor, 5);
 		Ligar();
 		Assert.True(Energizado(inversor));
 		Assert.False(Energizado(motor));
