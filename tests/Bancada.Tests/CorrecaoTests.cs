@@ -51,6 +51,12 @@ public class CorrecaoTests : Base
 			"2.7-3.8 3.9-6.5 3.8-6.4 6.5-5.2 5.3-6.8 6.9-0.13 2.8-5.0 5.1-2.2 2.3-0.15 3.8-6.0 6.1-3.2 3.3-0.17" },
 		new object[] { 4, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR,
 			ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA, ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO, ModuloEnum.RELE_FALTA_FASE }, c_estrelaTriangulo },
+		new object[] { 5, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR,
+			ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA, ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO, ModuloEnum.RELE_FALTA_FASE },
+			"0.0-4.0 0.2-4.2 0.4-4.4 4.0-12.0 4.2-12.1 4.4-12.2 4.1-5.10 4.3-5.12 4.5-5.14 5.10-6.10 5.12-6.12 5.14-6.14 6.11-5.15 6.13-5.13 6.15-5.11 " +
+			"5.11-9.4 5.13-9.6 5.15-9.8 9.5-1.0 9.7-1.2 9.9-1.4 0.8-1.6 1.1-7.10 1.3-7.12 1.5-7.14 7.11-7.13 7.13-7.15 5.11-8.10 5.13-8.12 5.15-8.14 8.11-7.14 8.13-7.10 8.15-7.12 " +
+			"0.12-12.3 12.5-9.2 9.3-10.2 10.3-2.6 2.7-2.8 2.9-5.5 2.8-5.4 5.5-6.2 6.3-5.8 5.9-0.11 2.7-3.8 3.9-6.5 3.8-6.4 6.5-5.2 5.3-6.8 6.9-0.13 " +
+			"2.7-5.0 2.7-6.0 5.1-6.1 5.1-11.0 11.1-0.19 5.1-11.2 11.3-8.2 8.3-7.8 7.9-0.15 11.4-7.2 7.3-8.8 8.9-0.17" },
 	};
 
 	/// <summary>Task 4: star/delta start behind the phase-loss relay; main (4), star (5) and delta (6) contactors, the timer (9).</summary>
