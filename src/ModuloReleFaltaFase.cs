@@ -6,6 +6,8 @@ using System.Collections.Generic;
 /// </summary>
 public class ModuloReleFaltaFase : ModuloBase
 {
+    protected bool _tresFases;
+
     protected override void Inicializa(int id, ModuloEnum modulo, bool preDefinida, List<float> parametrosEspecificos)
     {
         base.Inicializa(id, modulo, preDefinida, parametrosEspecificos);
@@ -20,7 +22,10 @@ public class ModuloReleFaltaFase : ModuloBase
             ReplicarTensao(i);
     }
 
-    /// <summary>The contact follows the phases, so Replicar uses the state of the last Validar.</summary>
+    /// <summary>
+    /// The contact switches when the phases come or go (Replicar uses the state of the last
+    /// Validar); in between it keeps the state it was set to.
+    /// </summary>
     public override void Validar()
     {
         List<TpTensaoEnum> fases = new List<TpTensaoEnum>();
@@ -28,7 +33,8 @@ public class ModuloReleFaltaFase : ModuloBase
             foreach (TensaoManager t in _vetTensaoBornesEntrada[b])
                 if (t.TpTensao <= TpTensaoEnum.T && !fases.Contains(t.TpTensao))
                     fases.Add(t.TpTensao);
-        taLigado = fases.Count == 3;
+        if ((fases.Count == 3) != _tresFases)
+            taLigado = _tresFases = fases.Count == 3;
         ValidaEnergizado();
         base.Validar();
     }
