@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Frequency inverter: supplied on L and N (terminals 1, 0), PE on 2; it gives +24 V on 10 and 20
-/// for its digital inputs. DI1 (4) starts it and DI2 (5) must stay closed to keep it running (three
-/// wires); DI3 (6) reverses it. Running, it feeds the motor three phases on U, V, W (23, 24, 25).
+/// for its digital inputs. DI1 (4) starts it forward and DI3 (6) in reverse; DI2 (5) must stay closed
+/// to keep it running (three wires). Running, it feeds the motor three phases on U, V, W (23, 24, 25).
 /// </summary>
 public class ModuloInversorFrequencia : ModuloBase
 {
@@ -48,9 +48,11 @@ public class ModuloInversorFrequencia : ModuloBase
             _vetTensaoBornesEntrada[0].Exists(t => t.TpTensao <= TpTensaoEnum.N);
         if (!_alimentado || !TemTensao(5, TpTensaoEnum.POSITIVO))
             taLigado = false;
-        else if (TemTensao(4, TpTensaoEnum.POSITIVO))
+        else if (TemTensao(4, TpTensaoEnum.POSITIVO) || TemTensao(6, TpTensaoEnum.POSITIVO))
+        {
             taLigado = true;
-        _reverso = TemTensao(6, TpTensaoEnum.POSITIVO);
+            _reverso = !TemTensao(4, TpTensaoEnum.POSITIVO);
+        }
         if (_alimentado)
             _erro.Remove(ErroEnum.DESENERGIZADO);
         else if (!_erro.Contains(ErroEnum.DESENERGIZADO))

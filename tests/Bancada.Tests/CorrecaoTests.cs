@@ -89,6 +89,9 @@ public class CorrecaoTests : Base
 			"1.11-1.0 1.7-1.2 1.9-1.4 1.12-0.8 " +
 			"10.5-3.0 3.1-8.2 8.3-2.6 2.7-2.8 2.9-4.5 2.8-4.4 4.5-4.8 4.9-0.11 4.5-9.0 9.1-0.19 4.5-9.2 9.3-6.2 6.3-5.8 9.4-5.2 5.3-6.8 5.3-7.8 5.9-0.13 6.9-0.15 7.9-6.9 " +
 			"2.7-4.0 4.1-2.2 2.3-0.17" },
+		new object[] { 11, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_MONOPOLAR, ModuloEnum.INVERSOR_FREQUENCIA },
+			"0.0-4.0 4.1-5.1 0.6-5.0 0.8-5.2 0.9-5.11 5.23-1.0 5.24-1.2 5.25-1.4 1.1-1.3 1.3-1.5 " +
+			"5.10-2.8 2.9-5.4 5.20-2.6 2.7-5.5 2.8-3.8 3.9-5.6 0.10-2.2 2.3-0.11" },
 	};
 
 	/// <summary>Task 4: star/delta start behind the phase-loss relay; main (4), star (5) and delta (6) contactors, the timer (9).</summary>
