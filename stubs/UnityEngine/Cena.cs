@@ -17,7 +17,6 @@ namespace UnityEngine
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool Encerrou { get; internal set; }
-        public static int Quadro { get; private set; }
 
         /// <summary>Messages of the engine (Debug.Log, Application.OpenURL) since the host last read them.</summary>
         public static readonly List<string> Mensagens = new List<string>();
@@ -31,7 +30,6 @@ namespace UnityEngine
             cenaPendente = null;
             cenaAtiva = string.Empty;
             Encerrou = false;
-            Quadro = 0;
             Mensagens.Clear();
             Input.Limpar();
             GUI.Reiniciar();
@@ -46,7 +44,6 @@ namespace UnityEngine
         /// <summary>One frame: Start of new scripts, Update, OnGUI, then Destroy and LoadScene take effect.</summary>
         public static void RodarQuadro()
         {
-            Quadro++;
             GUI.IniciarQuadro();
             foreach (MonoBehaviour mb in Scripts())
                 if (!mb._iniciado) { mb._iniciado = true; mb.Chamar("Start"); }

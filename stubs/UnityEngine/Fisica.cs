@@ -22,7 +22,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider ? collider.transform : null; } }
     }
 
@@ -51,7 +50,6 @@ namespace UnityEngine
                 return false;
             hitInfo.collider = c;
             hitInfo.point = c.transform.position;
-            hitInfo.distance = Vector3.Distance(ray.origin, hitInfo.point);
             return true;
         }
     }

@@ -8,42 +8,23 @@ namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+    public enum EventType { KeyDown = 4, KeyUp = 5, Repaint = 7 }
 
     public class GUIContent
     {
         public string text = string.Empty;
         public Texture image;
-        public string tooltip = string.Empty;
-        public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(Texture image) { this.image = image; }
         public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
     }
 
-    public class GUIStyleState
-    {
-        public Color textColor = Color.black;
-        public Texture2D background;
-    }
-
     public class GUIStyle
     {
         public string name = string.Empty;
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
         public TextAnchor alignment;
         public int fontSize;
         public FontStyle fontStyle;
-        public bool wordWrap;
-
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other)
-        {
-            name = other.name; alignment = other.alignment; fontSize = other.fontSize; fontStyle = other.fontStyle; wordWrap = other.wordWrap;
-            normal = other.normal; hover = other.hover; active = other.active;
-        }
-
-        public static GUIStyle none { get { return new GUIStyle(); } }
 
         float Largura { get { return (fontSize > 0 ? fontSize : 14) * 0.5f; } }
         float Altura { get { return (fontSize > 0 ? fontSize : 14) * 1.3f; } }
@@ -67,7 +48,7 @@ namespace UnityEngine
 
     public class GUISkin : Object
     {
-        public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), textField = new GUIStyle(), toggle = new GUIStyle();
+        public GUIStyle label = new GUIStyle(), box = new GUIStyle();
         public GUIStyle[] customStyles = new GUIStyle[0];
     }
 

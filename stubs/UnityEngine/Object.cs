@@ -130,9 +130,7 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return _ativo; } }
         public bool activeInHierarchy { get { return _ativo && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); } }
-        public void SetActive(bool value) { _ativo = value; }
 
         public Component AddComponent(Type type)
         {
@@ -162,7 +160,6 @@ namespace UnityEngine
             foreach (Transform f in g._transform._filhos) Coleta(f.gameObject, inativos, r);
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         /// <summary>The first active live object with that name, or with the path "a/b/c" ("/a/b" from a root).</summary>
         public static GameObject Find(string name)
@@ -193,7 +190,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return _go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _go.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -226,7 +222,5 @@ namespace UnityEngine
             try { m?.Invoke(this, null); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -32,8 +32,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return _pai == null ? this : _pai.root; } }
-        public int childCount { get { return _filhos.Count; } }
-        public Transform GetChild(int index) { return _filhos[index]; }
 
         public Vector3 position
         {
@@ -47,7 +45,6 @@ namespace UnityEngine
             set { localRotation = _pai == null ? value : Quaternion.Inverse(_pai.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -94,8 +91,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-
-        public void LookAt(Vector3 alvo) { rotation = Quaternion.LookRotation(alvo - position); }
 
         /// <summary>A child by name, or by a path "a/b" below this transform.</summary>
         public Transform Find(string n)
