@@ -1,51 +1,10 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Star/delta timer: coil A1-A2 (terminals 0-1) on 24 V; while energized 15-16 (2-3, star) is closed
-/// until the selected time has run, then 15-18 (2-4, delta). forcaTrocarContatos switches at once. A click
-/// on its dial sets the time, 5 to 30 s.
+/// until the selected time has run, then 15-18 (2-4, delta). forcaTrocarContatos switches at once.
+/// A click on its dial sets the time, 5 to 30 s.
 /// </summary>
-public class ModuloTemporizadorEstrelaTriangulo : ModuloBase
+public class ModuloTemporizadorEstrelaTriangulo : ModuloTemporizadorOnDelay
 {
-    public bool forcaTrocarContatos;
-    public float _tempoSelec = 5;
-    protected float _tempo;
-    protected bool _energizado;
-    private GameObject _ajuste;
-
-    protected override void Inicializa(int id, ModuloEnum modulo, bool preDefinida, List<float> parametrosEspecificos)
-    {
-        base.Inicializa(id, modulo, preDefinida, parametrosEspecificos);
-        _erro.Add(ErroEnum.DESENERGIZADO);
-        vetNomeBornes = new string[] { "A1", "A2", "15", "16", "18" };
-        if (parametrosEspecificos != null && parametrosEspecificos.Count > 0)
-            _tempoSelec = parametrosEspecificos[0];
-        _ajuste = transform.Find("ajuste").gameObject;
-    }
-
-    public override List<float> GetParametrosEspecificos()
-    {
-        return new List<float> { _tempoSelec };
-    }
-
-    public override void MouseOver3D()
-    {
-        if (Input.GetMouseButtonDown(0) && LevelMain.g_mouseHitTransform == _ajuste.transform)
-            _tempoSelec = _tempoSelec >= 30 ? 5 : _tempoSelec + 5;
-    }
-
-    public override void Update()
-    {
-        base.Update();
-        if (_energizado && !taLigado)
-        {
-            _tempo += Time.deltaTime;
-            if (_tempo >= _tempoSelec)
-                Win.g_res.levelMain.validaManager.Validar();
-        }
-    }
-
     public override void Replicar()
     {
         if (_energizado)
@@ -53,23 +12,5 @@ public class ModuloTemporizadorEstrelaTriangulo : ModuloBase
         AddModulosResistenciasTensaoManager(new int[] { 0, 1 });
         for (int i = 0; i < _vetTensaoBornesSaida.Length; i++)
             ReplicarTensao(i);
-    }
-
-    public override void Validar()
-    {
-        _energizado = TemTensaoControle(0, 1);
-        // Once switched, the contacts stay so while the coil is energized.
-        if (!_energizado)
-        {
-            _tempo = 0;
-            taLigado = false;
-        }
-        else if (forcaTrocarContatos || _tempo >= _tempoSelec)
-            taLigado = true;
-        if (_energizado)
-            _erro.Remove(ErroEnum.DESENERGIZADO);
-        else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
-            _erro.Add(ErroEnum.DESENERGIZADO);
-        base.Validar();
     }
 }

@@ -1,73 +1,23 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Off-delay timer: coil A1-A2 (terminals 0-1) on 24 V; 15-18 (2-4) closes as the coil is energized
 /// and opens the selected time after it is not, when 15-16 (2-3) closes again. A click on its dial
 /// sets the time, 5 to 30 s.
 /// </summary>
-public class ModuloTemporizadorOffDelay : ModuloBase
+public class ModuloTemporizadorOffDelay : ModuloTemporizadorOnDelay
 {
-    public float _tempoSelec = 5;
-    protected float _tempo;
-    protected bool _energizado;
-    private GameObject _ajuste;
-
-    protected override void Inicializa(int id, ModuloEnum modulo, bool preDefinida, List<float> parametrosEspecificos)
+    protected override bool Contando
     {
-        base.Inicializa(id, modulo, preDefinida, parametrosEspecificos);
-        _erro.Add(ErroEnum.DESENERGIZADO);
-        vetNomeBornes = new string[] { "A1", "A2", "15", "16", "18" };
-        if (parametrosEspecificos != null && parametrosEspecificos.Count > 0)
-            _tempoSelec = parametrosEspecificos[0];
-        _ajuste = transform.Find("ajuste").gameObject;
+        get { return !_energizado && taLigado; }
     }
 
-    public override List<float> GetParametrosEspecificos()
+    protected override void Temporiza()
     {
-        return new List<float> { _tempoSelec };
-    }
-
-    public override void MouseOver3D()
-    {
-        if (Input.GetMouseButtonDown(0) && LevelMain.g_mouseHitTransform == _ajuste.transform)
-            _tempoSelec = _tempoSelec >= 30 ? 5 : _tempoSelec + 5;
-    }
-
-    public override void Update()
-    {
-        base.Update();
-        if (!_energizado && taLigado)
-        {
-            _tempo += Time.deltaTime;
-            if (_tempo >= _tempoSelec)
-                Win.g_res.levelMain.validaManager.Validar();
-        }
-    }
-
-    public override void Replicar()
-    {
-        InstanciarTensao(2, taLigado ? 4 : 3);
-        AddModulosResistenciasTensaoManager(new int[] { 0, 1 });
-        for (int i = 0; i < _vetTensaoBornesSaida.Length; i++)
-            ReplicarTensao(i);
-    }
-
-    public override void Validar()
-    {
-        _energizado = TemTensaoControle(0, 1);
         if (_energizado)
         {
             _tempo = 0;
             taLigado = true;
-            _erro.Remove(ErroEnum.DESENERGIZADO);
         }
         else
-        {
             taLigado = taLigado && _tempo < _tempoSelec;
-            if (!_erro.Contains(ErroEnum.DESENERGIZADO))
-                _erro.Add(ErroEnum.DESENERGIZADO);
-        }
-        base.Validar();
     }
 }

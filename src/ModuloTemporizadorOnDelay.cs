@@ -38,12 +38,18 @@ public class ModuloTemporizadorOnDelay : ModuloBase
     public override void Update()
     {
         base.Update();
-        if (_energizado && !taLigado)
+        if (Contando)
         {
             _tempo += Time.deltaTime;
             if (_tempo >= _tempoSelec)
                 Win.g_res.levelMain.validaManager.Validar();
         }
+    }
+
+    /// <summary>The time runs while the coil is energized and the contacts have not switched yet.</summary>
+    protected virtual bool Contando
+    {
+        get { return _energizado && !taLigado; }
     }
 
     public override void Replicar()
@@ -57,7 +63,17 @@ public class ModuloTemporizadorOnDelay : ModuloBase
     public override void Validar()
     {
         _energizado = TemTensaoControle(0, 1);
-        // Once switched, the contacts stay so while the coil is energized.
+        Temporiza();
+        if (_energizado)
+            _erro.Remove(ErroEnum.DESENERGIZADO);
+        else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
+            _erro.Add(ErroEnum.DESENERGIZADO);
+        base.Validar();
+    }
+
+    /// <summary>Once switched, the contacts stay so while the coil is energized.</summary>
+    protected virtual void Temporiza()
+    {
         if (!_energizado)
         {
             _tempo = 0;
@@ -65,10 +81,5 @@ public class ModuloTemporizadorOnDelay : ModuloBase
         }
         else if (forcaTrocarContatos || _tempo >= _tempoSelec)
             taLigado = true;
-        if (_energizado)
-            _erro.Remove(ErroEnum.DESENERGIZADO);
-        else if (!_erro.Contains(ErroEnum.DESENERGIZADO))
-            _erro.Add(ErroEnum.DESENERGIZADO);
-        base.Validar();
     }
 }

@@ -3,23 +3,9 @@ using Xunit;
 
 public class ModulosTests : Base
 {
-	ModuloBase fonte;
-
-	ModuloBase[] Montar(params ModuloEnum[] modulos)
-	{
-		AbrirTarefa(2);
-		fonte = Modulo<ModuloAlimentacao>();
-		Rodar("click Componentes");
-		var vet = new ModuloBase[modulos.Length];
-		for (int i = 0; i < modulos.Length; i++)
-			vet[i] = Arrastar(modulos[i], 2 + i % 2);
-		Rodar("click cerrar", "click PinoOff");
-		return vet;
-	}
-
 	void Ligar()
 	{
-		Rodar("click ExecOff", "click Si");
+		Executar();
 		Clicar3D("obj0/chave");
 	}
 

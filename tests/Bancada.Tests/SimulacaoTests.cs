@@ -3,26 +3,6 @@ using Xunit;
 
 public class SimulacaoTests : Base
 {
-	ModuloBase fonte;
-
-	/// <summary>Task 2's bench with the given modules dragged on, the palette closed and the plug tool on.</summary>
-	ModuloBase[] Montar(params ModuloEnum[] modulos)
-	{
-		AbrirTarefa(2);
-		fonte = Modulo<ModuloAlimentacao>();
-		Rodar("click Componentes");
-		var vet = new ModuloBase[modulos.Length];
-		for (int i = 0; i < modulos.Length; i++)
-			vet[i] = Arrastar(modulos[i], 2 + i % 2);
-		Rodar("click cerrar", "click PinoOff");
-		return vet;
-	}
-
-	void Executar()
-	{
-		Rodar("click ExecOff", "click Si");
-	}
-
 	[Fact]
 	public void ExecutionAsksToLiftThePadlockAndEachSwitchIsCounted()
 	{
