@@ -415,7 +415,7 @@ public class BancadaControles
                 else if (_mouseItem == ItensInteracaoEnum.BT_EXECUCAO)
                 {
                     // While the tutorial is running, the run tab works only from
-                    // ConectarPinoLuzSaida3 onward. A click in wiring mode opens the confirmation
+                    // CliqueBorneNegativo onward. A click in wiring mode opens the confirmation
                     // prompt instead of switching at once.
                     if (LevelMain.tutPasso == TutPassos.Nada || LevelMain.tutPasso >= TutPassos.CliqueBorneNegativo)
                     {

@@ -79,8 +79,8 @@ public class Level2D : MonoBehaviour
             {
                 if (GUI.Button(new Rect((float) (Screen.width - 0xcb), 8f, 82f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(Win.g_res.WinVisible == WinEnum.EditarLogin) ? 0x31 : 0x30]), GUI.skin.customStyles[0x17]) || GUI.Button(new Rect((float) (Screen.width - 0xd8), 63f, 110f, 25f), "Editar login", GUI.skin.customStyles[(Win.g_res.WinVisible == WinEnum.EditarLogin) ? 3 : 4]))
                 {
-                    // Clicking again while editing returns to the role's main screen: EditarAula
-                    // for teachers, EditarMao otherwise.
+                    // Clicking again while editing returns to the role's main screen: StatusUsuarios
+                    // for teachers, StatusUsuario otherwise.
                     Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.EditarLogin) ? WinEnum.EditarLogin : ((!this.winLogin.EhProf) ? WinEnum.StatusUsuario : WinEnum.StatusUsuarios);
                 }
                 GUI.Box(new Rect((float) (Screen.width - 0x66), 65f, 1f, 20f), string.Empty, GUI.skin.customStyles[2]);
