@@ -662,6 +662,14 @@ public class ModuloBase:MonoBehaviour
         if (queimado) _erro.Add(ErroEnum.QUEIMADO);
     }
 
+    /// <summary>A click on a timer's dial steps its time by 5 s, from 5 to 30 s and round again.</summary>
+    protected static float AjustaTempo(GameObject ajuste, float tempo)
+    {
+        if (Input.GetMouseButtonDown(0) && LevelMain.g_mouseHitTransform == ajuste.transform)
+            return tempo >= 30 ? 5 : tempo + 5;
+        return tempo;
+    }
+
     /// <summary>True when a voltage of that type reaches the terminal.</summary>
     protected bool TemTensao(int borne, TpTensaoEnum tp)
     {

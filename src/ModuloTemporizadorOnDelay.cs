@@ -31,8 +31,7 @@ public class ModuloTemporizadorOnDelay : ModuloBase
 
     public override void MouseOver3D()
     {
-        if (Input.GetMouseButtonDown(0) && LevelMain.g_mouseHitTransform == _ajuste.transform)
-            _tempoSelec = _tempoSelec >= 30 ? 5 : _tempoSelec + 5;
+        _tempoSelec = AjustaTempo(_ajuste, _tempoSelec);
     }
 
     public override void Update()
