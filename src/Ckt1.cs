@@ -9,8 +9,7 @@ public class Ckt1
 {
 	/// <summary>
 	/// The flags on CorrecaoManager are only ever set to true here, except
-	/// g_sistemaEnergizadoCorreto, which the fault tests can clear. A flag already true before this
-	/// runs stays true.
+	/// g_sistemaEnergizadoCorreto, which the fault tests can clear.
 	/// </summary>
 	public Ckt1()
 	{

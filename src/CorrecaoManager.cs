@@ -25,7 +25,7 @@ public static class CorrecaoManager
         Win.g_res.levelMain.validaManager.Validar();
         // The flags are cleared and the score reset to 100 before the Ckt constructor for the task
         // runs, so that it scores only from the current state.
-        g_qtdPecasCorreta = g_pecasAmais = false;
+        g_qtdPecasCorreta = g_pecasAmais = g_sistemaEnergizadoCorreto = g_todasPecasConectadasCorretas = false;
         g_nota = 100;
         // Every module is switched off apart from thermal relays, which stay on, so grading starts
         // from the same state each time.
@@ -63,7 +63,8 @@ public static class CorrecaoManager
 
     /// <summary>
     /// Resets the on state of every module in the global list. Thermal relays are forced on and all
-    /// others off.
+    /// others off, and a validation with the supply off clears what modules keep between
+    /// validations (the phase-loss relay's phases, the timers' counted time).
     /// </summary>
     public static void Inicializa()
     {
@@ -75,6 +76,7 @@ public static class CorrecaoManager
             else
                 obj.taLigado = true;
         }
+        Win.g_res.levelMain.validaManager.Validar();
     }
 
     public static void EscreveRelatorio(bool motorEnergizado)

@@ -683,12 +683,12 @@ public class ModuloBase:MonoBehaviour
             TemTensao(borne1, TpTensaoEnum.NEGATIVO) && TemTensao(borne2, TpTensaoEnum.POSITIVO);
     }
 
-    /// <summary>DESENERGIZADO unless some voltage reaches one of the module's terminals.</summary>
+    /// <summary>DESENERGIZADO unless one of the supply's potentials reaches one of the module's terminals.</summary>
     protected void ValidaEnergizado()
     {
         bool energizado = false;
         for (int i = 0; i < _vetTensaoBornesEntrada.Length; i++)
-            energizado |= _vetTensaoBornesEntrada[i].Count > 0;
+            energizado |= _vetTensaoBornesEntrada[i].Exists(t => t.TpTensao <= TpTensaoEnum.POSITIVO);
         if (energizado)
             _erro.Remove(ErroEnum.DESENERGIZADO);
         else if (!_erro.Contains(ErroEnum.DESENERGIZADO))

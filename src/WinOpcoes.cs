@@ -249,9 +249,9 @@ public class WinOpcoes : Win
             else if (_opcao == OpcoesEnum.Sair)
             {
                 // Save is offered only for an open circuit outside the tutorial that is new or not
-                // yet finished (grade -1). A graded task loaded for viewing is not re-saved.
-                // Recomputed every frame.
-                salvarAntes = WinCkt.g_idCkt >= 0 && LevelMain.tutPasso == TutPassos.Nada &&
+                // yet finished (grade -1). A graded task loaded for viewing (g_verCkt) is not
+                // re-saved. Recomputed every frame.
+                salvarAntes = WinCkt.g_idCkt >= 0 && LevelMain.tutPasso == TutPassos.Nada && !WinStatusUsuario.g_verCkt &&
                     (!WinStatusUsuario.g_carregarSalvo ||
                     ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt] == null ||
                     ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt].nota == -1);
@@ -328,7 +328,7 @@ public class WinOpcoes : Win
             else if (_opcao == OpcoesEnum.Voltar)
             {
                 // Same save rule as the Sair dialog, applied to returning to the status screen.
-                salvarAntes = WinCkt.g_idCkt >= 0 && LevelMain.tutPasso == TutPassos.Nada &&
+                salvarAntes = WinCkt.g_idCkt >= 0 && LevelMain.tutPasso == TutPassos.Nada && !WinStatusUsuario.g_verCkt &&
                               (!WinStatusUsuario.g_carregarSalvo ||
                                ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt] == null ||
                                ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user.vetCkts[WinCkt.g_idCkt].nota == -1

@@ -11,9 +11,15 @@ public class CorrecaoTests : Base
 	ModuloBase[] Montar(int tarefa, ModuloEnum[] modulos, string ligacoes)
 	{
 		AbrirTarefa(tarefa);
+		return Montar(modulos, ligacoes);
+	}
+
+	/// <summary>The same on the task already open.</summary>
+	ModuloBase[] Montar(ModuloEnum[] modulos, string ligacoes)
+	{
 		Rodar("click Componentes");
-		foreach (ModuloEnum m in modulos)
-			Assert.NotNull(Arrastar(m, 2 + modulos.Length % 2));
+		for (int i = 0; i < modulos.Length; i++)
+			Assert.NotNull(Arrastar(modulos[i], 2 + i % 2));
 		Rodar("click cerrar", "click PinoOff");
 		ModuloBase[] bancada = ModuloBase.g_VetModulos.ToArray();
 		foreach (string par in ligacoes.Split(' '))
@@ -125,6 +131,39 @@ public class CorrecaoTests : Base
 	}
 
 	[Fact]
+	public void ASecondGradingScoresOnlyItsOwnBench()
+	{
+		Montar(1, c_modulos1, c_ckt1);
+		Terminar();
+		Assert.Equal(100, Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].nota);
+		Rodar("click rehacer");
+		Montar(c_modulos1, c_ckt1.Replace(" 0.8-1.6", string.Empty));
+		Terminar();
+		Assert.True(Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].nota < 100);
+	}
+
+	[Fact]
+	public void ACircuitGradesTheSameFromExecutionWithThePowerOn()
+	{
+		object[] ckt8 = g_circuitos[6];
+		Montar((int)ckt8[0], (ModuloEnum[])ckt8[1], (string)ckt8[2]);
+		Executar();
+		Clicar3D("obj0/chave");
+		Rodar("click Opciones", "click Terminar", "click Si");
+		Ckt ckt = Usuario.LoadArqByEmail("ana@x.com").vetCkts[8];
+		Assert.True(ckt.nota == 100, ckt.relTxt);
+	}
+
+	[Fact]
+	public void AThermalRelayWiredToTheMotorAloneStaysDeenergized()
+	{
+		ModuloBase[] b = Montar(1, new[] { ModuloEnum.RELE_TERMICO }, "2.5-1.0");
+		Executar();
+		Clicar3D("obj0/chave");
+		Assert.Contains(ErroEnum.DESENERGIZADO, b[2].Erro);
+	}
+
+	[Fact]
 	public void AMissingWireLowersTheScoreAndNoClosesTheQuestion()
 	{
 		Montar(1, c_modulos1, c_ckt1.Replace(" 2.3-0.13", string.Empty).Replace("0.0-3.0 ", string.Empty));
@@ -172,7 +211,12 @@ public class CorrecaoTests : Base
 		Assert.True(Desenhou(Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].relTxt));
 		Rodar("click Relatório", "click Opciones");
 		Assert.False(Desenhou("Guardar") || Desenhou("Terminar"));
-		Rodar("click Volver al estado", "click Si");
+		Rodar("click Volver al estado");
+		Assert.True(Desenhou("Desea realmente volver?"));
+		Rodar("click Si");
 		Assert.Equal(WinEnum.StatusUsuario, Win.g_res.WinVisible);
+		Ckt ckt = ((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.vetCkts[1];
+		Assert.Equal(100, ckt.nota);
+		Assert.Contains("Apto", ckt.relTxt);
 	}
 }
