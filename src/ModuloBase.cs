@@ -695,6 +695,12 @@ public class ModuloBase:MonoBehaviour
             _erro.Add(ErroEnum.DESENERGIZADO);
     }
 
+    /// <summary>What decides the module's outputs besides its contacts and errors; the settling compares it too.</summary>
+    public virtual string EstadoSaidas
+    {
+        get { return string.Empty; }
+    }
+
     public virtual void Validar()
     {
         if (Erro.Contains(ErroEnum.QUEIMADO))

@@ -45,7 +45,10 @@ public class ModuloDisjuntorMotor : ModuloBase
             Dispara();
     }
 
-    /// <summary>Two of R, S and T, not three, on the three poles' line side.</summary>
+    /// <summary>
+    /// Two of R, S and T, not three, on the given poles, with a motor's windings on the load side
+    /// (terminals 5, 7, 9).
+    /// </summary>
     public static bool FaltaFase(ModuloBase modulo, params int[] bornes)
     {
         List<TpTensaoEnum> fases = new List<TpTensaoEnum>();
@@ -53,7 +56,7 @@ public class ModuloDisjuntorMotor : ModuloBase
             foreach (TensaoManager t in modulo.VetTensaoBornesEntrada[b].Concat(modulo.VetTensaoBornesSaida[b]))
                 if (t.TpTensao <= TpTensaoEnum.T && !fases.Contains(t.TpTensao))
                     fases.Add(t.TpTensao);
-        return fases.Count == 2;
+        return fases.Count == 2 && new[] { 5, 7, 9 }.Any(b => modulo.VetTensaoBornesEntrada[b].Exists(t => t.TpTensao >= TpTensaoEnum.MOTOR1 && t.TpTensao <= TpTensaoEnum.MOTOR6));
     }
 
     public override void Validar()

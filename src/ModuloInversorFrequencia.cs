@@ -42,10 +42,16 @@ public class ModuloInversorFrequencia : ModuloBase
             _vetTensaoBornesSaida[borne].Add(new TensaoManager(tp, tensao));
     }
 
+    public override string EstadoSaidas
+    {
+        get { return _alimentado + "," + _reverso; }
+    }
+
+    /// <summary>Supplied with a phase on L and another potential, a phase or N, on N.</summary>
     public override void Validar()
     {
-        _alimentado = _vetTensaoBornesEntrada[1].Exists(t => t.TpTensao <= TpTensaoEnum.T) &&
-            _vetTensaoBornesEntrada[0].Exists(t => t.TpTensao <= TpTensaoEnum.N);
+        _alimentado = _vetTensaoBornesEntrada[1].Exists(l => l.TpTensao <= TpTensaoEnum.T &&
+            _vetTensaoBornesEntrada[0].Exists(n => n.TpTensao <= TpTensaoEnum.N && n.TpTensao != l.TpTensao));
         if (!_alimentado || !TemTensao(5, TpTensaoEnum.POSITIVO))
             taLigado = false;
         else if (TemTensao(4, TpTensaoEnum.POSITIVO) || TemTensao(6, TpTensaoEnum.POSITIVO))

@@ -14,7 +14,7 @@ public class ValidaManager
 	/// <summary>Passes at most, for contacts that keep switching each other.</summary>
 	protected const int c_maxPassos = 10;
 
-	/// <summary>Repeats the pass while a module's contacts or errors changed in it, so the bench settles.</summary>
+	/// <summary>Repeats the pass while a module's contacts, errors or output state changed in it, so the bench settles.</summary>
 	public void Validar()
 	{
 		for (int passo = 0; passo < c_maxPassos; passo++)
@@ -37,7 +37,7 @@ public class ValidaManager
 
 	protected static string Estado(ModuloBase m)
 	{
-		return m.taLigado + string.Join(",", m.Erro);
+		return m.taLigado + string.Join(",", m.Erro) + m.EstadoSaidas;
 	}
 
 	protected void Propagar()
@@ -69,15 +69,28 @@ public class ValidaManager
 		return false;
 	}
 
-	/// <summary>Lets the supply, or every other module, protect itself; true when one switched off.</summary>
-	protected static bool Proteger(bool alimentacao)
+	/// <summary>
+	/// Lets the supply, or every other module, protect itself; true when one switched off. A short
+	/// that a protection's trip leaves where it was did not flow through it: it is switched back on.
+	/// </summary>
+	protected bool Proteger(bool alimentacao)
 	{
 		bool caiu = false;
 		foreach (ModuloBase m in ModuloBase.g_VetModulos)
 			if ((m.Modulo == ModuloEnum.ALIMENTACAO) == alimentacao)
 			{
-				bool ligado = m.taLigado;
+				bool ligado = m.taLigado, caiuProtecao = ModuloBase.g_caiuModuloProtecao;
 				m.VerificaProtege();
+				if (ligado && !m.taLigado && m.taEmCurto)
+				{
+					Propagar();
+					if (m.taEmCurto)
+					{
+						m.taLigado = true;
+						ModuloBase.g_caiuModuloProtecao = caiuProtecao;
+						Propagar();
+					}
+				}
 				caiu |= ligado != m.taLigado;
 			}
 		return caiu;

@@ -60,11 +60,38 @@ public class ModulosTests : Base
 	}
 
 	[Fact]
+	public void AShortAheadOfABreakerTripsTheGeneralBreakerAlone()
+	{
+		ModuloBase tripolar = Montar(ModuloEnum.DISJUNTOR_TRIPOLAR)[0];
+		Ligar(fonte, 0, tripolar, 0);
+		Ligar(fonte, 2, tripolar, 0);
+		Executar();
+		Clicar3D(tripolar.name + "/alavanca");
+		Clicar3D("obj0/chave");
+		Assert.True(ModuloAlimentacao.g_caiuDisjuntorGeral);
+		Assert.True(tripolar.taLigado);
+		Rodar("click OK");
+		Assert.Equal(0, CorrecaoManager.g_qtdProtecaoCaiu);
+	}
+
+	[Fact]
+	public void AMotorBreakerOnTwoPhasesWithNoMotorStaysOn()
+	{
+		ModuloBase disjuntor = Montar(ModuloEnum.DISJUNTOR_MOTOR)[0];
+		Ligar(fonte, 0, disjuntor, 4);
+		Ligar(fonte, 2, disjuntor, 6);
+		Ligar();
+		Clicar3D(disjuntor.name + "/alavanca");
+		Assert.True(disjuntor.taLigado);
+	}
+
+	[Fact]
 	public void ThermalRelayTripsOnTwoPhasesAndOkSwitchesItBackOn()
 	{
 		ModuloBase rele = Montar(ModuloEnum.RELE_TERMICO)[0];
 		Ligar(fonte, 10, rele, 2);
 		Ligar(fonte, 0, rele, 4);
+		Ligar(rele, 5, Modulo<ModuloMotorTrifasico6>(), 0);
 		Ligar();
 		Assert.True(rele.taLigado);
 		Assert.Contains(rele.VetTensaoBornesSaida[3], t => t.TpTensao == TpTensaoEnum.POSITIVO);
@@ -132,9 +159,12 @@ public class ModulosTests : Base
 	[Fact]
 	public void TheInverterRunsTheMotorFromItsControlInputs()
 	{
-		ModuloBase inversor = Montar(ModuloEnum.INVERSOR_FREQUENCIA, ModuloEnum.SINALEIROS_BOTOES)[0];
-		ModuloSinaleirosBotoes sinal = Modulo<ModuloSinaleirosBotoes>();
+		ModuloBase[] m = Montar(ModuloEnum.INVERSOR_FREQUENCIA, ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.SINALEIROS_BOTOES);
+		ModuloBase inversor = m[0];
+		ModuloSinaleirosBotoes sinal = (ModuloSinaleirosBotoes)m[1], reverso = (ModuloSinaleirosBotoes)m[2];
 		ModuloMotorTrifasico6 motor = Modulo<ModuloMotorTrifasico6>();
+		Ligar(inversor, 10, reverso, 8);
+		Ligar(reverso, 9, inversor, 6);
 		Ligar(fonte, 0, inversor, 1);
 		Ligar(fonte, 6, inversor, 0);
 		Ligar(inversor, 10, sinal, 8);
@@ -152,6 +182,21 @@ public class ModulosTests : Base
 		Assert.True(Energizado(motor));
 		Clicar3D(sinal.name + "/botao_vermelho");
 		Assert.False(Energizado(motor));
+		Clicar3D(reverso.name + "/botao_verde");
+		Assert.True(motor.FasesTrocadas);
+		Rodar("point " + sinal.name + "/botao_verde", "press");
+		Assert.False(motor.FasesTrocadas);
+	}
+
+	[Fact]
+	public void TheInverterStaysOffWithOnePhaseOnLAndN()
+	{
+		ModuloBase inversor = Montar(ModuloEnum.INVERSOR_FREQUENCIA)[0];
+		Ligar(fonte, 0, inversor, 1);
+		Ligar(fonte, 1, inversor, 0);
+		Ligar();
+		Assert.False(Energizado(inversor));
+		Assert.Empty(inversor.VetTensaoBornesSaida[10]);
 	}
 
 	[Fact]
