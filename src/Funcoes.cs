@@ -262,8 +262,10 @@ public static class Funcoes
                 else
                     mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f));
                 mod.transform.parent = qdr.transform; 
-                // Power supply and motor modules are always locked after loading.
-                if (mod.Modulo == ModuloEnum.ALIMENTACAO || mod.Modulo == ModuloEnum.MOTOR_MONOFASICO || mod.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
+                // The kinds LevelMain.StartInstances places as predefined, the power supply, the
+                // motors and the autotransformer, are always locked after loading.
+                if (mod.Modulo == ModuloEnum.ALIMENTACAO || mod.Modulo == ModuloEnum.MOTOR_MONOFASICO || mod.Modulo == ModuloEnum.MOTOR_TRIFASICO6 ||
+                    mod.Modulo == ModuloEnum.MOTOR_TRIFASICO12 || mod.Modulo == ModuloEnum.MOTOR_DAHLANDER || mod.Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                 {
                     mod.preDefinida = true;
                 }

@@ -415,6 +415,8 @@ public class LevelMain : MonoBehaviour
                 // a drag from a click.
                 Win.g_xTelaAnt = Input.mousePosition.x;
                 Win.g_yTelaAnt = Win.g_mouseY;
+                // Only a press on a module with leads warns of its drag.
+                _vetFiosNull = true;
                 if (g_mouseHitTransform)
                 {
                     // Any earlier wire highlight is cleared before the new hit is examined, so at

@@ -50,12 +50,21 @@ public class Usuario : IComparable<Usuario>
 		return vetCkts[j] == null ? -2 : vetCkts[j].nota;
 	}
 
+	/// <summary>The user kept in that file, or null for a file that can't be read as a user.</summary>
 	public static Usuario LoadArq(string path)
 	{
 		// LitJson writes and reads public static fields too: the lists' sort stays as it is.
 		int col = sortCol;
 		bool asc = sortAsc;
-		Usuario user = JsonMapper.ToObject<Usuario>(Zipper.UnzipString(File.ReadAllText(path)));
+		Usuario user;
+		try
+		{
+			user = JsonMapper.ToObject<Usuario>(Zipper.UnzipString(File.ReadAllText(path)));
+		}
+		catch (Exception)
+		{
+			user = null;
+		}
 		sortCol = col;
 		sortAsc = asc;
 		return user;

@@ -146,7 +146,7 @@ public class WinEditarLogin: Win
 			}
 			if (GUI.Button(new Rect(r.x + r.width - 98, r.y + 10, 73, 25), "fechar", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
 			{
-				g_res.WinVisible = (g_res.winVisibleOld == WinEnum.StatusUsuario) ? WinEnum.StatusUsuario : WinEnum.Nada;
+				g_res.WinVisible = (g_res.winVisibleOld == WinEnum.StatusUsuario || g_res.winVisibleOld == WinEnum.StatusUsuarios) ? g_res.winVisibleOld : WinEnum.Nada;
 			}
 
 			GUI.Box(new Rect(r.x + 30, r.y + 42, r.width - 55, 2), "", GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);

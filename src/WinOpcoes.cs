@@ -52,9 +52,9 @@ public class WinOpcoes : Win
         _opcao = OpcoesEnum.Nada;
         tit = "OPCIONES";
         _sair = false;
-        // Snapshot of the message flags so Cancelar in the Msg dialog can restore them. If user is
-        // null the flags keep whatever an earlier Show stored.
-        user = ((WinStatusUsuario)g_res.vetWin[(int)WinEnum.StatusUsuario]).user;
+        // Snapshot of the logged-in user's message flags so Cancelar in the Msg dialog can restore
+        // them. If user is null the flags keep whatever an earlier Show stored.
+        user = winLogin.user;
         if (user != null)
         {
             msgDicaOld = user.msgDica;
@@ -100,7 +100,7 @@ public class WinOpcoes : Win
         Rect r = Rc;
         int y = 0;
         bool salvarAntes = false;
-        Usuario user = ((WinStatusUsuario)g_res.vetWin[(int)WinEnum.StatusUsuario]).user;
+        Usuario user = ((WinLogin)g_res.vetWin[(int)WinEnum.Login]).user;
 
         // Main menu: y advances 33 per drawn button, so hidden buttons leave no gaps, and the
         // layout must match the height set in Show.
@@ -319,9 +319,8 @@ public class WinOpcoes : Win
                 }
                 if (GUI.Button(new Rect(r.x + 177, r.y + 150, 100, 25), "Cancelar"))
                 {
-                    WinStatusUsuario winStatus = (WinStatusUsuario)g_res.vetWin[(int)WinEnum.StatusUsuario];
-                    winStatus.user.msgDica = msgDicaOld;
-                    winStatus.user.msgAviso = msgAvisoOld;
+                    user.msgDica = msgDicaOld;
+                    user.msgAviso = msgAvisoOld;
                     g_res.WinVisible = WinCkt.g_idCkt >= 0 ? WinEnum.Nada : winLogin.EhProf ? WinEnum.StatusUsuarios : WinEnum.StatusUsuario;
                 }
             }

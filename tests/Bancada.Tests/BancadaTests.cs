@@ -66,6 +66,15 @@ public class BancadaTests : Base
 	}
 
 	[Fact]
+	public void TheFirstPaletteDragGivesNoWarning()
+	{
+		AbrirTarefa(3);
+		Rodar("click Componentes");
+		Arrastar(ModuloEnum.SINALEIROS_BOTOES, 2);
+		Assert.False(Desenhou("Los módulos que tienen cables conectados no se pueden cambiar"));
+	}
+
+	[Fact]
 	public void ModulesAreSelectedMovedAndDeletedUnlessWiredOrPredefined()
 	{
 		AbrirTarefa(3);
@@ -221,6 +230,17 @@ public class BancadaTests : Base
 		Assert.Equal(new[] { 10, 8 }, fio.VetIdBornes);
 		Assert.Contains(fio, volta.vetFios[8]);
 		SemErros();
+	}
+
+	[Fact]
+	public void AContinuedTaskKeepsItsMotorLocked()
+	{
+		AbrirTarefa(8);
+		Rodar("click Opciones", "click Guardar", "click OK", "click Opciones", "click Volver al estado", "click No", "click continuar");
+		ModuloBase motor = Modulo<ModuloMotorDahlander>();
+		Clicar3D(motor.name);
+		Rodar("key Delete");
+		Assert.Contains(motor, ModuloBase.g_VetModulos);
 	}
 
 	[Fact]

@@ -267,6 +267,51 @@ public class UsuariosTests : Base
 	}
 
 	[Fact]
+	public void TheTeachersMessagesAreHisOwn()
+	{
+		Licenciar();
+		Salvar("a@x.com", "Ana");
+		Logar(WinLogin.EmailProf, "prof_simul");
+		Rodar("click Ana", "click regressar", "click Opciones", "click Mensajes", "click Habilitar consejo.", "click Guardar");
+		Assert.False(Usuario.LoadArqByEmail(WinLogin.EmailProf).msgDica);
+		Assert.True(((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.msgDica);
+		SemErros();
+	}
+
+	[Fact]
+	public void TheTeachersEditLoginClosesBackToTheList()
+	{
+		Licenciar();
+		Logar(WinLogin.EmailProf, "prof_simul");
+		Rodar("click Editar login", "click fechar");
+		Assert.Equal(WinEnum.StatusUsuarios, Win.g_res.WinVisible);
+	}
+
+	[Fact]
+	public void AFileThatIsNotAUsersIsLeftOutOfTheListAndOfImport()
+	{
+		string pastaExp = "/:/bancada-" + System.Guid.NewGuid().ToString("N");
+		Directory.CreateDirectory(pastaExp);
+		try
+		{
+			Salvar("a@x.com", "Ana");
+			Salvar("b@x.com", "Bruno");
+			File.WriteAllText(Usuario.pastaDados + "lixo.dat", "lixo");
+			File.WriteAllText(pastaExp + "/lixo.dat", "lixo");
+			Rodar("click importar datos", "click /:\\", "click  " + Path.GetFileName(pastaExp), "click  lixo", "click importar");
+			Assert.True(Desenhou("0 arquivos importados"));
+			Rodar("click voltar");
+			Logar(WinLogin.EmailProf, "prof_simul");
+			Assert.True(Desenhou("Ana") && Desenhou("Bruno"));
+			SemErros();
+		}
+		finally
+		{
+			Directory.Delete(pastaExp, true);
+		}
+	}
+
+	[Fact]
 	public void DatFileRoundTripsThroughZipperAndLitJsonWithoutTouchingTheSort()
 	{
 		Usuario.sortCol = 3;
