@@ -17,7 +17,7 @@ public static class Funcoes
 
 	public static bool IsEmail(string mail)
 	{
-        // The TLD must be at least 2 letters long, so the teacher's own address passes.
+        // The TLD must be at least 2 letters long.
         Regex rgx = new Regex(@"^[a-zA-Z0-9-_\.]+\@[a-zA-Z0-9-_\.]+\.[a-zA-Z]{2,}$");
         return rgx.IsMatch(mail);
 	}

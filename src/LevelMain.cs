@@ -878,7 +878,7 @@ public class LevelMain : MonoBehaviour
             if (LevelMain.tutPasso <= TutPassos.CliqueCircuito)
             {
                 // This guard also protects the other top-bar buttons: a click is ignored while the
-                // options window shows anything other than Continuar.
+                // options window shows anything other than its main menu.
                 if (Win.g_res.WinVisible != WinEnum.Opcoes || 
                     ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
                 {

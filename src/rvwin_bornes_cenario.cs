@@ -423,7 +423,7 @@ public class LampadaTeste {
 	/// <summary>
 	/// Lights the lamp only when both probes are placed and their terminals carry different
 	/// potentials. Each side gathers every voltage type found on the terminal's input and output
-	/// lists. Any pair of different types among DC, S, T, N and Z lights it, and so does NEGATIVO
+	/// lists. Any pair of different types among R, S, T, N and Z lights it, and so does NEGATIVO
 	/// on one side against a type above Z on the other. For example, probe 0 on S and probe 1 on T
 	/// lights the lamp, while S on both sides leaves it off.
 	/// </summary>
@@ -436,7 +436,7 @@ public class LampadaTeste {
 			bool vNeg = false, vNeg2 = false;
 			bool des = false, des2 = false;
 			for (i = 0; i < _vetModulo[0].VetTensaoBornesEntrada[_vetId[0]].Count; i++) {
-				// This relies on DC, S, T, N and Z being ordered at or below Z in TpTensaoEnum.
+				// This relies on R, S, T, N and Z being ordered at or below Z in TpTensaoEnum.
 				// Any type above Z other than NEGATIVO counts as "des", which can only light the
 				// lamp against a negative terminal.
 				if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao <= TpTensaoEnum.Z) {

@@ -141,12 +141,17 @@ public class Jogador
 			}
 			case "point":
 			{
-				GameObject g = GameObject.Find(arg);
-				if (!g) return "no object: " + arg + "\n";
+				// "point PATH X": the point at x = X along the object.
+				string[] partes = arg.Split(' ');
+				GameObject g = GameObject.Find(partes[0]);
+				if (!g) return "no object: " + partes[0] + "\n";
 				Physics.sobOPonteiro = g.GetComponent<Collider>();
-				// The pointer goes where the object shows on screen, kept on the bench between the
+				Physics.pontoX = partes.Length > 1 ? float.Parse(partes[1], System.Globalization.CultureInfo.InvariantCulture) : (float?)null;
+				Vector3 alvo = g.transform.position;
+				if (Physics.pontoX.HasValue) alvo.x = Physics.pontoX.Value;
+				// The pointer goes where the point shows on screen, kept on the bench between the
 				// top bar and the bench controls.
-				Vector3 p = UnityEngine.Camera.main.WorldToScreenPoint(g.transform.position);
+				Vector3 p = UnityEngine.Camera.main.WorldToScreenPoint(alvo);
 				Vector2 gui = new Vector2(p.x, Screen.height - p.y);
 				bool naBancada = p.z > 0 && gui.x >= 0 && gui.x < Screen.width && gui.y > 100 && gui.y < Screen.height - 160;
 				Tela(naBancada ? gui : new Vector2(Screen.width / 2, Screen.height / 2));
@@ -171,6 +176,27 @@ public class Jogador
 				Input.SoltarMouse(0);
 				Quadros(2);
 				return string.Empty;
+			case "rclick":
+				Input.PressionarMouse(1);
+				Quadros(1);
+				Input.SoltarMouse(1);
+				Quadros(2);
+				return string.Empty;
+			case "wheel":
+			{
+				// "wheel N TEXT": over that control first. The wheel's axis holds for one frame.
+				int e = arg.IndexOf(' ');
+				if (e > 0)
+				{
+					Controle c = Achar(arg.Substring(e + 1));
+					if (c == null) return "no control: " + arg.Substring(e + 1) + "\n";
+					Tela(c.Rect.center);
+					Quadros(1);
+				}
+				Input.DefinirEixo("Mouse ScrollWheel", float.Parse(e > 0 ? arg.Substring(0, e) : arg, System.Globalization.CultureInfo.InvariantCulture));
+				Quadros(3);
+				return string.Empty;
+			}
 			case "frames":
 				Quadros(int.Parse(arg));
 				return string.Empty;

@@ -1,7 +1,7 @@
 // The start: plays the Unity player's part for the workbench.
 //   dotnet run --project example/Player -- [--data DIR] [SCRIPT]
 // Commands, one a line from SCRIPT or standard input: show, click TEXT, type NAME TEXT, key KEY,
-// point PATH, press [TEXT], release, frames N, quit.
+// point PATH [X], press [TEXT], release, rclick, wheel N [TEXT], frames N, quit.
 using System;
 using System.IO;
 

@@ -41,6 +41,8 @@ namespace UnityEngine
     {
         /// <summary>Set by the host: the collider under the pointer, if any.</summary>
         public static Collider sobOPonteiro;
+        /// <summary>Set by the host: the hit point's x along that collider's object, else its position's.</summary>
+        public static float? pontoX;
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -50,6 +52,7 @@ namespace UnityEngine
                 return false;
             hitInfo.collider = c;
             hitInfo.point = c.transform.position;
+            if (pontoX.HasValue) hitInfo.point.x = pontoX.Value;
             return true;
         }
     }

@@ -88,8 +88,9 @@ public class BancadaTests : Base
 		Clicar3D(sinal.name);
 		Assert.Equal(sinal, ModuloBase.g_modulo);
 		Assert.True(Desenhou("Para eliminar componentes o conexiones, seleccione el elemento y presione 'Eliminar'"));
-		Rodar("point " + sinal.name, "press", "point pos_modulos_3", "release");
+		Rodar("point " + sinal.name, "press", "point pos_modulos_3 1.5", "release");
 		Assert.Equal("pos_modulos_3", sinal.transform.parent.name);
+		Assert.Equal(1.5f, sinal.transform.position.x, 3);
 
 		Rodar("key Escape");
 		Assert.Null(ModuloBase.g_modulo);
@@ -123,19 +124,16 @@ public class BancadaTests : Base
 		Assert.Equal(2, Fio.g_vetFio[1].VetTorreFios.Count);
 
 		// A lead plugged on top of another goes to the module terminal under it.
-		Clicar3D(Fio.g_vetFio[1].name + "/pin" + Fio.g_vetFio[1].Id + "/base_1");
+		Clicar3D(Fio.g_vetFio[1].name + "/pin" + Fio.g_vetFio[1].Id + "/base_0");
 		Clicar3D(sinal.name + "/bases/base_3");
-		Assert.Equal(2, Fio.g_vetFio[2].VetIdBornes[0]);
-		Assert.Equal(3, sinal.vetFios[2].Count + sinal.vetFios[3].Count);
+		Assert.Equal(8, Fio.g_vetFio[2].VetIdBornes[0]);
+		Assert.Equal(3, sinal.vetFios[8].Count);
 
 		Clicar3D(sinal.name);
 		Assert.Null(ModuloBase.g_modulo);
 
 		// A right click on a lead of a tower shows the whole tower.
-		Rodar("click PinoOn", "point " + fio.name + "/pin" + fio.Id);
-		Input.PressionarMouse(1);
-		Rodar("frames 1");
-		Input.SoltarMouse(1);
+		Rodar("click PinoOn", "point " + fio.name + "/pin" + fio.Id, "rclick");
 		Assert.True(Fio.g_vetFio[1].mostraBorneLabel && fio.mostraBorneLabel);
 		Rodar("key Escape", "click PinoOff");
 
@@ -199,6 +197,8 @@ public class BancadaTests : Base
 		Assert.True(cam.position.y > inicio.y);
 		Rodar("press SetaDirOff", "frames 10", "release");
 		Assert.NotEqual(inicio.x, cam.position.x);
+		Rodar("key Alpha1", "wheel 1");
+		Assert.True(cam.position.z < inicio.z);
 		Rodar("key Alpha1");
 		Assert.Equal(inicio, cam.position);
 		Input.Pressionar(KeyCode.W);

@@ -7,10 +7,10 @@ public class TutorialTests : Base
 {
 	static readonly string[] g_roteiro = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "tutorial.txt"));
 
-	/// <summary>Runs the walk-through script up to (not including) its line n.</summary>
-	void AteLinha(int n)
+	/// <summary>Runs the walk-through script from its line de up to (not including) its line n.</summary>
+	void AteLinha(int n, int de = 0)
 	{
-		for (int i = 0; i < n; i++)
+		for (int i = de; i < n; i++)
 			Assert.DoesNotContain("no control", jogador.Executar(g_roteiro[i]));
 	}
 
@@ -56,17 +56,18 @@ public class TutorialTests : Base
 	[Fact]
 	public void OtherTerminalsAndDeletingModulesDoNotAdvanceAStep()
 	{
-		AteLinha(Linha("point obj0/bases/base_0"));
+		AteLinha(Linha("click PinoOff"));
+		Clicar3D("obj1");
+		Assert.Same(ModuloBase.g_VetModulos[1], ModuloBase.g_modulo);
+		Rodar("key Delete");
+		Assert.Equal(2, ModuloBase.g_VetModulos.Count);
+		Assert.Equal(TutPassos.CliquePinoBananaLiga, LevelMain.tutPasso);
+
+		AteLinha(Linha("point obj0/bases/base_0"), Linha("click PinoOff"));
 		Assert.Equal(TutPassos.CliqueBorneR, LevelMain.tutPasso);
 		Clicar3D("obj0/bases/base_2");
 		Assert.Equal(TutPassos.CliqueBorneR, LevelMain.tutPasso);
 		Assert.False(Fio.g_instalandoFio);
-
-		Rodar("click PinoOn");
-		Clicar3D("obj1");
-		Rodar("key Delete");
-		Assert.Equal(2, ModuloBase.g_VetModulos.Count);
-		Assert.Equal(TutPassos.CliqueBorneR, LevelMain.tutPasso);
 	}
 
 	[Fact]
