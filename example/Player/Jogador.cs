@@ -92,6 +92,17 @@ public class Jogador
 		return n >= 1 && n <= achados.Count ? achados[n - 1] : null;
 	}
 
+	/// <summary>Moves the pointer over the control drawn with that text, off any 3D object; false when there is none.</summary>
+	bool SobreControle(string texto)
+	{
+		Controle c = Achar(texto);
+		if (c == null) return false;
+		Physics.sobOPonteiro = null;
+		Tela(c.Rect.center);
+		Quadros(1);
+		return true;
+	}
+
 	/// <summary>Runs one command line and returns what it prints.</summary>
 	public string Executar(string linha)
 	{
@@ -160,14 +171,7 @@ public class Jogador
 			}
 			case "press":
 			{
-				if (arg != string.Empty)
-				{
-					Controle c = Achar(arg);
-					if (c == null) return "no control: " + arg + "\n";
-					Physics.sobOPonteiro = null;
-					Tela(c.Rect.center);
-					Quadros(1);
-				}
+				if (arg != string.Empty && !SobreControle(arg)) return "no control: " + arg + "\n";
 				Input.PressionarMouse(0);
 				Quadros(2);
 				return string.Empty;
@@ -186,13 +190,7 @@ public class Jogador
 			{
 				// "wheel N TEXT": over that control first. The wheel's axis holds for one frame.
 				int e = arg.IndexOf(' ');
-				if (e > 0)
-				{
-					Controle c = Achar(arg.Substring(e + 1));
-					if (c == null) return "no control: " + arg.Substring(e + 1) + "\n";
-					Tela(c.Rect.center);
-					Quadros(1);
-				}
+				if (e > 0 && !SobreControle(arg.Substring(e + 1))) return "no control: " + arg.Substring(e + 1) + "\n";
 				Input.DefinirEixo("Mouse ScrollWheel", float.Parse(e > 0 ? arg.Substring(0, e) : arg, System.Globalization.CultureInfo.InvariantCulture));
 				Quadros(3);
 				return string.Empty;
