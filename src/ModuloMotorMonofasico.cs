@@ -162,6 +162,15 @@ public class ModuloMotorMonofasico : ModuloBase
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.N)
                         warning_110N[k] = true;
+
+                    if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR1)
+                        warning_110M1[k] = true;
+
+                    if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR2)
+                        warning_110M2[k] = true;
+
+                    if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR3)
+                        warning_110M3[k] = true;
                 }
             }
 
@@ -197,8 +206,8 @@ public class ModuloMotorMonofasico : ModuloBase
             }
 
 
-            // A module with no input connections keeps its current error state, because this block
-            // is skipped.
+            // VetIdBornesEntrada lists every terminal, so this block always runs: with no supply
+            // pattern the motor is DESENERGIZADO.
             if (power)
             {
                 if (_erro.Contains(ErroEnum.DESENERGIZADO))

@@ -118,7 +118,8 @@ public class WinEditarLogin: Win
 				}
 				else
 				{
-					Usuario user = Usuario.LoadArqByEmail(winLogin.user.email);
+					// A missing record file is rewritten from the logged-in user.
+					Usuario user = Usuario.LoadArqByEmail(winLogin.user.email) ?? winLogin.user;
 					if (_senhaAtual != user.senha)
 					{
 						GUI.FocusControl("senhaAtual");
