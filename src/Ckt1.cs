@@ -573,7 +573,7 @@ public class Ckt1
 				}
 				else if (modulo.Modulo == ModuloEnum.SINALEIROS_BOTOES && ((ModuloSinaleirosBotoes)modulo).sinaleiroVerdeOn)
 				{
-					motorAcionado = false;
+					botaoEmergenciaEnergizado = false;
 				}
 			}
 			// Release the emergency button and repeat the start test, so that the tests below

@@ -271,8 +271,8 @@ public class Ckt10
 
 						if(fio != null)
 						{
-							if(fio.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR ||
-								fio.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
+							if(fio.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_MOTOR ||
+								fio.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_MOTOR)
 							{
 								if(j == 10 || j == 12 || j == 14)
 								{
@@ -1049,10 +1049,10 @@ public class Ckt10
 				}
 			}
 
-			// desenergizarTempOnDelay and desenergizarRFF are not part of this recheck, so a
-			// failed relay test alone does not clear the flag.
+			// desenergizarTempOnDelay is not part of this recheck; a failed phase-loss relay test
+			// clears desenergizarRFF and with it the flag.
 			if(desenergizarDM == false || desenergizarBE == false || contatoresEnergizados == false ||
-				desenergizarContadores == false || desenergizarSinaleirosTrifasico == false)
+				desenergizarContadores == false || desenergizarSinaleirosTrifasico == false || desenergizarRFF == false)
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}

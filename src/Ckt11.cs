@@ -56,9 +56,8 @@ public class Ckt11{
 						Fio f = mb.vetFios[j][l];
 						if(f != null)
 						{
-							// The else-if chain tests the inverter condition twice. The later
-							// inverter branch can therefore never match, since the first one
-							// already catches those wires.
+							// The else-if chain tests the inverter condition twice. The first
+							// inverter branch catches those wires, so it accepts the slots of both.
 							if(f.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_MONOPOLAR || f.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_MONOPOLAR)
 							{
 							 	// The index j is the terminal slot on this module, and each part
@@ -72,7 +71,7 @@ public class Ckt11{
 							}
 							else if(f.vetModulo[0].Modulo == ModuloEnum.INVERSOR_FREQUENCIA || f.vetModulo[1].Modulo == ModuloEnum.INVERSOR_FREQUENCIA )
 							{
-								if(j == 6 || j == 7 || j == 8 || j == 9)
+								if(j == 6 || j == 7 || j == 8 || j == 9 || j == 10 || j == 12 || j == 14 || j == 16 || j == 18)
 								{
 									cont ++;
 								}

@@ -671,11 +671,10 @@ public class Ckt2
                 else if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
                 {
                     ModuloSinaleirosBotoes modSina = (ModuloSinaleirosBotoes)modBase;
-                    // A green lamp still on after the emergency stop counts as a failure of the
-                    // push-button wiring.
+                    // A green lamp still on after the emergency stop fails the emergency test.
                     if (modSina.sinaleiroVerdeOn)
                     {
-                        taDesenergizadoLigaDesliga = false;
+                        taDesenergizadoEmergencia = false;
                     }
                 }
             }

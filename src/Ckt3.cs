@@ -674,7 +674,7 @@ public class Ckt3 {
                     }
                 } else if (tempModulo.Modulo == ModuloEnum.SINALEIROS_BOTOES) {
                     if (((ModuloSinaleirosBotoes)tempModulo).sinaleiroVerdeOn) {
-                        p58 = false;
+                        p254 = false;
                     }
                 }
             }

@@ -664,8 +664,8 @@ public class Ckt4
 			}
 		}
 		
-		// s1 is never assigned, so the green/red press sequence guarded by s1 == modulo below does
-		// not run while it stays null.
+		// s1 is the button module whose press started the motor after the power cycle below; the
+		// safety tests press its green and red buttons to test the stop.
 		ModuloSinaleirosBotoes s1 = null;
 		ModuloContator c1 = null;
 		ModuloContator c2 = null;
@@ -806,6 +806,7 @@ public class Ckt4
 				
 				if ( sinalEnergizado )
 				{
+					s1 = moduloAux;
 					break;
 				}
 				
@@ -831,6 +832,7 @@ public class Ckt4
 				
 				if ( sinalEnergizado )
 				{
+					s1 = moduloAux;
 					break;
 				}
 			}
@@ -1115,12 +1117,12 @@ public class Ckt4
 				}
 			}
 			
-			// releFaltaFaseEnergizado and sinalEnergizado are not in this final check, so a
-			// failing phase-loss test does not clear g_sistemaEnergizadoCorreto here.
+			// sinalEnergizado is not in this final check; a failing phase-loss test clears
+			// releFaltaFaseEnergizado and with it g_sistemaEnergizadoCorreto.
 			if ( !disjuntorEnergizado || !botaoEmergenciaEnergizado 
 			    || !releTermicoEnergizado || !contatorEnergizado 
 			    || !motorEnergizado || !motorEnergizadoTimer
-				|| !pecasAMais )
+				|| !pecasAMais || !releFaltaFaseEnergizado )
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}

@@ -617,7 +617,7 @@ public class Ckt5
 			{
 				if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
 				{
-					if (primeiroContator != null)
+					if (primeiroContator == null)
 					{
 						primeiroContator = (ModuloContator)modulo;
 					}
@@ -745,7 +745,7 @@ public class Ckt5
 				// Only contactors other than primeiroContator are considered for the second run.
 				if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO) && primeiroContator != (ModuloContator)modulo)
 				{
-					if (segundoContator != null)
+					if (segundoContator == null)
 					{
 						segundoContator = (ModuloContator)modulo;
 					}
@@ -1080,9 +1080,10 @@ public class Ckt5
 					Win.g_res.levelMain.validaManager.Validar();
 				}
 			}
-			// The final gate includes the phase-order comparison. A build whose motor runs only
-			// one way fails here even when every trip test passed.
-			if (!disjuntorOk || !emergenciaOk || !releTermicoOk || !contatorOk || !motorEnergizado || !motorEnergizadoReverso || !fasesInvertidas)
+			// The final gate includes the restart and stop test (motorPartiu), the phase-loss test
+			// and the phase-order comparison. A build whose motor runs only one way fails here even
+			// when every trip test passed.
+			if (!disjuntorOk || !emergenciaOk || !releTermicoOk || !contatorOk || !motorEnergizado || !motorEnergizadoReverso || !fasesInvertidas || !motorPartiu || !faltaFaseOk)
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}

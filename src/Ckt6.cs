@@ -496,7 +496,7 @@ public class Ckt6
                                     num8++;
                                 }
                             }
-                            else if (fio7.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY && fio7.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY && k == 9)
+                            else if ((fio7.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY || fio7.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY) && k == 9)
                             {
                                 num8++;
                             }
@@ -709,7 +709,7 @@ public class Ckt6
                     // moduloContator and moduloContator2 hold energized contactors seen in this
                     // state. The check further down uses them to look for a contactor that
                     // energizes only later.
-                    if (moduloContator != null)
+                    if (moduloContator == null)
                     {
                         moduloContator = (moduloBase7 as ModuloContator);
                     }
@@ -817,6 +817,7 @@ public class Ckt6
                 }
                 if (flag16)
                 {
+                    moduloSinaleirosBotoes = (ModuloSinaleirosBotoes)moduloBase11;
                     break;
                 }
                 ((ModuloSinaleirosBotoes)moduloBase11).botaoVermelhoPress = true;
@@ -837,6 +838,7 @@ public class Ckt6
                 }
                 if (flag16)
                 {
+                    moduloSinaleirosBotoes = (ModuloSinaleirosBotoes)moduloBase11;
                     break;
                 }
             }
@@ -854,9 +856,9 @@ public class Ckt6
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
             ModuloBase moduloBase15 = ModuloBase.g_VetModulos[j];
-            if (moduloBase15.Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
+            if (moduloBase15.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
-                ((ModuloTemporizadorEstrelaTriangulo)moduloBase15).taLigado = true;
+                ((ModuloTemporizadorOnDelay)moduloBase15).taLigado = true;
             }
         }
         Win.g_res.levelMain.validaManager.Validar();
@@ -1062,9 +1064,8 @@ public class Ckt6
                     Win.g_res.levelMain.validaManager.Validar();
                 }
             }
-            // Recheck with six of the flags. flag14, flag15 and flag16 are not part of this
-            // recheck.
-            if (!flag10 || !flag8 || !flag12 || !flag9 || !flag11 || !flag13)
+            // Recheck with seven of the flags. flag15 and flag16 are not part of this recheck.
+            if (!flag10 || !flag8 || !flag12 || !flag9 || !flag11 || !flag13 || !flag14)
             {
                 CorrecaoManager.g_sistemaEnergizadoCorreto = false;
             }

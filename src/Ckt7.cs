@@ -645,13 +645,12 @@ public class Ckt7
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // cont1 to cont3 are meant to hold energized contactors for the second pass.
-                    // As written, a slot is filled only when it is already non-null.
-                    if (cont1 != null)
+                    // cont1 to cont3 hold the first three energized contactors for the second pass.
+                    if (cont1 == null)
                         cont1 = (ModuloContator)modulo;
-                    else if (cont2 != null)
+                    else if (cont2 == null)
                         cont2 = (ModuloContator)modulo;
-                    else if (cont3 != null)
+                    else if (cont3 == null)
                         cont3 = (ModuloContator)modulo;
                     bt4 = true;
                 }
@@ -787,9 +786,8 @@ public class Ckt7
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // Any energized contactor sets bt4 here, because the three inequalities cannot
-                    // all be false for a non-null module.
-                    if (cont1 != (ModuloContator)modulo || cont2 != (ModuloContator)modulo || cont3 != (ModuloContator)modulo)
+                    // Only a contactor not energized in the first pass sets bt4 here.
+                    if (cont1 != (ModuloContator)modulo && cont2 != (ModuloContator)modulo && cont3 != (ModuloContator)modulo)
                         bt4 = true;
                 }
             }
@@ -798,7 +796,7 @@ public class Ckt7
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                     bt5 = true;
             }
-            else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
+            else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                     bt7 = true;
@@ -1151,8 +1149,8 @@ public class Ckt7
                 ModuloBase modulo = ModuloBase.g_VetModulos[i];
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
-                    // With the phase relay open, an energized motor clears bt8. bt8 is not part of
-                    // the final test below.
+                    // With the phase relay open, an energized motor clears bt8, which fails the
+                    // final test below.
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                         bt8 = false;
                 }
@@ -1177,7 +1175,8 @@ public class Ckt7
                bt4 == false ||
                bt2 == false ||
                bt10 == false ||
-               estado11 == false)
+               estado11 == false ||
+               bt8 == false)
                 CorrecaoManager.g_sistemaEnergizadoCorreto = false;
         }
 

@@ -854,7 +854,7 @@ public class Ckt8{public Ckt8(){int i,j,k;int aux1=0,aux2=0,aux3=0,aux4=0,aux5=0
             }
         }
         // Re-evaluates the result with the flags the protection tests may have cleared.
-        if (!aux12 || !aux11 || !aux13 || !aux15 || !aux19 || !aux14)
+        if (!aux12 || !aux11 || !aux13 || !aux15 || !aux19 || !aux14 || !aux17)
             CorrecaoManager.g_sistemaEnergizadoCorreto = false;
     }
     // The report receives aux15, which reflects the motor result after the emergency tests.

@@ -172,7 +172,7 @@ public class Ckt9
 					for (; i < modulo.vetFios [j].Count; i++) {
 						Fio fio = modulo.vetFios [j] [i];
 						if (fio != null) {
-							if (fio.vetModulo [0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR || fio.vetModulo [1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR) {
+							if (fio.vetModulo [0].Modulo == ModuloEnum.DISJUNTOR_MOTOR || fio.vetModulo [1].Modulo == ModuloEnum.DISJUNTOR_MOTOR) {
 								if (j == 10 || j == 12 || j == 14) {
 									qtdConexoes++;
 								}
@@ -739,9 +739,9 @@ public class Ckt9
 					Win.g_res.levelMain.validaManager.Validar ();
 				}
 			}
-			// Re-checks only five of the seven flags that set the energized result; the timer and
-			// phase-failure flags are not part of this recheck.
-			if (!disjuntorMotorEnergizado || !botaoEmergenciaEnergizado || !contatoresEnergizados || !motorEnergizado || !motorEnergizadoComutado) {
+			// Re-checks six of the seven flags that set the energized result; the timer flag is not
+			// part of this recheck.
+			if (!disjuntorMotorEnergizado || !botaoEmergenciaEnergizado || !contatoresEnergizados || !motorEnergizado || !motorEnergizadoComutado || !releFaltaFaseEnergizado) {
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}
 		}

@@ -16,11 +16,11 @@ public static class CorrecaoManager
 
     public static void Corrigir()
     {
-        // TimeSpan.ToString() gives "hh:mm:ss.fffffff", so the split yields hours, minutes and
+        // The split yields the whole hours (a day or more counts as hours too), the minutes and the
         // seconds with a fraction. Substring(0, 2) on the seconds part needs two digits, e.g.
-        // "07.1234567" gives "07". A span of a day or more puts "d." in front of the hours and
-        // int.Parse on tempo[0] throws.
-        string[] tempo = (DateTime.Now - Win.g_res.levelMain.TempoIni).ToString().Split(new char[] { ':' });
+        // "07.1234567" gives "07".
+        TimeSpan decorrido = DateTime.Now - Win.g_res.levelMain.TempoIni;
+        string[] tempo = (((int)decorrido.TotalHours).ToString("00") + ":" + decorrido.ToString(@"mm\:ss\.fffffff")).Split(new char[] { ':' });
         g_tempoExec = (int.Parse(tempo[0]) > 0 ? tempo[0] + " horas, " : string.Empty) + (int.Parse(tempo[1]) > 0 ? tempo[1] + " minutos y " : string.Empty) + tempo[2].ToString().Substring(0, 2) + " segundos.";
         Win.g_res.levelMain.validaManager.Validar();
         // The flags are cleared and the score reset to 100 before the Ckt constructor for the task
@@ -103,12 +103,9 @@ public static class CorrecaoManager
             g_modulosQueimadosTxt = "Ninguna";
         g_relTxt += "   - Módulos quemados: " + g_modulosQueimadosTxt + "\n";
         g_relTxt += "   - Desarmar módulo (s) de protección: " + (g_qtdProtecaoCaiu == 0 ? "ninguna vez" : (g_qtdProtecaoCaiu + (g_qtdProtecaoCaiu == 1 ? " vez" : " veces"))) + "\n";
-        // Each counter is cleared once its line is written, so the next attempt starts from zero.
+        // The trip counter is cleared once its line is written, so the next attempt starts from zero.
         g_qtdProtecaoCaiu = 0;
         g_relTxt += "   - Cortocircuitos ocurridos " + (g_qtdCurtoCkt == 0 ? "ninguna vez" : (g_qtdCurtoCkt + (g_qtdCurtoCkt == 1 ? " vez" : " veces"))) + "\n";
-        // The short-circuit count is zero from here on. In the verdict below, the "no short
-        // circuits" test is therefore always true.
-        g_qtdCurtoCkt = 0;
 
         g_relTxt += "\n\n2) CRITERIOS DE EVALUACIÓN\n";
         g_relTxt += "\n   - Selección de componentes ";
@@ -129,7 +126,9 @@ public static class CorrecaoManager
                                  "Apto: El Estudiante completó correctamente la instalación de los módulos con el motor en marcha, sin embargo los módulos se quemaron y / o ocurrieron cortocircuitos." :
             motorEnergizado ? "En desarrollo: El alumno completó la instalación de los módulos con el motor en marcha, pero no cumplió con la especificación del circuito eléctrico de la tarea." + (g_qtdCurtoCkt == 0 && g_modulosQueimadosTxt == "Ninguna" ? "." : " y los módulos se quemaron y / o se produjeron cortocircuitos.") : "En desarrollo: El alumno no completó correctamente la instalación de los módulos.");
 
-        // This is cleared after the report, so Salvar stores an empty burned-modules text.
+        // These are cleared after the report, so Salvar stores an empty burned-modules text and no
+        // short circuits.
+        g_qtdCurtoCkt = 0;
         g_modulosQueimadosTxt = string.Empty;
     }
 }

@@ -67,8 +67,8 @@ public class CorrecaoTests : Base
 			ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA, ModuloEnum.TEMPORIZADOR_ONDELAY, ModuloEnum.RELE_FALTA_FASE },
 			"0.0-4.0 0.2-4.2 0.4-4.4 4.0-11.0 4.2-11.1 4.4-11.2 4.1-5.10 4.3-5.12 4.5-5.14 5.10-6.10 5.12-6.12 5.14-6.14 5.11-2.0 5.13-2.1 5.15-2.2 " +
 			"2.13-7.10 2.14-7.12 2.15-7.14 7.11-7.13 7.13-7.15 2.7-8.4 2.8-8.6 2.9-8.8 6.11-8.4 6.13-8.6 6.15-8.8 8.5-1.0 8.7-1.2 8.9-1.4 1.1-1.3 1.3-1.5 0.8-1.6 " +
-			"0.12-11.3 11.5-8.2 8.3-9.2 9.3-2.16 2.17-3.6 3.7-3.8 3.8-5.4 5.5-3.9 3.8-6.4 6.5-3.9 3.9-10.0 10.1-0.17 3.9-10.2 10.3-6.2 6.3-5.8 6.3-7.8 " +
-			"10.4-7.6 7.7-6.8 5.9-0.11 6.9-0.13 7.9-0.15 3.8-6.0 6.1-3.2 3.3-0.19" },
+			"0.12-11.3 11.5-8.2 8.3-9.2 9.3-2.16 2.17-3.6 3.7-3.8 3.8-5.4 5.5-3.9 5.4-6.4 6.5-5.5 3.9-10.0 10.1-0.17 3.9-10.2 10.3-6.2 6.3-7.8 " +
+			"10.2-6.6 6.7-5.8 10.4-7.6 7.7-6.8 5.9-0.11 6.9-0.13 7.9-0.15 3.8-6.0 6.1-3.2 3.3-0.19" },
 		new object[] { 7, new[] { ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.SINALEIROS_BOTOES, ModuloEnum.DISJUNTOR_TRIPOLAR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR,
 			ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.CONTATOR, ModuloEnum.RELE_TERMICO, ModuloEnum.BOTAO_EMERGENCIA, ModuloEnum.TEMPORIZADOR_ONDELAY, ModuloEnum.RELE_FALTA_FASE },
 			"0.0-5.0 0.2-5.2 0.4-5.4 5.0-14.0 5.2-14.1 5.4-14.2 5.1-6.10 5.3-6.12 5.5-6.14 6.10-7.10 6.12-7.12 6.14-7.14 7.11-6.15 7.13-6.13 7.15-6.11 " +
@@ -117,6 +117,37 @@ public class CorrecaoTests : Base
 		Assert.True(ckt.nota == 100, ckt.relTxt + string.Join("\n", Cena.Mensagens));
 	}
 
+	/// <summary>
+	/// A task's circuit with one lead moved so that it runs but fails one safety test: the green lamp
+	/// fed ahead of the emergency button, the stop button bridged, the run contactor left without its
+	/// coil after the timer, a contactor that latches outside the emergency button and cuts both start
+	/// buttons, the phase-loss relay's contact bridged. Grading withdraws the energized pass.
+	/// </summary>
+	[Theory]
+	[InlineData(1, "4.1-2.2", "5.3-2.2")]
+	[InlineData(2, "4.1-2.2", "5.3-2.2")]
+	[InlineData(3, "5.1-2.2", "7.3-2.2")]
+	[InlineData(4, "8.3-2.6", "8.3-2.7")]
+	[InlineData(6, "2.17-3.6", "2.17-3.7")]
+	[InlineData(6, " 10.4-7.6", "")]
+	[InlineData(5, "2.7-2.8 2.9-5.5 2.8-5.4 5.5-6.2 6.3-5.8 5.9-0.11 2.7-3.8 3.9-6.5 3.8-6.4", "2.7-13.2 13.3-2.8 2.9-5.5 2.7-5.4 5.5-6.2 6.3-5.8 " +
+		"5.9-0.11 13.3-3.8 3.9-6.5 2.7-6.4 9.3-7.0 7.1-13.8 9.3-13.4 13.5-13.8 13.9-0.11", ModuloEnum.CONTATOR)]
+	[InlineData(4, "10.5-7.2", "0.10-7.2")]
+	[InlineData(5, "12.5-9.2", "0.10-9.2")]
+	[InlineData(6, "11.5-8.2", "0.10-8.2")]
+	[InlineData(7, "14.5-11.2", "0.10-11.2")]
+	[InlineData(8, "9.5-4.0", "0.12-4.0")]
+	[InlineData(9, "10.5-3.0", "0.12-3.0")]
+	[InlineData(10, "10.5-3.0", "0.12-3.0")]
+	public void AFaultOnlyTheSafetyTestsFindLosesTheEnergizedPass(int tarefa, string de, string para, params ModuloEnum[] mais)
+	{
+		object[] ckt = tarefa == 1 ? new object[] { 1, c_modulos1, c_ckt1 } : g_circuitos.First(c => (int)c[0] == tarefa);
+		Assert.Contains(de, (string)ckt[2]);
+		Montar(tarefa, ((ModuloEnum[])ckt[1]).Concat(mais).ToArray(), ((string)ckt[2]).Replace(de, para));
+		Rodar("click Opciones", "click Terminar", "click Si");
+		Assert.False(CorrecaoManager.g_sistemaEnergizadoCorreto, Usuario.LoadArqByEmail("ana@x.com").vetCkts[tarefa].relTxt);
+	}
+
 	[Fact]
 	public void Task1sCircuitGrades100AndTheStatusShowsIt()
 	{
@@ -128,6 +159,15 @@ public class CorrecaoTests : Base
 		Assert.Contains("Apto", ckt.relTxt);
 		Assert.NotNull(Jogador.Achar("SinalVd"));
 		SemErros();
+	}
+
+	[Fact]
+	public void ATaskOpenForMoreThanADayIsGradedWithItsTime()
+	{
+		Montar(1, c_modulos1, c_ckt1);
+		typeof(LevelMain).GetField("_tempoIni", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Win.g_res.levelMain, System.DateTime.Now.AddHours(-26.5));
+		Assert.Contains("Tiempo de ejecución: 26 horas, 30 minutos y", Terminar());
 	}
 
 	[Fact]
@@ -192,6 +232,21 @@ public class CorrecaoTests : Base
 		Assert.Contains("Módulos quemados: *Módulo Contador Tripolar ID", rel);
 		Assert.Contains("Cortocircuitos ocurridos 2 veces", rel);
 		Assert.Equal(0, Usuario.LoadArqByEmail("ana@x.com").vetCkts[1].nota);
+	}
+
+	[Fact]
+	public void AShortRemovedBeforeGradingIsNamedInTheVerdict()
+	{
+		Montar(1, c_modulos1, c_ckt1 + " 0.1-0.3");
+		Executar();
+		Clicar3D("obj0/chave");
+		Rodar("click OK");
+		Fio curto = Fio.g_vetFio.Last();
+		Clicar3D(curto.name + "/pin" + curto.Id);
+		Rodar("key Delete");
+		string rel = Terminar();
+		Assert.Contains("Cortocircuitos ocurridos 1 vez", rel);
+		Assert.Contains("Apto: El Estudiante completó correctamente la instalación de los módulos con el motor en marcha, sin embargo", rel);
 	}
 
 	[Fact]
