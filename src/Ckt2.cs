@@ -22,17 +22,17 @@ public class Ckt2
         int qtdContator = 0;
         int qtdLigaDesliga = 0;
         int qtdEmergencia = 0;
-        bool qtdPecaIgual1 = true;
-        bool qtdPecaIgual2 = true;
-        bool qtdPecaIgual3 = true;
-        bool qtdPecaIgual4 = true;
-        bool qtdPecaIgual5 = true;
-        bool taDesenergizadoLigaDesliga = false;
-        bool taDesenergizadoEmergencia = false;
-        bool taDesenergizadoDisjuntor = false;
-        bool taDesenergizadoContator = false;
-        bool taDesenergizadoRele = false;
-        bool taDesenergizadoMotor = false;
+        bool temLigaDesliga = true;
+        bool temEmergencia = true;
+        bool temContator = true;
+        bool temDisjuntorTripolar = true;
+        bool temRele = true;
+        bool motorAcionado = false;
+        bool emergenciaEnergizada = false;
+        bool disjuntorEnergizado = false;
+        bool contatorEnergizado = false;
+        bool releEnergizado = false;
+        bool motorEnergizado = false;
         bool todasConexoesAlimentacaoCheck = false;
         bool todasConexoesDisjuntorCheck = false;
         bool todasConexoesContatorCheck = false;
@@ -40,13 +40,13 @@ public class Ckt2
         bool todasConexoesMotorCheck = false;
         bool todasConexoesEmergenciaCheck = false;
         bool todasConexoesLigaDesligaCheck = false;
-        int todasConexaoAlimentacao = 0;
+        int qtdConexoes = 0;
 
 
         //Peças a mais;
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
             if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
                 qtdLigaDesliga++;
@@ -70,23 +70,23 @@ public class Ckt2
         }
         if (qtdLigaDesliga == 0)
         {
-            qtdPecaIgual1 = false;
+            temLigaDesliga = false;
         }
         if (qtdEmergencia == 0)
         {
-            qtdPecaIgual2 = false;
+            temEmergencia = false;
         }
         if (qtdContator == 0)
         {
-            qtdPecaIgual3 = false;
+            temContator = false;
         }
         if (qtdDisjuntorTripolar == 0)
         {
-            qtdPecaIgual4 = false;
+            temDisjuntorTripolar = false;
         }
         if (qtdRele == 0)
         {
-            qtdPecaIgual5 = false;
+            temRele = false;
         }
 
         
@@ -100,7 +100,7 @@ public class Ckt2
 
 
         //Peças a menos:
-        if ( qtdPecaIgual1 == true && qtdPecaIgual2 == true && qtdPecaIgual3 == true && qtdPecaIgual4 == true && qtdPecaIgual5 == true )
+        if ( temLigaDesliga == true && temEmergencia == true && temContator == true && temDisjuntorTripolar == true && temRele == true )
         {
             CorrecaoManager.g_qtdPecasCorreta = true;
         }
@@ -110,14 +110,14 @@ public class Ckt2
         //Cordenadas Todas conexões das peças:
         for ( j = 0; j < ModuloBase.g_VetModulos.Count; j++ )
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
 
             //Verificação do módulo of ALIMENTAÇÃO 
             if ( modBase.Modulo == ModuloEnum.ALIMENTACAO )
             {
                 // The counter is reset for every module. With duplicate modules, any one copy
                 // passing is enough, because the check flags are never cleared.
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 // Each vetFios[k] entry is a list, because several wires may share one terminal.
                 // Every non-null wire there counts separately.
                 for ( k = 0; k < modBase.vetFios.Length; k++ )
@@ -131,21 +131,21 @@ public class Ckt2
                           {
                              if (k == 0 || k == 1 || k == 2 || k == 3 || k == 4 || k == 5)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 || fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                           {
                             if (k == 8 || k == 9)
                             {
-                                todasConexaoAlimentacao++;
+                                qtdConexoes++;
                             }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                           {
                             if (k == 10 || k == 12 || k == 14 || k == 16 || k == 18 )
                             {
-                                todasConexaoAlimentacao++;
+                                qtdConexoes++;
                             }
                           }
 
@@ -153,7 +153,7 @@ public class Ckt2
                           {
                             if (k == 11 || k == 13 || k == 15 || k == 17 || k == 19 )
                             {
-                                todasConexaoAlimentacao++;
+                                qtdConexoes++;
                             }
                            }
 
@@ -161,7 +161,7 @@ public class Ckt2
                            {
                              if (k == 11 || k == 13 || k == 15 || k == 17 || k == 19)
                              {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                              }
                            }
                        }
@@ -170,7 +170,7 @@ public class Ckt2
                 // The supply passes with 6 to 8 counted wires. For example, six breaker wires on
                 // terminals 0 to 5 plus the two motor wires on 8 and 9 give 8; a ninth wire fails
                 // the check.
-                if (todasConexaoAlimentacao > 5 && todasConexaoAlimentacao < 9)
+                if (qtdConexoes > 5 && qtdConexoes < 9)
                 {
                     todasConexoesAlimentacaoCheck = true;
                 }
@@ -180,7 +180,7 @@ public class Ckt2
             //Verificação do módulo DISJUNTOR TRIPOLAR
             else if (modBase.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                    for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -192,14 +192,14 @@ public class Ckt2
                            {
                                if(k == 0 || k == 2 || k == 4)
                                {
-                                   todasConexaoAlimentacao++;
+                                   qtdConexoes++;
                                }
                            }
                            else if(fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                            {
                                if(k == 1 || k == 3 || k == 5)
                                {
-                                   todasConexaoAlimentacao++;
+                                   qtdConexoes++;
                                }
                            }
                        }
@@ -207,7 +207,7 @@ public class Ckt2
                 }
                 // The breaker needs exactly 6: supply on the even terminals 0, 2 and 4, and
                 // contactor on the odd terminals 1, 3 and 5. A seventh wire on any of those fails.
-                if (todasConexaoAlimentacao == 6)
+                if (qtdConexoes == 6)
                 {
                     todasConexoesDisjuntorCheck = true;
                 }
@@ -218,7 +218,7 @@ public class Ckt2
             //Verificação do módulo of CONTATOR      
             else if (modBase.Modulo == ModuloEnum.CONTATOR)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                     for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -230,35 +230,35 @@ public class Ckt2
                           {
                              if(k == 10 || k == 12 || k == 14)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if(fio.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)                        //Contator->Rele
                           {
                              if (k == 11 || k == 13 || k == 15)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)                       //Contator->Alimentação
                           {
                              if (k == 9)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES || fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                           {
                              if (k == 4 || k == 5)
                              {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR && fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                           {
                               if (k == 5 || k == 9)
                               {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                           }
                        }
@@ -267,7 +267,7 @@ public class Ckt2
 
                 // The contactor is accepted with 8 to 12 counted wires: three from the breaker,
                 // three to the relay, plus the control wires on 4, 5 and 9.
-                if (todasConexaoAlimentacao != 0 && todasConexaoAlimentacao >= 8 && todasConexaoAlimentacao <= 12)
+                if (qtdConexoes != 0 && qtdConexoes >= 8 && qtdConexoes <= 12)
                 {
                     todasConexoesContatorCheck = true;
                 }
@@ -278,7 +278,7 @@ public class Ckt2
             //Verificação do módulo of RELE TÉRMICO
             else if (modBase.Modulo == ModuloEnum.RELE_TERMICO)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                    for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -290,28 +290,28 @@ public class Ckt2
                           {
                              if (k == 4 || k == 6 || k == 8)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if(fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 || fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)                //Rele->Motor
                           {
                              if (k == 5 || k == 7 || k == 9)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)                    //Rele->Alimentação
                           {
                              if (k == 2)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.BOTAO_EMERGENCIA || fio.vetModulo[1].Modulo == ModuloEnum.BOTAO_EMERGENCIA)                    //Rele->Emergencia
                           {
                              if (k == 3)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                        }
@@ -319,7 +319,7 @@ public class Ckt2
                 }
                 // The thermal relay needs exactly 8: three from the contactor, three to the motor,
                 // one to the supply on 2 and one to the emergency button on 3.
-                if (todasConexaoAlimentacao == 8)
+                if (qtdConexoes == 8)
                 {
                     todasConexoesReleCheck = true;
                 }
@@ -329,7 +329,7 @@ public class Ckt2
             //Verificação do módulo of MOTOR TRIFASICO
             else if (modBase.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                    for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -343,21 +343,21 @@ public class Ckt2
                           {
                              if (k != 6)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                            }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)                    //Alimentação->Motor
                           {
                              if (k == 6)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 && fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                           {
                              if (k == 0 || k == 1 || k == 2 || k == 3 || k == 4 || k == 5)
                              {
-                                 todasConexaoAlimentacao++;
+                                 qtdConexoes++;
                              }
                           }
                        }
@@ -365,7 +365,7 @@ public class Ckt2
                 }
                 // The motor passes with 8 to 10 counted wires. Relay wires plus the supply wire on
                 // 6 plus any motor-to-motor links on terminals 0 to 5 all add to the same total.
-                if (todasConexaoAlimentacao > 7 && todasConexaoAlimentacao < 11)
+                if (qtdConexoes > 7 && qtdConexoes < 11)
                 {
                     todasConexoesMotorCheck = true;
                 }
@@ -375,7 +375,7 @@ public class Ckt2
             //Verificação do módulo of EMERGÊNCIA
             else if (modBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                    for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -387,14 +387,14 @@ public class Ckt2
                            {
                               if (k == 2)
                               {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                            }
                            else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES || fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)                      //Emergencia->Sinaleiros
                            {
                               if (k == 3)
                               {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                            }
                         }
@@ -402,7 +402,7 @@ public class Ckt2
                 }
                 // The emergency button passes with two or more wires, and there is no upper limit,
                 // unlike the other modules.
-                if (todasConexaoAlimentacao != 0 && todasConexaoAlimentacao >= 2)
+                if (qtdConexoes != 0 && qtdConexoes >= 2)
                 {
                     todasConexoesEmergenciaCheck = true;
                 }
@@ -412,7 +412,7 @@ public class Ckt2
             //Verificação do módulo of SINALEIROS
             else if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
-                todasConexaoAlimentacao = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < modBase.vetFios.Length; k++)
                 {
                    for (int i = 0; i < modBase.vetFios[k].Count; i++)
@@ -424,28 +424,28 @@ public class Ckt2
                           {
                               if (k == 6)
                               {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)              //Sinaleiro->Contatores
                           {
                               if (k == 2 || k == 7 || k == 8 || k == 9)
                               {
-                                  todasConexaoAlimentacao++;
+                                  qtdConexoes++;
                               }
                           }
                           else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES && fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)                        //Sinaleiro-Verde->Sinaleiros-Vermelho
                           {
                               if (k == 2 || k == 7 || k == 8 || k == 9)
                               {
-                                   todasConexaoAlimentacao++;  
+                                   qtdConexoes++;  
                               }
                           }
                        }
                     }
                }
                // The push-button panel passes with 3 to 7 counted wires.
-               if (todasConexaoAlimentacao != 0 && todasConexaoAlimentacao >= 3 && todasConexaoAlimentacao <= 7)
+               if (qtdConexoes != 0 && qtdConexoes >= 3 && qtdConexoes <= 7)
                {
                    todasConexoesLigaDesligaCheck = true;
                }
@@ -468,7 +468,7 @@ public class Ckt2
         //Alimentação
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
             if (modBase.Modulo == ModuloEnum.ALIMENTACAO)
             {
                 modBase.taLigado = true;
@@ -480,7 +480,7 @@ public class Ckt2
                 Win.g_res.levelMain.validaManager.Validar();
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    taDesenergizadoDisjuntor = true;
+                    disjuntorEnergizado = true;
                 }
             }
             else if (modBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
@@ -489,7 +489,7 @@ public class Ckt2
                 Win.g_res.levelMain.validaManager.Validar();
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    taDesenergizadoEmergencia = true;
+                    emergenciaEnergizada = true;
                 }
             }
 
@@ -499,13 +499,13 @@ public class Ckt2
 
 
         // Energizando os Módulos:
-        taDesenergizadoLigaDesliga = false;
+        motorAcionado = false;
         // Each press is written then released, with Validar after each change, so the Erro lists
         // reflect a momentary push rather than a held button. The scan stops at the first panel
         // after which the motor lacks DESENERGIZADO, so any later panels are not pressed.
         for(j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
             if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
                 ((ModuloSinaleirosBotoes)modBase).botaoVerdePress = true;
@@ -514,24 +514,23 @@ public class Ckt2
                 Win.g_res.levelMain.validaManager.Validar();
                 for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                 {
-                    ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                    ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                     // Only the first motor in g_VetModulos is inspected. The break leaves any
                     // other motors unread.
                     if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está desenergizado
                     {
-                        // The flag name says "de-energized", but it turns true when the motor
-                        // lacks the DESENERGIZADO error, i.e. when it is running. Every
-                        // taDesenergizado* flag in this constructor follows that reading.
+                        // The flag turns true when the motor lacks the DESENERGIZADO error, i.e.
+                        // when it is running.
                         if (!modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))       // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                         {
-                            taDesenergizadoLigaDesliga = true;                  // verifica se está desernegizado, para saber se está correto.
+                            motorAcionado = true;                  // verifica se está desernegizado, para saber se está correto.
                         }
                         break;
                     }
                 }
                 // The green press already started the motor, so the red button is not tried on
                 // this panel.
-                if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                 {
                     break;
                 }
@@ -541,17 +540,17 @@ public class Ckt2
                 Win.g_res.levelMain.validaManager.Validar();
                 for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                 {
-                    ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                    ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                     if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está energizado
                     {
                         if (!modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))        // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                         {
-                            taDesenergizadoLigaDesliga = true;                   // verifica se está desernegizado, para saber se está correto.
+                            motorAcionado = true;                   // verifica se está desernegizado, para saber se está correto.
                         }
                         break;
                     }
                 }
-                if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                 {
                     break;
                 }
@@ -563,20 +562,20 @@ public class Ckt2
         // start latched.
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
             if (modBase.Modulo == ModuloEnum.CONTATOR)
             {
                 // testa se o contator está desernegizado:
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))       // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                 {
-                    taDesenergizadoContator = true;                    // verifica se está desernegizado, para saber se está correto.
+                    contatorEnergizado = true;                    // verifica se está desernegizado, para saber se está correto.
                 }
             }
             else if (modBase.Modulo == ModuloEnum.RELE_TERMICO)
             {
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))         // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                 {
-                    taDesenergizadoRele = true;
+                    releEnergizado = true;
                 }
             }
         }
@@ -591,20 +590,20 @@ public class Ckt2
 
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
-            ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+            ModuloBase modBase = ModuloBase.g_VetModulos[j];
                                                             // verificação desta peça no meio da energização para poder alternar o estado da mesma de acordo com as outras para poder dar a continuidade na verificação.
             if (modBase.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    taDesenergizadoDisjuntor = true;
+                    disjuntorEnergizado = true;
                 }
             }
             else if (modBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    taDesenergizadoEmergencia = true;
+                    emergenciaEnergizada = true;
                 }
             }
         }
@@ -621,14 +620,14 @@ public class Ckt2
             {
                 if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))        // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                 {
-                    taDesenergizadoMotor = true;                    // verifica se está desernegizado, para saber se está correto.
+                    motorEnergizado = true;                    // verifica se está desernegizado, para saber se está correto.
                 }
             }
         }
 
 
         // Correção de ligar energizado, se todos os booleanos estiverem true, todos os modulos envolvidos estão energizados, fazendo com que o circuito esteja energizado.
-        if ( taDesenergizadoLigaDesliga && taDesenergizadoEmergencia && taDesenergizadoDisjuntor && taDesenergizadoContator && taDesenergizadoRele && taDesenergizadoMotor )
+        if ( motorAcionado && emergenciaEnergizada && disjuntorEnergizado && contatorEnergizado && releEnergizado && motorEnergizado )
         {
             CorrecaoManager.g_sistemaEnergizadoCorreto = true;
         }
@@ -641,7 +640,7 @@ public class Ckt2
         {
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 // Pressing the emergency button, taLigado = true, must stop the motor and the
                 // contactor and turn off the green lamp.
                 if (modBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
@@ -652,12 +651,12 @@ public class Ckt2
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)         // verifica se todos estão Desenergizados, para então confirmar essa parte da verificação.
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoMotor = false;
+                        motorEnergizado = false;
                     }
                 }
                 else if (modBase.Modulo == ModuloEnum.CONTATOR)
@@ -665,7 +664,7 @@ public class Ckt2
                     // testa se o contator está desernegizado:
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoContator = false;
+                        contatorEnergizado = false;
                     }
                 }
                 else if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
@@ -674,13 +673,13 @@ public class Ckt2
                     // A green lamp still on after the emergency stop fails the emergency test.
                     if (modSina.sinaleiroVerdeOn)
                     {
-                        taDesenergizadoEmergencia = false;
+                        emergenciaEnergizada = false;
                     }
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 // The emergency button is released before the restart, otherwise the start test
                 // below could not succeed.
                 if (modBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
@@ -693,10 +692,10 @@ public class Ckt2
 
             // The restart repeats the start test, green and then red. A true flag means the motor
             // runs again.
-            taDesenergizadoLigaDesliga = false;
+            motorAcionado = false;
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
                 {
                     ((ModuloSinaleirosBotoes)modBase).botaoVerdePress = true;
@@ -705,17 +704,17 @@ public class Ckt2
                     Win.g_res.levelMain.validaManager.Validar();
                     for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                     {
-                        ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                        ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                         if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está energizado
                         {
                             if (!modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))        // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                             {
-                                taDesenergizadoLigaDesliga = true;                   // verifica se está desernegizado, para saber se está correto.
+                                motorAcionado = true;                   // verifica se está desernegizado, para saber se está correto.
                             }
                             break;
                         }
                     }
-                    if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                    if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                     {
                         break;
                     }
@@ -725,17 +724,17 @@ public class Ckt2
                     Win.g_res.levelMain.validaManager.Validar();
                     for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                     {
-                        ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                        ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                         if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está energizado
                         {
                             if (!modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))        // se Contem Erro, a bool fica falsa, senão (esta energizado) a bool fica true
                             {
-                                taDesenergizadoLigaDesliga = true;                   // verifica se está desernegizado, para saber se está correto.
+                                motorAcionado = true;                   // verifica se está desernegizado, para saber se está correto.
                             }
                             break;
                         }
                     }
-                    if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                    if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                     {
                         break;
                     }
@@ -743,14 +742,14 @@ public class Ckt2
             }
             // Only when the restart worked is the stop tested. The flag is reused with the
             // opposite meaning: true now means the motor carries DESENERGIZADO after a press.
-            if (taDesenergizadoLigaDesliga)
+            if (motorAcionado)
             {
                // Reset so that only the stop test decides the flag. If neither button stops the
-               // motor, it stays false and line 854 revokes the result.
-               taDesenergizadoLigaDesliga = false;
+               // motor, it stays false and the final check revokes the result.
+               motorAcionado = false;
                 for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
                {
-                   ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                   ModuloBase modBase = ModuloBase.g_VetModulos[j];
                    if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
                    {
                        ((ModuloSinaleirosBotoes)modBase).botaoVermelhoPress = true;
@@ -759,19 +758,19 @@ public class Ckt2
                        Win.g_res.levelMain.validaManager.Validar();
                        for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                        {
-                           ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                           ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                            if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está energizado
                            {
                                // The check is the reverse of the start test: the motor is expected
                                // to be de-energized here.
                                if (modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))
                                {
-                                   taDesenergizadoLigaDesliga = true;                   // verifica se está desernegizado, para saber se está correto.
+                                   motorAcionado = true;                   // verifica se está desernegizado, para saber se está correto.
                                }
                                break;
                            }
                        }
-                       if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                       if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                        {
                            break;
                        }
@@ -781,17 +780,17 @@ public class Ckt2
                        Win.g_res.levelMain.validaManager.Validar();
                        for (k = 0; k < ModuloBase.g_VetModulos.Count; k++)
                        {
-                           ModuloBase modBase2 = (ModuloBase)ModuloBase.g_VetModulos[k];
+                           ModuloBase modBase2 = ModuloBase.g_VetModulos[k];
                            if (modBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)         // testa se o motor está energizado
                            {
                                if (modBase2.Erro.Contains(ErroEnum.DESENERGIZADO))
                                {
-                                   taDesenergizadoLigaDesliga = true;                   // verifica se está desernegizado, para saber se está correto.
+                                   motorAcionado = true;                   // verifica se está desernegizado, para saber se está correto.
                                }
                                break;
                            }
                        }
-                       if (taDesenergizadoLigaDesliga)      // verifica se está desernegizado, para saber se está correto.
+                       if (motorAcionado)      // verifica se está desernegizado, para saber se está correto.
                        {
                            break;
                        }
@@ -803,12 +802,12 @@ public class Ckt2
             // Otherwise their flags are cleared.
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)         // verifica se todos estão Desenergizados, para então confirmar essa parte da verificação.
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoMotor = false;
+                        motorEnergizado = false;
                     }
                 }
                 else if (modBase.Modulo == ModuloEnum.CONTATOR)
@@ -816,7 +815,7 @@ public class Ckt2
                     // testa se o contator está desernegizado:
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoContator = false;
+                        contatorEnergizado = false;
                     }
                 }
             }
@@ -824,7 +823,7 @@ public class Ckt2
             // The motor is restarted so that the thermal relay trip below has something to stop.
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
                 {
                     ((ModuloSinaleirosBotoes)modBase).botaoVerdePress = true;
@@ -836,10 +835,10 @@ public class Ckt2
 
 
             // The thermal relay is tripped by setting taLigado = false. Motor or contactor still
-            // running afterwards clears taDesenergizadoRele, not the motor or contactor flags.
+            // running afterwards clears releEnergizado, not the motor or contactor flags.
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.RELE_TERMICO)
                 {
                     modBase.taLigado = false;
@@ -849,12 +848,12 @@ public class Ckt2
 
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)         // verifica se todos estão Desenergizados, para então confirmar essa parte da verificação.
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoRele = false;
+                        releEnergizado = false;
                     }
                 }
                 else if (modBase.Modulo == ModuloEnum.CONTATOR)
@@ -862,7 +861,7 @@ public class Ckt2
                     // testa se o contator está desernegizado:
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoRele = false;
+                        releEnergizado = false;
                     }
                 }
             }
@@ -871,7 +870,7 @@ public class Ckt2
             // breaker is tested on a running circuit.
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.RELE_TERMICO)
                 {
                     modBase.taLigado = true;
@@ -881,7 +880,7 @@ public class Ckt2
 
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
                 {
                     ((ModuloSinaleirosBotoes)modBase).botaoVerdePress = true;
@@ -894,7 +893,7 @@ public class Ckt2
             // Opening the breaker must leave the motor with DESENERGIZADO.
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                 {
                     modBase.taLigado = false;
@@ -904,29 +903,29 @@ public class Ckt2
 
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)         // verifica se todos estão Desenergizados, para então confirmar essa parte da verificação.
             {
-                ModuloBase modBase = (ModuloBase)ModuloBase.g_VetModulos[j];
+                ModuloBase modBase = ModuloBase.g_VetModulos[j];
                 if (modBase.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modBase.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        taDesenergizadoMotor = false;
+                        motorEnergizado = false;
                     }
                 }
             }
 
             // Any flag cleared in the final phase withdraws the earlier energized result. A flag
-            // left false before this phase could not have reached it, because line 598 required
-            // all of them.
-            if(!taDesenergizadoDisjuntor || !taDesenergizadoEmergencia || !taDesenergizadoLigaDesliga || !taDesenergizadoRele || !taDesenergizadoContator || !taDesenergizadoMotor)
+            // left false before this phase could not have reached it, because the energized check
+            // required all of them.
+            if(!disjuntorEnergizado || !emergenciaEnergizada || !motorAcionado || !releEnergizado || !contatorEnergizado || !motorEnergizado)
             {
                 CorrecaoManager.g_sistemaEnergizadoCorreto = false;
             }
   
         }
 
-        // The report receives taDesenergizadoMotor as left by the last check that touched it. When
+        // The report receives motorEnergizado as left by the last check that touched it. When
         // the final phase is skipped, that is the value from the start test.
-        CorrecaoManager.EscreveRelatorio(taDesenergizadoMotor);
+        CorrecaoManager.EscreveRelatorio(motorEnergizado);
 
         return;
     }

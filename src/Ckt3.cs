@@ -1,5 +1,3 @@
-#pragma warning disable 169
-#pragma warning disable 109
 /// <summary>
 /// Grades a reversing three-phase motor panel entirely inside the constructor. Constructing it
 /// writes the CorrecaoManager flags, toggles module states on the shared ModuloBase.g_VetModulos
@@ -12,43 +10,43 @@ public class Ckt3 {
         int j;
         int l;
 
-        int va_botaoVerdeOn = 0;
-        int va_botaoEmergenciaOn = 0;
-        int va_contatorOn = 0;
-        int va_disjuntorOn = 0;
-        int va_releTermicoOn = 0;
+        int qtdSinaleiros = 0;
+        int qtdBotaoEmergencia = 0;
+        int qtdContatores = 0;
+        int qtdDisjuntores = 0;
+        int qtdReleTermico = 0;
 
-        bool _ttbv = true;
-        bool _ttbl = true;
-        bool _ttcm = true;
-        bool _ttdj = true;
-        bool _ttrt = true;
+        bool temSinaleiros = true;
+        bool temBotaoEmergencia = true;
+        bool temContatores = true;
+        bool temDisjuntor = true;
+        bool temReleTermico = true;
 
-        bool p58 = false;
-        bool p254 = false;
-        bool p5 = false;
-        bool p128 = false;
-        bool p260 = false;
-        bool p259 = false;
-        bool sat5 = false;
-        bool sat177 = false;
+        bool motorAcionado = false;
+        bool botaoEmergenciaEnergizado = false;
+        bool motorEnergizado = false;
+        bool disjuntorEnergizado = false;
+        bool contatoresEnergizados = false;
+        bool motorEnergizadoReverso = false;
+        bool releEnergizado = false;
+        bool sentidoInvertido = false;
         bool motorFasesTrocadasReverso = false;
-        ModuloContator moduloContatorDesenergizadoOn = null;
-        ModuloContator moduloContatorLigado = null;
+        ModuloContator contatorPrimeiroSentido = null;
+        ModuloContator contatorSegundoSentido = null;
 
-        bool todasPecasConectadasCorretas1 = false;
-        bool todasPecasConectadasCorretas2 = false;
-        bool todasPecasConectadasCorretas3 = false;
-        bool todasPecasConectadasCorretas4 = false;
-        bool todasPecasConectadasCorretas5 = false;
-        bool todasPecasConectadasCorretas6 = false;
-        bool todasPecasConectadasCorretas7 = false;
+        bool alimentacaoConectada = false;
+        bool disjuntorConectado = false;
+        bool releConectado = false;
+        bool contatorConectado = false;
+        bool motorConectado = false;
+        bool sinaleirosConectados = false;
+        bool botaoEmergenciaConectado = false;
 
         int qtdFiosSaida;
 
-        bool motorFasesTrocadasFalse = false;
+        bool fasesTrocadasPrimeiraPartida = false;
 
-        bool motorFasesTrocadosTrue = false;
+        bool motorFasesTrocadas = false;
 
         // First pass: count each module type placed. Types outside these five are not counted
         // here.
@@ -56,41 +54,41 @@ public class Ckt3 {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
             if (tempModulo.Modulo == ModuloEnum.SINALEIROS_BOTOES) {
-                va_botaoVerdeOn++;
+                qtdSinaleiros++;
             } else if (tempModulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA) {
-                va_botaoEmergenciaOn++;
+                qtdBotaoEmergencia++;
             } else if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
-                va_contatorOn++;
+                qtdContatores++;
             } else if (tempModulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR) {
-                va_disjuntorOn++;
+                qtdDisjuntores++;
             } else if (tempModulo.Modulo == ModuloEnum.RELE_TERMICO) {
-                va_releTermicoOn++;
+                qtdReleTermico++;
             }
         }
         // Two button modules and two contactors are required, and one of each other part. A
-        // missing part clears its _tt flag.
-        if (va_botaoVerdeOn < 2) {
-            _ttbv = false;
+        // missing part clears its tem flag.
+        if (qtdSinaleiros < 2) {
+            temSinaleiros = false;
         }
-        if (va_botaoEmergenciaOn == 0) {
-            _ttbl = false;
+        if (qtdBotaoEmergencia == 0) {
+            temBotaoEmergencia = false;
         }
-        if (va_contatorOn < 2) {
-            _ttcm = false;
+        if (qtdContatores < 2) {
+            temContatores = false;
         }
-        if (va_disjuntorOn == 0) {
-            _ttdj = false;
+        if (qtdDisjuntores == 0) {
+            temDisjuntor = false;
         }
-        if (va_releTermicoOn == 0) {
-            _ttrt = false;
+        if (qtdReleTermico == 0) {
+            temReleTermico = false;
         }
         // Extra parts only raise g_pecasAmais. They do not clear g_qtdPecasCorreta, so a layout
         // with three contactors can still pass the quantity check.
-        if (va_botaoVerdeOn > 2 || va_botaoEmergenciaOn > 1 || va_contatorOn > 2 || va_disjuntorOn > 1 || va_releTermicoOn > 1) {
+        if (qtdSinaleiros > 2 || qtdBotaoEmergencia > 1 || qtdContatores > 2 || qtdDisjuntores > 1 || qtdReleTermico > 1) {
             CorrecaoManager.g_pecasAmais = true;
         }
 
-        if (_ttbv && _ttbl && _ttcm && _ttdj && _ttrt) {
+        if (temSinaleiros && temBotaoEmergencia && temContatores && temDisjuntor && temReleTermico) {
             CorrecaoManager.g_qtdPecasCorreta = true;
         }
 
@@ -145,12 +143,13 @@ public class Ckt3 {
                     }
                 }
 
-                // The supply counts as correct with 6 to 9 matching wires. For example, three
-                // phase wires to the breaker seen at terminals 0 to 5, plus neutral and control
-                // wires, fall in that range. This flag, like flags 2, 3, 5 and 7, is only ever set
-                // true, so a single matching module of that type is enough.
+                // The supply counts as correct with 6 to 9 matching wires. For example, three phase
+                // wires to the breaker seen at terminals 0 to 5, plus neutral and control wires,
+                // fall in that range. This flag, like the breaker, relay, motor and emergency
+                // button flags, is only ever set true, so a single matching module of that type is
+                // enough.
                 if (qtdFiosSaida != 0 && qtdFiosSaida >= 6 && qtdFiosSaida <= 9) {
-                    todasPecasConectadasCorretas1 = true;
+                    alimentacaoConectada = true;
                 }
 
             } else if (tempModulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR) {
@@ -181,7 +180,7 @@ public class Ckt3 {
                 // The breaker accepts 6 to 9 counted wires. Its supply-side terminals are even and
                 // its contactor-side terminals are odd.
                 if (qtdFiosSaida != 0 && qtdFiosSaida >= 6 && qtdFiosSaida <= 9) {
-                    todasPecasConectadasCorretas2 = true;
+                    disjuntorConectado = true;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
                 qtdFiosSaida = 0;
@@ -220,13 +219,14 @@ public class Ckt3 {
                     }
                 }
 
-                // This flag and flag 6 are reassigned on every matching module, so only the last
-                // contactor and the last button module in the list decide the result. The range 11
-                // to 38 is wide because both contactors share the power and interlock wiring.
+                // This flag and sinaleirosConectados are reassigned on every matching module, so
+                // only the last contactor and the last button module in the list decide the result.
+                // The range 11 to 38 is wide because both contactors share the power and interlock
+                // wiring.
                 if (qtdFiosSaida != 0 && qtdFiosSaida >= 11 && qtdFiosSaida <= 38) {
-                    todasPecasConectadasCorretas4 = true;
+                    contatorConectado = true;
                 } else {
-                    todasPecasConectadasCorretas4 = false;
+                    contatorConectado = false;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.RELE_TERMICO) {
                 qtdFiosSaida = 0;
@@ -263,7 +263,7 @@ public class Ckt3 {
                 // contactors, its outputs to the motor, and its contact wired between the supply
                 // and the emergency button.
                 if (qtdFiosSaida != 0 && qtdFiosSaida >= 8 && qtdFiosSaida <= 11) {
-                    todasPecasConectadasCorretas3 = true;
+                    releConectado = true;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.SINALEIROS_BOTOES) {
                 qtdFiosSaida = 0;
@@ -288,9 +288,9 @@ public class Ckt3 {
                 }
 
                 if (qtdFiosSaida != 0 && qtdFiosSaida >= 2 && qtdFiosSaida <= 9) {
-                    todasPecasConectadasCorretas6 = true;
+                    sinaleirosConectados = true;
                 } else {
-                    todasPecasConectadasCorretas6 = false;
+                    sinaleirosConectados = false;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA) {
                 qtdFiosSaida = 0;
@@ -318,7 +318,7 @@ public class Ckt3 {
                 // The emergency button must have exactly two counted wires: one to the thermal
                 // relay on terminal 2 and one to the buttons on terminal 3.
                 if (qtdFiosSaida == 2) {
-                    todasPecasConectadasCorretas7 = true;
+                    botaoEmergenciaConectado = true;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                 qtdFiosSaida = 0;
@@ -351,14 +351,14 @@ public class Ckt3 {
 
                 // 8 to 10 counted motor wires pass. This is the one check with strict bounds.
                 if (qtdFiosSaida > 7 && qtdFiosSaida < 11) {
-                    todasPecasConectadasCorretas5 = true;
+                    motorConectado = true;
                 }
             }
         }
 
         // All seven per-module wiring flags must hold for the wiring to be marked correct.
-        if (todasPecasConectadasCorretas1 && todasPecasConectadasCorretas2 && todasPecasConectadasCorretas4 &&
-            todasPecasConectadasCorretas3 && todasPecasConectadasCorretas5 && todasPecasConectadasCorretas7 && todasPecasConectadasCorretas6) {
+        if (alimentacaoConectada && disjuntorConectado && contatorConectado &&
+            releConectado && motorConectado && botaoEmergenciaConectado && sinaleirosConectados) {
             CorrecaoManager.g_todasPecasConectadasCorretas = true;
         }
 
@@ -376,14 +376,14 @@ public class Ckt3 {
                 Win.g_res.levelMain.validaManager.Validar();
 
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p128 = true;
+                    disjuntorEnergizado = true;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA) {
                 tempModulo.taLigado = false;
                 Win.g_res.levelMain.validaManager.Validar();
 
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p254 = true;
+                    botaoEmergenciaEnergizado = true;
                 }
             }
         }
@@ -391,7 +391,7 @@ public class Ckt3 {
         // Press and release the green button, then the red one, on each button module. Stop at the
         // first press that leaves the motor energized, and record that motor's phase order as the
         // first direction.
-        p58 = false;
+        motorAcionado = false;
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
@@ -406,15 +406,15 @@ public class Ckt3 {
 
                     if (tempModulo2.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                         if (!tempModulo2.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                            p58 = true;
-                            motorFasesTrocadasFalse = ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas;
+                            motorAcionado = true;
+                            fasesTrocadasPrimeiraPartida = ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas;
                         }
                         // Only the first motor in the list is inspected.
                         break;
                     }
                 }
 
-                if (p58) {
+                if (motorAcionado) {
                     break;
                 }
 
@@ -428,31 +428,31 @@ public class Ckt3 {
 
                     if (tempModulo2.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                         if (!tempModulo2.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                            p58 = true;
-                            motorFasesTrocadasFalse = ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas;
+                            motorAcionado = true;
+                            fasesTrocadasPrimeiraPartida = ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas;
                         }
                         break;
                     }
                 }
 
-                if (p58) {
+                if (motorAcionado) {
                     break;
                 }
             }
         }
 
         // With the motor running in its first direction, remember the contactor that is energized.
-        // sat5 requires the thermal relay to be energized at this point.
+        // releEnergizado requires the thermal relay to be energized at this point.
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
             if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    moduloContatorDesenergizadoOn = (ModuloContator)tempModulo;
+                    contatorPrimeiroSentido = (ModuloContator)tempModulo;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.RELE_TERMICO) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    sat5 = true;
+                    releEnergizado = true;
                 }
             }
         }
@@ -466,25 +466,25 @@ public class Ckt3 {
 
             if (tempModulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p128 = true;
+                    disjuntorEnergizado = true;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p254 = true;
+                    botaoEmergenciaEnergizado = true;
                 }
             }
         }
 
         Win.g_res.levelMain.validaManager.Validar();
 
-        // p5 records that the motor runs after the first start, along with its phase order for the
-        // direction comparison at the end.
+        // motorEnergizado records that the motor runs after the first start, along with its phase
+        // order for the direction comparison at the end.
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
             if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p5 = true;
-                    motorFasesTrocadosTrue = ((ModuloMotorTrifasico6)tempModulo).FasesTrocadas;
+                    motorEnergizado = true;
+                    motorFasesTrocadas = ((ModuloMotorTrifasico6)tempModulo).FasesTrocadas;
                 }
             }
         }
@@ -506,7 +506,7 @@ public class Ckt3 {
         // Second start attempt. It succeeds only when the motor runs with a phase order different
         // from the first run. A start in the same direction cycles the supply again so that the
         // next button can be tried from rest.
-        p58 = false;
+        motorAcionado = false;
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
@@ -521,8 +521,8 @@ public class Ckt3 {
 
                     if (tempModulo2.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                         if (!tempModulo2.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                            if (motorFasesTrocadasFalse != ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas) {
-                                p58 = true;
+                            if (fasesTrocadasPrimeiraPartida != ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas) {
+                                motorAcionado = true;
                             } else {
                                 for (l = 0; l < ModuloBase.g_VetModulos.Count; l++) {
                                     ModuloBase tempModulo3 = ModuloBase.g_VetModulos[l];
@@ -541,7 +541,7 @@ public class Ckt3 {
                     }
                 }
 
-                if (p58) {
+                if (motorAcionado) {
                     break;
                 }
 
@@ -555,8 +555,8 @@ public class Ckt3 {
 
                     if (tempModulo2.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                         if (!tempModulo2.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                            if (motorFasesTrocadasFalse != ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas) {
-                                p58 = true;
+                            if (fasesTrocadasPrimeiraPartida != ((ModuloMotorTrifasico6)tempModulo2).FasesTrocadas) {
+                                motorAcionado = true;
                             } else {
                                 for (l = 0; l < ModuloBase.g_VetModulos.Count; l++) {
                                     ModuloBase tempModulo3 = ModuloBase.g_VetModulos[l];
@@ -575,31 +575,31 @@ public class Ckt3 {
                     }
                 }
 
-                if (p58) {
+                if (motorAcionado) {
                     break;
                 }
             }
         }
 
         // The second direction must energize a contactor other than the one remembered from the
-        // first run. If the thermal relay drops out now, sat5 is cleared.
+        // first run. If the thermal relay drops out now, releEnergizado is cleared.
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
             if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
-                if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO) && (moduloContatorDesenergizadoOn != tempModulo)) {
-                    moduloContatorLigado = (ModuloContator)tempModulo;
+                if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO) && (contatorPrimeiroSentido != tempModulo)) {
+                    contatorSegundoSentido = (ModuloContator)tempModulo;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.RELE_TERMICO) {
                 if (tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    sat5 = false;
+                    releEnergizado = false;
                 }
             }
         }
 
-        // p260 means each direction has used its own contactor.
-        if (moduloContatorDesenergizadoOn != null && moduloContatorLigado != null) {
-            p260 = true;
+        // contatoresEnergizados means each direction has used its own contactor.
+        if (contatorPrimeiroSentido != null && contatorSegundoSentido != null) {
+            contatoresEnergizados = true;
         }
 
         Win.g_res.levelMain.validaManager.Validar();
@@ -611,37 +611,39 @@ public class Ckt3 {
 
             if (tempModulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR) {
                 if (tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p128 = false;
+                    disjuntorEnergizado = false;
                 }
             } else if (tempModulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA) {
                 if (tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p254 = false;
+                    botaoEmergenciaEnergizado = false;
                 }
             }
         }
 
         Win.g_res.levelMain.validaManager.Validar();
 
-        // p259 records that the motor runs after the second start, and its phase order.
+        // motorEnergizadoReverso records that the motor runs after the second start, and its phase
+        // order.
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
             ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
             if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                 if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                    p259 = true;
+                    motorEnergizadoReverso = true;
                     motorFasesTrocadasReverso = ((ModuloMotorTrifasico6)tempModulo).FasesTrocadas;
                 }
             }
         }
 
-        // sat177 is set when the phase order from the p5 reading differs from the one from the
-        // p259 reading, so that the two runs turned the motor in opposite directions.
-        if (motorFasesTrocadosTrue && !motorFasesTrocadasReverso || !motorFasesTrocadosTrue && motorFasesTrocadasReverso) {
-            sat177 = true;
+        // sentidoInvertido is set when the phase order from the motorEnergizado reading differs
+        // from the one from the motorEnergizadoReverso reading, so that the two runs turned the
+        // motor in opposite directions.
+        if (motorFasesTrocadas && !motorFasesTrocadasReverso || !motorFasesTrocadas && motorFasesTrocadasReverso) {
+            sentidoInvertido = true;
         }
 
         // A provisional pass is needed before the safety tests run. The final verdict is decided
         // again below.
-        if (p128 && p254 && p58 && sat5 && p260 && p5 && p259) {
+        if (disjuntorEnergizado && botaoEmergenciaEnergizado && motorAcionado && releEnergizado && contatoresEnergizados && motorEnergizado && motorEnergizadoReverso) {
             CorrecaoManager.g_sistemaEnergizadoCorreto = true;
         }
 
@@ -666,15 +668,15 @@ public class Ckt3 {
 
                 if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        p5 = false;
+                        motorEnergizado = false;
                     }
                 } else if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        p260 = false;
+                        contatoresEnergizados = false;
                     }
                 } else if (tempModulo.Modulo == ModuloEnum.SINALEIROS_BOTOES) {
                     if (((ModuloSinaleirosBotoes)tempModulo).sinaleiroVerdeOn) {
-                        p254 = false;
+                        botaoEmergenciaEnergizado = false;
                     }
                 }
             }
@@ -691,7 +693,7 @@ public class Ckt3 {
                 }
             }
 
-            p58 = false;
+            motorAcionado = false;
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
                 ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
@@ -717,13 +719,13 @@ public class Ckt3 {
 
                         if (tempModulo2.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                             if (tempModulo2.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                                p58 = true;
+                                motorAcionado = true;
                             }
                             break;
                         }
                     }
 
-                    if (p58) {
+                    if (motorAcionado) {
                         break;
                     }
                 }
@@ -735,17 +737,17 @@ public class Ckt3 {
 
                 if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        p5 = false;
+                        motorEnergizado = false;
                     }
                 } else if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        p260 = false;
+                        contatoresEnergizados = false;
                     }
                 }
             }
 
             // Restart, then trip the thermal relay (taLigado false). The motor and the contactors
-            // must drop, otherwise sat5 is cleared.
+            // must drop, otherwise releEnergizado is cleared.
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
                 ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
@@ -771,17 +773,17 @@ public class Ckt3 {
 
                 if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        sat5 = false;
+                        releEnergizado = false;
                     }
                 } else if (tempModulo.Modulo == ModuloEnum.CONTATOR) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        sat5 = false;
+                        releEnergizado = false;
                     }
                 }
             }
 
             // Reset the relay and restart, then open the breaker. A motor still energized with the
-            // breaker open clears p128.
+            // breaker open clears disjuntorEnergizado.
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++) {
                 ModuloBase tempModulo = ModuloBase.g_VetModulos[i];
 
@@ -816,7 +818,7 @@ public class Ckt3 {
 
                 if (tempModulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6) {
                     if (!tempModulo.Erro.Contains(ErroEnum.DESENERGIZADO)) {
-                        p128 = false;
+                        disjuntorEnergizado = false;
                     }
                 }
             }
@@ -832,14 +834,14 @@ public class Ckt3 {
             }
         }
 
-        // The final verdict also requires sat177. The provisional pass above did not check it, and
-        // any flag cleared during the safety tests revokes the pass.
-        if (!p128 || !p254 || !p58 || !sat5 || !p260 || !p5 || !p259 || !sat177) {
+        // The final verdict also requires sentidoInvertido. The provisional pass above did not
+        // check it, and any flag cleared during the safety tests revokes the pass.
+        if (!disjuntorEnergizado || !botaoEmergenciaEnergizado || !motorAcionado || !releEnergizado || !contatoresEnergizados || !motorEnergizado || !motorEnergizadoReverso || !sentidoInvertido) {
             CorrecaoManager.g_sistemaEnergizadoCorreto = false;
         }
 
-        // The report receives only p5, whether the motor started at all. The other results are
-        // passed through the CorrecaoManager static flags.
-        CorrecaoManager.EscreveRelatorio(p5);
+        // The report receives only motorEnergizado, whether the motor started at all. The other
+        // results are passed through the CorrecaoManager static flags.
+        CorrecaoManager.EscreveRelatorio(motorEnergizado);
     }
 }

@@ -26,9 +26,9 @@ public class Ckt4
 		bool pecasCorretaTimer = true;
 		bool pecasCorretaReleFaltaFase = true;
 		
-		bool pecasAMais = false;
+		bool sentidoDireto = false;
 		
-		bool pecasTodasConectadasCorreta = false;
+		bool alimentacaoConectada = false;
 		bool sinalConectado = false;
 		bool botaoEmergenciaConectado = false;
 		bool contatorConectado = false;
@@ -199,7 +199,7 @@ public class Ckt4
 				// and so do up to 14 when optional terminals are also wired.
 				if ( qtd >= 6 && qtd <= 14 )
 				{
-					pecasTodasConectadasCorreta = true;
+					alimentacaoConectada = true;
 				}
 				
 			} else if ( modulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR )
@@ -544,7 +544,7 @@ public class Ckt4
 			}
 		}
 		
-		if ( pecasTodasConectadasCorreta && disjuntorConectado && contatorConectado && releTermicoConectado
+		if ( alimentacaoConectada && disjuntorConectado && contatorConectado && releTermicoConectado
 			&& motorConectado && botaoEmergenciaConectado && sinalConectado && releFaltaFaseConectado )
 		{
 			CorrecaoManager.g_todasPecasConectadasCorretas = true;
@@ -664,11 +664,11 @@ public class Ckt4
 			}
 		}
 		
-		// s1 is the button module whose press started the motor after the power cycle below; the
-		// safety tests press its green and red buttons to test the stop.
-		ModuloSinaleirosBotoes s1 = null;
-		ModuloContator c1 = null;
-		ModuloContator c2 = null;
+		// sinaleirosPartida is the button module whose press started the motor after the power
+		// cycle below; the safety tests press its green and red buttons to test the stop.
+		ModuloSinaleirosBotoes sinaleirosPartida = null;
+		ModuloContator primeiroContatorLigado = null;
+		ModuloContator segundoContatorLigado = null;
 		
 		/// verifica quais pecas estao energizadas
 		for ( int i = 0; i < ModuloBase.g_VetModulos.Count; i++ )
@@ -679,13 +679,13 @@ public class Ckt4
 			{
 				if ( !modulo.Erro.Contains( ErroEnum.DESENERGIZADO ) )
 				{
-					if ( c1 == null )
+					if ( primeiroContatorLigado == null )
 					{
-						c1 = (ModuloContator) modulo;
+						primeiroContatorLigado = (ModuloContator) modulo;
 					}
 					else
 					{
-						c2 = (ModuloContator) modulo;
+						segundoContatorLigado = (ModuloContator) modulo;
 					}
 					contatorEnergizado = true;
 				}				
@@ -750,10 +750,9 @@ public class Ckt4
 				{
 					motorEnergizado = true;
 				}
-				// pecasAMais ends up true only when the motor does not report FasesTrocadas; the
-				// final check treats false as a failure, so despite its name it is not the
-				// extra-parts flag (that one is CorrecaoManager.g_pecasAmais).
-				pecasAMais = !((ModuloMotorTrifasico6) modulo).FasesTrocadas;
+				// sentidoDireto ends up true only when the motor does not report FasesTrocadas; the
+				// final check treats false as a failure.
+				sentidoDireto = !((ModuloMotorTrifasico6) modulo).FasesTrocadas;
 			}
 		}
 
@@ -806,7 +805,7 @@ public class Ckt4
 				
 				if ( sinalEnergizado )
 				{
-					s1 = moduloAux;
+					sinaleirosPartida = moduloAux;
 					break;
 				}
 				
@@ -832,7 +831,7 @@ public class Ckt4
 				
 				if ( sinalEnergizado )
 				{
-					s1 = moduloAux;
+					sinaleirosPartida = moduloAux;
 					break;
 				}
 			}
@@ -845,10 +844,11 @@ public class Ckt4
 			
 			if ( modulo.Modulo == ModuloEnum.CONTATOR )
 			{
-				// Only contactors not already recorded as c1 or c2 in the first button test count
-				// here, so this detects a contactor that pulls in only after the power cycle.
-				// contatorEnergizado may already be true from the earlier pass.
-				if ( !modulo.Erro.Contains( ErroEnum.DESENERGIZADO ) && c1 != (ModuloContator) modulo && c2 != (ModuloContator) modulo)
+				// Only contactors not already recorded as primeiroContatorLigado or
+				// segundoContatorLigado in the first button test count here, so this detects a
+				// contactor that pulls in only after the power cycle. contatorEnergizado may
+				// already be true from the earlier pass.
+				if ( !modulo.Erro.Contains( ErroEnum.DESENERGIZADO ) && primeiroContatorLigado != modulo && segundoContatorLigado != modulo)
 				{
 					contatorEnergizado = true;
 				}				
@@ -877,10 +877,10 @@ public class Ckt4
 				{
 					motorEnergizadoTimer = true;
 				}
-				// pecasAMais is overwritten here from the motor's FasesTrocadas after the timer is
-				// on, so the value read at the end reflects the timer-on state, not the earlier
+				// sentidoDireto is overwritten here from the motor's FasesTrocadas after the timer
+				// is on, so the value read at the end reflects the timer-on state, not the earlier
 				// reading.
-				pecasAMais = !((ModuloMotorTrifasico6) modulo).FasesTrocadas;
+				sentidoDireto = !((ModuloMotorTrifasico6) modulo).FasesTrocadas;
 				
 			} 
 		}
@@ -942,7 +942,7 @@ public class Ckt4
 				
 				if ( modulo.Modulo == ModuloEnum.SINALEIROS_BOTOES )
 				{
-					if ( s1 == modulo )
+					if ( sinaleirosPartida == modulo )
 					{
 						ModuloSinaleirosBotoes moduloAux = (ModuloSinaleirosBotoes) modulo;
 						moduloAux.botaoVerdePress = true;
@@ -1122,7 +1122,7 @@ public class Ckt4
 			if ( !disjuntorEnergizado || !botaoEmergenciaEnergizado 
 			    || !releTermicoEnergizado || !contatorEnergizado 
 			    || !motorEnergizado || !motorEnergizadoTimer
-				|| !pecasAMais || !releFaltaFaseEnergizado )
+				|| !sentidoDireto || !releFaltaFaseEnergizado )
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -671,7 +670,7 @@ public class Ckt5
 				}
 				// Records the motor's phase order for the first run. It is compared with the
 				// second run later.
-				fasesInvertidas = (((ModuloMotorTrifasico6)modulo).FasesTrocadas ? true : false);
+				fasesInvertidas = ((ModuloMotorTrifasico6)modulo).FasesTrocadas;
 			}
 		}
 		for (int i = 0; i < ModuloBase.g_VetModulos.Count; i++)
@@ -743,7 +742,7 @@ public class Ckt5
 			if (modulo.Modulo == ModuloEnum.CONTATOR)
 			{
 				// Only contactors other than primeiroContator are considered for the second run.
-				if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO) && primeiroContator != (ModuloContator)modulo)
+				if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO) && primeiroContator != modulo)
 				{
 					if (segundoContator == null)
 					{
@@ -800,7 +799,7 @@ public class Ckt5
 				// Using !a == b, this is true only when the second reading differs from the first.
 				// For example, false then true gives true, and true then true gives false. A build
 				// whose two runs turn the motor the same way ends with fasesInvertidas false.
-				fasesInvertidas = ((!((ModuloMotorTrifasico6)modulo).FasesTrocadas == fasesInvertidas) ? true : false);
+				fasesInvertidas = !((ModuloMotorTrifasico6)modulo).FasesTrocadas == fasesInvertidas;
 			}
 		}
 		// The live grade needs both runs energised, plus every device seen energised during them.
