@@ -112,7 +112,7 @@ public class Ckt2
         {
             ModuloBase modBase = ModuloBase.g_VetModulos[j];
 
-            //Verificação do módulo of ALIMENTAÇÃO 
+            //Verificação do módulo de ALIMENTAÇÃO 
             if ( modBase.Modulo == ModuloEnum.ALIMENTACAO )
             {
                 // The counter is reset for every module. With duplicate modules, any one copy

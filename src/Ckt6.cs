@@ -14,43 +14,43 @@ public class Ckt6
         int j;
         int k;
         int l;
-        int num = 0;
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
-        int num5 = 0;
-        int num6 = 0;
-        int num7 = 0;
-        bool flag = true;
-        bool flag2 = true;
-        bool flag3 = true;
-        bool flag4 = true;
-        bool flag5 = true;
-        bool flag6 = true;
-        bool flag7 = true;
-        bool flag8 = false;
-        bool flag9 = false;
-        bool flag10 = false;
-        bool flag11 = false;
-        bool flag12 = false;
-        bool flag13 = false;
-        bool flag14 = false;
-        bool flag15 = false;
-        bool flag16 = false;
-        bool flag17 = false;
-        bool flag18 = false;
+        int qtdSinaleiros = 0;
+        int qtdBotaoEmergencia = 0;
+        int qtdContatores = 0;
+        int qtdDisjuntores = 0;
+        int qtdReleTermico = 0;
+        int qtdTemporizador = 0;
+        int qtdReleFaltaFase = 0;
+        bool temSinaleiros = true;
+        bool temBotaoEmergencia = true;
+        bool temContatores = true;
+        bool temDisjuntor = true;
+        bool temReleTermico = true;
+        bool temReleFaltaFase = true;
+        bool temTemporizador = true;
+        bool botaoEmergenciaEnergizado = false;
+        bool contatorEnergizado = false;
+        bool disjuntorEnergizado = false;
+        bool motorEnergizado = false;
+        bool releTermicoEnergizado = false;
+        bool motorEnergizadoTemporizador = false;
+        bool releFaltaFaseEnergizado = false;
+        bool temporizadorEnergizado = false;
+        bool motorAcionado = false;
+        bool sentidoDireto = false;
+        bool autoTransformadorConectado = false;
         ModuloSinaleirosBotoes moduloSinaleirosBotoes = null;
-        ModuloContator moduloContator = null;
-        ModuloContator moduloContator2 = null;
-        bool flag19 = false;
-        bool flag20 = false;
-        bool flag21 = false;
-        bool flag22 = false;
-        bool flag23 = false;
-        bool flag24 = false;
-        bool flag25 = false;
-        bool flag26 = false;
-        int num8 = 0;
+        ModuloContator primeiroContatorLigado = null;
+        ModuloContator segundoContatorLigado = null;
+        bool alimentacaoConectada = false;
+        bool disjuntorConectado = false;
+        bool contatorConectado = false;
+        bool releFaltaFaseConectado = false;
+        bool releTermicoConectado = false;
+        bool botaoEmergenciaConectado = false;
+        bool sinaleirosConectados = false;
+        bool motorConectado = false;
+        int qtdConexoes = 0;
         // First pass: count each part type that is graded. Other module types, such as the supply,
         // motor and autotransformer, are not counted here.
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -58,73 +58,73 @@ public class Ckt6
             ModuloBase moduloBase = ModuloBase.g_VetModulos[j];
             if (moduloBase.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
-                num++;
+                qtdSinaleiros++;
             }
             else if (moduloBase.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
-                num2++;
+                qtdBotaoEmergencia++;
             }
             else if (moduloBase.Modulo == ModuloEnum.CONTATOR)
             {
-                num3++;
+                qtdContatores++;
             }
             else if (moduloBase.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
-                num4++;
+                qtdDisjuntores++;
             }
             else if (moduloBase.Modulo == ModuloEnum.RELE_TERMICO)
             {
-                num5++;
+                qtdReleTermico++;
             }
             else if (moduloBase.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
-                num6++;
+                qtdTemporizador++;
             }
             else if (moduloBase.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
-                num7++;
+                qtdReleFaltaFase++;
             }
         }
-        if (num == 0)
+        if (qtdSinaleiros == 0)
         {
-            flag = false;
+            temSinaleiros = false;
         }
-        if (num2 == 0)
+        if (qtdBotaoEmergencia == 0)
         {
-            flag2 = false;
+            temBotaoEmergencia = false;
         }
         // Three contactors are required, unlike the other parts, where one is enough. Fewer than
         // three fails the part count, and more than three is reported as extra parts.
-        if (num3 < 3)
+        if (qtdContatores < 3)
         {
-            flag3 = false;
+            temContatores = false;
         }
-        if (num4 == 0)
+        if (qtdDisjuntores == 0)
         {
-            flag4 = false;
+            temDisjuntor = false;
         }
-        if (num5 == 0)
+        if (qtdReleTermico == 0)
         {
-            flag5 = false;
+            temReleTermico = false;
         }
-        if (num6 == 0)
+        if (qtdTemporizador == 0)
         {
-            flag7 = false;
+            temTemporizador = false;
         }
-        if (num7 == 0)
+        if (qtdReleFaltaFase == 0)
         {
-            flag6 = false;
+            temReleFaltaFase = false;
         }
         // Extra parts are recorded separately from the correct count, so both results can be set
         // at once. For example, two emergency buttons with everything else present sets both
         // g_pecasAmais and g_qtdPecasCorreta.
-        if (num > 1 || num2 > 1 || num3 > 3 || num4 > 1 || num5 > 1 || num6 > 1 || num7 > 1)
+        if (qtdSinaleiros > 1 || qtdBotaoEmergencia > 1 || qtdContatores > 3 || qtdDisjuntores > 1 || qtdReleTermico > 1 || qtdTemporizador > 1 || qtdReleFaltaFase > 1)
         {
             CorrecaoManager.g_pecasAmais = true;
         }
-        // The count is correct only if every graded type is present. flag6 tracks the phase-loss
-        // relay and flag7 the on-delay timer.
-        if (flag && flag2 && flag3 && flag4 && flag5 && flag7 && flag6)
+        // The count is correct only if every graded type is present. temReleFaltaFase tracks the
+        // phase-loss relay and temTemporizador the on-delay timer.
+        if (temSinaleiros && temBotaoEmergencia && temContatores && temDisjuntor && temReleTermico && temTemporizador && temReleFaltaFase)
         {
             CorrecaoManager.g_qtdPecasCorreta = true;
         }
@@ -135,15 +135,15 @@ public class Ckt6
             ModuloBase moduloBase2 = ModuloBase.g_VetModulos[j];
             if (moduloBase2.Modulo == ModuloEnum.ALIMENTACAO)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio = moduloBase2.vetFios[k][l];
                         // Empty slots in a terminal's wire list are skipped, so they never count
-                        // toward num8.
-                        if (!(fio == null))
+                        // toward qtdConexoes.
+                        if (fio != null)
                         {
                             // A wire is counted if either end matches, because the stored end
                             // order is not fixed. The else-if chain means each wire is counted at
@@ -152,42 +152,42 @@ public class Ckt6
                             {
                                 if (k == 0 || k == 1 || k == 2 || k == 3 || k == 4 || k == 5)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_FALTA_FASE || fio.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (k == 0 || k == 1 || k == 2 || k == 3 || k == 4 || k == 5 || k == 10 || k == 12 || k == 14 || k == 16 || k == 18)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 || fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (k == 8 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (k == 11 || k == 13 || k == 15 || k == 17 || k == 19)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES || fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (k == 11 || k == 13 || k == 15 || k == 17 || k == 19)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO || fio.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
                             {
                                 if (k == 11 || k == 13 || k == 15 || k == 17 || k == 19)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -196,22 +196,22 @@ public class Ckt6
                 // A supply module passes with 9 to 15 counted wires. For example, six wires to the
                 // breaker on terminals 0 to 5, plus three control wires on the odd terminals 11 to
                 // 19, gives 9.
-                if (num8 != 0 && num8 >= 9 && num8 <= 15)
+                if (qtdConexoes != 0 && qtdConexoes >= 9 && qtdConexoes <= 15)
                 {
-                    // Once any supply module passes, flag19 stays true, because nothing below
-                    // clears it.
-                    flag19 = true;
+                    // Once any supply module passes, alimentacaoConectada stays true, because
+                    // nothing below clears it.
+                    alimentacaoConectada = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio2 = moduloBase2.vetFios[k][l];
-                        if (!(fio2 == null))
+                        if (fio2 != null)
                         {
                             if (fio2.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio2.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
@@ -220,136 +220,136 @@ public class Ckt6
                                 // wired on the wrong side falls short of the 6 to 9 range.
                                 if (k == 0 || k == 2 || k == 4)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio2.vetModulo[0].Modulo == ModuloEnum.RELE_FALTA_FASE || fio2.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (k == 0 || k == 2 || k == 4)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio2.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio2.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (k == 1 || k == 3 || k == 5)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
                     }
                 }
-                if (num8 != 0 && num8 >= 6 && num8 <= 9)
+                if (qtdConexoes != 0 && qtdConexoes >= 6 && qtdConexoes <= 9)
                 {
-                    flag20 = true;
+                    disjuntorConectado = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.CONTATOR)
             {
                 // The count restarts for each contactor, because every contactor is graded on its
                 // own wiring.
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio3 = moduloBase2.vetFios[k][l];
-                        if (!(fio3 == null))
+                        if (fio3 != null)
                         {
                             if (fio3.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR || fio3.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                             {
                                 if (k == 10 || k == 12 || k == 14)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio3.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio3.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (k == 11 || k == 13 || k == 15)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio3.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio3.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio3.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES || fio3.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (k == 4 || k == 8 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio3.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY || fio3.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
                             {
                                 if (k == 2 || k == 5 || k == 6 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio3.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR || fio3.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (k == 11 || k == 13 || k == 15)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if ((fio3.vetModulo[0] != moduloBase2 && fio3.vetModulo[0].Modulo == ModuloEnum.CONTATOR) || (fio3.vetModulo[1] != moduloBase2 && fio3.vetModulo[1].Modulo == ModuloEnum.CONTATOR))
                             {
                                 if (k == 2 || k == 3 || k == 4 || k == 5 || k == 7 || k == 8 || k == 10 || k == 11 || k == 12 || k == 13 || k == 14 || k == 15)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
                     }
                 }
                 // A contactor passes with 4 to 20 counted wires. Unlike the other types, the else
-                // branch clears the flag. As a result, flag21 ends up reflecting only the last
-                // contactor in the list.
-                if (num8 != 0 && num8 >= 4 && num8 <= 20)
+                // branch clears the flag. As a result, contatorConectado ends up reflecting only
+                // the last contactor in the list.
+                if (qtdConexoes != 0 && qtdConexoes >= 4 && qtdConexoes <= 20)
                 {
-                    flag21 = true;
+                    contatorConectado = true;
                 }
                 else
                 {
-                    flag21 = false;
+                    contatorConectado = false;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio4 = moduloBase2.vetFios[k][l];
-                        if (!(fio4 == null))
+                        if (fio4 != null)
                         {
                             if (fio4.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio4.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (k == 0 || k == 1 || k == 2 || k == 3)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio4.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR || fio4.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                             {
                                 if (k == 0 || k == 1 || k == 2)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio4.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio4.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (k == 5)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -357,47 +357,47 @@ public class Ckt6
                 }
                 // The phase-loss relay passes with 5 to 8 counted wires. For example, four supply
                 // wires on terminals 0 to 3 plus one thermal-relay wire on terminal 5 gives 5.
-                if (num8 != 0 && num8 >= 5 && num8 <= 8)
+                if (qtdConexoes != 0 && qtdConexoes >= 5 && qtdConexoes <= 8)
                 {
-                    flag22 = true;
+                    releFaltaFaseConectado = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.AUTOTRANSFORMADOR)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio5 = moduloBase2.vetFios[k][l];
-                        if (!(fio5 == null))
+                        if (fio5 != null)
                         {
                             if (fio5.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio5.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (k == 0 || k == 1 || k == 2 || k == 7 || k == 8 || k == 9 || k == 13 || k == 14 || k == 15)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio5.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio5.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (k == 7 || k == 8 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio5.vetModulo[0].Modulo == ModuloEnum.BOTAO_EMERGENCIA || fio5.vetModulo[1].Modulo == ModuloEnum.BOTAO_EMERGENCIA)
                             {
                                 if (k == 16)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio5.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES || fio5.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (k == 17)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -405,47 +405,47 @@ public class Ckt6
                 }
                 // The autotransformer needs exactly 11 counted wires. One more or one fewer fails
                 // it.
-                if (num8 == 11)
+                if (qtdConexoes == 11)
                 {
-                    flag18 = true;
+                    autoTransformadorConectado = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.RELE_TERMICO)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio6 = moduloBase2.vetFios[k][l];
-                        if (!(fio6 == null))
+                        if (fio6 != null)
                         {
                             if (fio6.vetModulo[0].Modulo == ModuloEnum.RELE_FALTA_FASE || fio6.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (k == 2)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio6.vetModulo[0].Modulo == ModuloEnum.BOTAO_EMERGENCIA || fio6.vetModulo[1].Modulo == ModuloEnum.BOTAO_EMERGENCIA)
                             {
                                 if (k == 3)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio6.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio6.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (k == 4 || k == 6 || k == 8)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio6.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 || fio6.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (k == 5 || k == 7 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -453,66 +453,66 @@ public class Ckt6
                 }
                 // The thermal relay needs exactly 8: one phase-loss wire, one emergency wire,
                 // three contactor wires and three motor wires.
-                if (num8 == 8)
+                if (qtdConexoes == 8)
                 {
-                    flag23 = true;
+                    releTermicoConectado = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio7 = moduloBase2.vetFios[k][l];
-                        if (!(fio7 == null))
+                        if (fio7 != null)
                         {
                             if (fio7.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio7.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (k == 3)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio7.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR || fio7.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (k == 6)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio7.vetModulo[0].Modulo == ModuloEnum.CONTATOR || fio7.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (k == 2 || k == 3 || k == 7 || k == 8 || k == 9)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio7.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES && fio7.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (k == 7 || k == 8)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if ((fio7.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY || fio7.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY) && k == 9)
                             {
-                                num8++;
+                                qtdConexoes++;
                             }
                         }
                     }
                 }
-                // A button panel with no counted wires leaves flag25 unchanged.
-                if (num8 != 0)
+                // A button panel with no counted wires leaves sinaleirosConectados unchanged.
+                if (qtdConexoes != 0)
                 {
-                    if (num8 >= 5 && num8 <= 10)
+                    if (qtdConexoes >= 5 && qtdConexoes <= 10)
                     {
-                        flag25 = true;
+                        sinaleirosConectados = true;
                     }
                     else
                     {
-                        flag25 = false;
+                        sinaleirosConectados = false;
                         // An out-of-range count stops the whole wiring pass. Modules later in the
                         // list are then never graded, and their flags stay false.
                         break;
@@ -521,26 +521,26 @@ public class Ckt6
             }
             else if (moduloBase2.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio8 = moduloBase2.vetFios[k][l];
-                        if (!(fio8 == null))
+                        if (fio8 != null)
                         {
                             if (fio8.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio8.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (k == 2)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio8.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR || fio8.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (k == 3)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -548,20 +548,20 @@ public class Ckt6
                 }
                 // The emergency button needs exactly two counted wires: one to the thermal relay
                 // on terminal 2 and one to the autotransformer on terminal 3.
-                if (num8 == 2)
+                if (qtdConexoes == 2)
                 {
-                    flag24 = true;
+                    botaoEmergenciaConectado = true;
                 }
             }
             else if (moduloBase2.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
             {
-                num8 = 0;
+                qtdConexoes = 0;
                 for (k = 0; k < moduloBase2.vetFios.Length; k++)
                 {
                     for (l = 0; l < moduloBase2.vetFios[k].Count; l++)
                     {
                         Fio fio9 = moduloBase2.vetFios[k][l];
-                        if (!(fio9 == null))
+                        if (fio9 != null)
                         {
                             if (fio9.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO || fio9.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
@@ -569,14 +569,14 @@ public class Ckt6
                                 // is kept for the supply wire below.
                                 if (k != 6)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio9.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO || fio9.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (k == 6)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                             else if (fio9.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 && fio9.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
@@ -585,7 +585,7 @@ public class Ckt6
                                 // motor's own terminals, again excluding terminal 6.
                                 if (k != 6)
                                 {
-                                    num8++;
+                                    qtdConexoes++;
                                 }
                             }
                         }
@@ -593,15 +593,15 @@ public class Ckt6
                 }
                 // The motor passes with 8 to 10 counted wires, the bounds being exclusive of 7 and
                 // 11.
-                if (num8 > 7 && num8 < 11)
+                if (qtdConexoes > 7 && qtdConexoes < 11)
                 {
-                    flag26 = true;
+                    motorConectado = true;
                 }
             }
         }
         // All nine wiring checks must hold. If any module type is missing from the board, its flag
         // stays false and this result is never set.
-        if (flag19 && flag20 && flag21 && flag23 && flag22 && flag18 && flag26 && flag24 && flag25)
+        if (alimentacaoConectada && disjuntorConectado && contatorConectado && releTermicoConectado && releFaltaFaseConectado && autoTransformadorConectado && motorConectado && botaoEmergenciaConectado && sinaleirosConectados)
         {
             CorrecaoManager.g_todasPecasConectadasCorretas = true;
         }
@@ -623,7 +623,7 @@ public class Ckt6
                 // being switched on.
                 if (!moduloBase3.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag10 = true;
+                    disjuntorEnergizado = true;
                 }
             }
             else if (moduloBase3.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
@@ -634,7 +634,7 @@ public class Ckt6
                 Win.g_res.levelMain.validaManager.Validar();
                 if (!moduloBase3.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag8 = true;
+                    botaoEmergenciaEnergizado = true;
                 }
             }
             else if (moduloBase3.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
@@ -644,10 +644,10 @@ public class Ckt6
                 ((ModuloTemporizadorOnDelay)moduloBase3)._tempoSelec = 30;
             }
         }
-        flag16 = false;
+        motorAcionado = false;
         // Start test: press and release green, validating after each edge so any latching is
         // simulated, then check whether the motor is energized. If it is not, press and release
-        // red and check again. flag16 means the motor ran after one of those presses.
+        // red and check again. motorAcionado means the motor ran after one of those presses.
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
             ModuloBase moduloBase4 = ModuloBase.g_VetModulos[j];
@@ -664,7 +664,7 @@ public class Ckt6
                     {
                         if (!moduloBase5.Erro.Contains(ErroEnum.DESENERGIZADO))
                         {
-                            flag16 = true;
+                            motorAcionado = true;
                         }
                         // Only the first motor in the list is checked.
                         break;
@@ -672,7 +672,7 @@ public class Ckt6
                 }
                 // The search stops at the first panel that starts the motor, so later panels are
                 // not pressed.
-                if (flag16)
+                if (motorAcionado)
                 {
                     break;
                 }
@@ -687,12 +687,12 @@ public class Ckt6
                     {
                         if (!moduloBase6.Erro.Contains(ErroEnum.DESENERGIZADO))
                         {
-                            flag16 = true;
+                            motorAcionado = true;
                         }
                         break;
                     }
                 }
-                if (flag16)
+                if (motorAcionado)
                 {
                     break;
                 }
@@ -706,39 +706,39 @@ public class Ckt6
             {
                 if (!moduloBase7.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // moduloContator and moduloContator2 hold energized contactors seen in this
-                    // state. The check further down uses them to look for a contactor that
-                    // energizes only later.
-                    if (moduloContator == null)
+                    // primeiroContatorLigado and segundoContatorLigado hold energized contactors
+                    // seen in this state. The check further down uses them to look for a contactor
+                    // that energizes only later.
+                    if (primeiroContatorLigado == null)
                     {
-                        moduloContator = (moduloBase7 as ModuloContator);
+                        primeiroContatorLigado = (moduloBase7 as ModuloContator);
                     }
                     else
                     {
-                        moduloContator2 = (moduloBase7 as ModuloContator);
+                        segundoContatorLigado = (moduloBase7 as ModuloContator);
                     }
-                    flag9 = true;
+                    contatorEnergizado = true;
                 }
             }
             else if (moduloBase7.Modulo == ModuloEnum.RELE_TERMICO)
             {
                 if (!moduloBase7.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag12 = true;
+                    releTermicoEnergizado = true;
                 }
             }
             else if (moduloBase7.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
                 if (!moduloBase7.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag15 = true;
+                    temporizadorEnergizado = true;
                 }
             }
             else if (moduloBase7.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
                 if (!moduloBase7.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag14 = true;
+                    releFaltaFaseEnergizado = true;
                 }
             }
         }
@@ -752,14 +752,14 @@ public class Ckt6
             {
                 if (!moduloBase8.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag10 = true;
+                    disjuntorEnergizado = true;
                 }
             }
             else if (moduloBase8.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
                 if (!moduloBase8.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag8 = true;
+                    botaoEmergenciaEnergizado = true;
                 }
             }
         }
@@ -771,11 +771,11 @@ public class Ckt6
             {
                 if (!moduloBase9.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag11 = true;
+                    motorEnergizado = true;
                 }
-                // flag17 is overwritten by the later motor check, so only that later value
+                // sentidoDireto is overwritten by the later motor check, so only that later value
                 // remains.
-                flag17 = !((ModuloMotorTrifasico6)moduloBase9).FasesTrocadas;
+                sentidoDireto = !((ModuloMotorTrifasico6)moduloBase9).FasesTrocadas;
             }
         }
         // Cycle the supply off and on, validating in between, so latched contactors drop out
@@ -793,7 +793,7 @@ public class Ckt6
         }
         // This reset is needed because the second start test has to pass on its own, not carry
         // over the first result.
-        flag16 = false;
+        motorAcionado = false;
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
             ModuloBase moduloBase11 = ModuloBase.g_VetModulos[j];
@@ -810,12 +810,12 @@ public class Ckt6
                     {
                         if (!moduloBase12.Erro.Contains(ErroEnum.DESENERGIZADO))
                         {
-                            flag16 = true;
+                            motorAcionado = true;
                         }
                         break;
                     }
                 }
-                if (flag16)
+                if (motorAcionado)
                 {
                     moduloSinaleirosBotoes = (ModuloSinaleirosBotoes)moduloBase11;
                     break;
@@ -831,12 +831,12 @@ public class Ckt6
                     {
                         if (!moduloBase13.Erro.Contains(ErroEnum.DESENERGIZADO))
                         {
-                            flag16 = true;
+                            motorAcionado = true;
                         }
                         break;
                     }
                 }
-                if (flag16)
+                if (motorAcionado)
                 {
                     moduloSinaleirosBotoes = (ModuloSinaleirosBotoes)moduloBase11;
                     break;
@@ -846,11 +846,12 @@ public class Ckt6
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
         {
             ModuloBase moduloBase14 = ModuloBase.g_VetModulos[j];
-            // flag9 is set if a contactor not recorded in the earlier state is now energized. It
-            // is also already true from the earlier pass if any contactor was energized then.
-            if (moduloBase14.Modulo == ModuloEnum.CONTATOR && !moduloBase14.Erro.Contains(ErroEnum.DESENERGIZADO) && moduloContator != (moduloBase14 as ModuloContator) && moduloContator2 != (moduloBase14 as ModuloContator))
+            // contatorEnergizado is set if a contactor not recorded in the earlier state is now
+            // energized. It is also already true from the earlier pass if any contactor was
+            // energized then.
+            if (moduloBase14.Modulo == ModuloEnum.CONTATOR && !moduloBase14.Erro.Contains(ErroEnum.DESENERGIZADO) && primeiroContatorLigado != moduloBase14 && segundoContatorLigado != moduloBase14)
             {
-                flag9 = true;
+                contatorEnergizado = true;
             }
         }
         for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -869,15 +870,16 @@ public class Ckt6
             {
                 if (!moduloBase16.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // flag13 is the motor being energized after the timer step. flag11 is the
-                    // motor being energized before it. Both are required.
-                    flag13 = true;
+                    // motorEnergizadoTemporizador is the motor being energized after the timer
+                    // step. motorEnergizado is the motor being energized before it. Both are
+                    // required.
+                    motorEnergizadoTemporizador = true;
                 }
-                flag17 = !((ModuloMotorTrifasico6)moduloBase16).FasesTrocadas;
+                sentidoDireto = !((ModuloMotorTrifasico6)moduloBase16).FasesTrocadas;
             }
         }
         // Energizing passes only if all nine operating checks hold.
-        if (flag10 && flag8 && flag12 && flag16 && flag9 && flag15 && flag14 && flag11 && flag13)
+        if (disjuntorEnergizado && botaoEmergenciaEnergizado && releTermicoEnergizado && motorAcionado && contatorEnergizado && temporizadorEnergizado && releFaltaFaseEnergizado && motorEnergizado && motorEnergizadoTemporizador)
         {
             CorrecaoManager.g_sistemaEnergizadoCorreto = true;
         }
@@ -901,7 +903,7 @@ public class Ckt6
                 if (moduloBase18.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !moduloBase18.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
                     // The motor must be de-energized while the emergency button is set.
-                    flag11 = false;
+                    motorEnergizado = false;
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -934,7 +936,7 @@ public class Ckt6
                 ModuloBase moduloBase21 = ModuloBase.g_VetModulos[j];
                 if (moduloBase21.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !moduloBase21.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag11 = false;
+                    motorEnergizado = false;
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -966,13 +968,13 @@ public class Ckt6
                 {
                     if (!moduloBase24.Erro.Contains(ErroEnum.DESENERGIZADO))
                     {
-                        // Any contactor or motor still energized clears flag12.
-                        flag12 = false;
+                        // Any contactor or motor still energized clears releTermicoEnergizado.
+                        releTermicoEnergizado = false;
                     }
                 }
                 else if (moduloBase24.Modulo == ModuloEnum.CONTATOR && !moduloBase24.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag12 = false;
+                    releTermicoEnergizado = false;
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -1012,7 +1014,7 @@ public class Ckt6
                 ModuloBase moduloBase28 = ModuloBase.g_VetModulos[j];
                 if (moduloBase28.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !moduloBase28.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag10 = false;
+                    disjuntorEnergizado = false;
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -1042,7 +1044,8 @@ public class Ckt6
                 ModuloBase moduloBase31 = ModuloBase.g_VetModulos[j];
                 if (moduloBase31.Modulo == ModuloEnum.RELE_FALTA_FASE)
                 {
-                    // Switch the phase-loss relay off. A motor that stays energized clears flag14.
+                    // Switch the phase-loss relay off. A motor that stays energized clears
+                    // releFaltaFaseEnergizado.
                     moduloBase31.taLigado = false;
                     Win.g_res.levelMain.validaManager.Validar();
                 }
@@ -1052,7 +1055,7 @@ public class Ckt6
                 ModuloBase moduloBase32 = ModuloBase.g_VetModulos[j];
                 if (moduloBase32.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !moduloBase32.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    flag14 = false;
+                    releFaltaFaseEnergizado = false;
                 }
             }
             for (j = 0; j < ModuloBase.g_VetModulos.Count; j++)
@@ -1064,14 +1067,15 @@ public class Ckt6
                     Win.g_res.levelMain.validaManager.Validar();
                 }
             }
-            // Recheck with seven of the flags. flag15 and flag16 are not part of this recheck.
-            if (!flag10 || !flag8 || !flag12 || !flag9 || !flag11 || !flag13 || !flag14)
+            // Recheck with seven of the flags. temporizadorEnergizado and motorAcionado are not
+            // part of this recheck.
+            if (!disjuntorEnergizado || !botaoEmergenciaEnergizado || !releTermicoEnergizado || !contatorEnergizado || !motorEnergizado || !motorEnergizadoTemporizador || !releFaltaFaseEnergizado)
             {
                 CorrecaoManager.g_sistemaEnergizadoCorreto = false;
             }
         }
-        // The report receives flag11. By this point it is false if the motor never energized
-        // before the timer step, or if it kept running with the emergency button set.
-        CorrecaoManager.EscreveRelatorio(flag11);
+        // The report receives motorEnergizado. By this point it is false if the motor never
+        // energized before the timer step, or if it kept running with the emergency button set.
+        CorrecaoManager.EscreveRelatorio(motorEnergizado);
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ICSharpCode.SharpZipLib.Zip;
 
 public class Ckt7
 {
@@ -14,24 +13,24 @@ public class Ckt7
     {
         #region "VARIÁVEIS"
 
-        // n, u, w, x, y, aa and z count panel modules by kind. d counts the matching wire ends on
-        // one module at a time. i, j, k and c are loop indexes that several loops share.
-        int i, j, k, c, d, n = 0, u = 0, w = 0, x = 0, y = 0, z = 0, aa = 0;
+        // The qtd counters count panel modules by kind, and qtdConexoes counts the matching wire
+        // ends on one module at a time. i, j, k and c are loop indexes that several loops share.
+        int i, j, k, c, qtdConexoes, qtdSinaleiros = 0, qtdBotaoEmergencia = 0, qtdContatores = 0, qtdDisjuntores = 0, qtdReleTermico = 0, qtdReleFaltaFase = 0, qtdTemporizador = 0;
 
-        // estado1 to estado7 start true and are cleared when a required part is missing. Wiring
+        // The tem flags start true and are cleared when a required part is missing. Wiring
         // flags start false and are set only when a module's wire count lands in its accepted
         // range.
-        bool estado1 = true, estado2 = true, estado3 = true, estado4 = true, estado5 = true, estado6 = true, estado7 = true;
-        bool estado8 = false, estado9 = false, estado10 = false, estado11 = false, estado13 = false, estado14 = false, estado15 = false, estado16 = false;
-        bool estado17 = false, estado18 = false;
+        bool temSinaleiros = true, temBotaoEmergencia = true, temContatores = true, temDisjuntor = true, temReleTermico = true, temTemporizador = true, temReleFaltaFase = true;
+        bool alimentacaoConectada = false, disjuntorConectado = false, contatorConectado = false, sentidoInvertido = false, releTermicoConectado = false, botaoEmergenciaConectado = false, releFaltaFaseConectado = false, autoTransformadorConectado = false;
+        bool sinaleirosConectados = false, motorConectado = false;
 
-        // bt1 to bt10 record the operation checks. They are raised when a module is found
-        // energized and are lowered again during the protective-device cycle.
-        bool bt1 = false, bt2 = false, bt3 = false, bt4 = false, bt5 = false, bt6 = false, bt7 = false, bt8 = false, bt9 = false, bt10 = false;
+        // The energized flags and motorAcionado record the operation checks. They are raised when a
+        // module is found energized and are lowered again during the protective-device cycle.
+        bool disjuntorEnergizado = false, motorEnergizado = false, botaoEmergenciaEnergizado = false, contatorEnergizado = false, releTermicoEnergizado = false, motorAcionado = false, temporizadorEnergizado = false, releFaltaFaseEnergizado = false, autoTransformadorEnergizado = false, motorEnergizadoReverso = false;
 
-        ModuloContator cont1 = null;
-        ModuloContator cont2 = null;
-        ModuloContator cont3 = null;
+        ModuloContator primeiroContatorLigado = null;
+        ModuloContator segundoContatorLigado = null;
+        ModuloContator terceiroContatorLigado = null;
 
         #endregion
 
@@ -44,56 +43,56 @@ public class Ckt7
             ModuloBase modulo = ModuloBase.g_VetModulos[i];
 
             if (modulo.Modulo == ModuloEnum.SINALEIROS_BOTOES)
-                n++;
+                qtdSinaleiros++;
             else if (modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
-                u++;
+                qtdBotaoEmergencia++;
             else if (modulo.Modulo == ModuloEnum.CONTATOR)
-                w++;
+                qtdContatores++;
             else if (modulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
-                x++;
+                qtdDisjuntores++;
             else if (modulo.Modulo == ModuloEnum.RELE_TERMICO)
-                y++;
+                qtdReleTermico++;
             else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
-                aa++;
+                qtdTemporizador++;
             else if (modulo.Modulo == ModuloEnum.RELE_FALTA_FASE)
-                z++;
+                qtdReleFaltaFase++;
         }
 
         // The minimum counts are two button and signal-light modules and five contactors. Every
         // other listed part needs at least one.
-        if (n < 2)
-            estado1 = false;
-        if (u == 0)
-            estado2 = false;
-        if (w < 5)
-            estado3 = false;
-        if (x == 0)
-            estado4 = false;
-        if (y == 0)
-            estado5 = false;
-        if (aa == 0)
-            estado6 = false;
-        if (z == 0)
-            estado7 = false;
+        if (qtdSinaleiros < 2)
+            temSinaleiros = false;
+        if (qtdBotaoEmergencia == 0)
+            temBotaoEmergencia = false;
+        if (qtdContatores < 5)
+            temContatores = false;
+        if (qtdDisjuntores == 0)
+            temDisjuntor = false;
+        if (qtdReleTermico == 0)
+            temReleTermico = false;
+        if (qtdTemporizador == 0)
+            temTemporizador = false;
+        if (qtdReleFaltaFase == 0)
+            temReleFaltaFase = false;
 
         // Extra parts are flagged separately from the minimum check. A panel can pass
         // g_qtdPecasCorreta and still set g_pecasAmais, for example with six contactors.
-        if (n > 2 ||
-           u > 1 ||
-           w > 5 ||
-           x > 1 ||
-           y > 1 ||
-           aa > 1 ||
-           z > 1)
+        if (qtdSinaleiros > 2 ||
+           qtdBotaoEmergencia > 1 ||
+           qtdContatores > 5 ||
+           qtdDisjuntores > 1 ||
+           qtdReleTermico > 1 ||
+           qtdTemporizador > 1 ||
+           qtdReleFaltaFase > 1)
             CorrecaoManager.g_pecasAmais = true;
 
-        if (estado1 == true &&
-           estado2 == true &&
-           estado3 == true &&
-           estado4 == true &&
-           estado5 == true &&
-           estado6 == true &&
-           estado7 == true)
+        if (temSinaleiros == true &&
+           temBotaoEmergencia == true &&
+           temContatores == true &&
+           temDisjuntor == true &&
+           temReleTermico == true &&
+           temTemporizador == true &&
+           temReleFaltaFase == true)
             CorrecaoManager.g_qtdPecasCorreta = true;
 
         #endregion
@@ -109,7 +108,7 @@ public class Ckt7
 
             if (modulo.Modulo == ModuloEnum.ALIMENTACAO)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -126,37 +125,37 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                             {
                                 if (j == 0 || j == 1 || j == 2 || j == 3 || j == 4 || j == 5)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_FALTA_FASE ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (j == 0 || j == 1 || j == 2 || j == 3 || j == 4 || j == 5 || j == 10 || j == 12 || j == 14 || j == 16 || j == 18)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (j == 8 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (j == 11 || j == 13 || j == 15 || j == 17 || j == 19)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (j == 11 || j == 13 || j == 15 || j == 17 || j == 19)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
                             {
                                 if (j == 11 || j == 13 || j == 15 || j == 17 || j == 19)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
@@ -164,12 +163,12 @@ public class Ckt7
 
                 // The supply passes with 6 to 16 matching wires. For example, three breaker wires
                 // plus three phase-relay wires give 6.
-                if (d > 0 && d >= 6 && d <= 16)
-                    estado8 = true;
+                if (qtdConexoes > 0 && qtdConexoes >= 6 && qtdConexoes <= 16)
+                    alimentacaoConectada = true;
             }
             else if (modulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -181,19 +180,19 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (j == 0 || j == 2 || j == 4)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_FALTA_FASE ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (j == 0 || j == 2 || j == 4)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (j == 1 || j == 3 || j == 5)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
@@ -201,12 +200,12 @@ public class Ckt7
 
                 // The breaker needs 6 to 9 matching wires: line-side terminals 0, 2 and 4 and
                 // load-side terminals 1, 3 and 5.
-                if (d > 0 && d >= 6 && d <= 9)
-                    estado9 = true;
+                if (qtdConexoes > 0 && qtdConexoes >= 6 && qtdConexoes <= 9)
+                    disjuntorConectado = true;
             }
             else if (modulo.Modulo == ModuloEnum.CONTATOR)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -220,65 +219,65 @@ public class Ckt7
                                (fio.vetModulo[1] != modulo && fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR))
                             {
                                 if (j == 0 || j == 1 || j == 4 || j == 5 || j == 6 || j == 7 || j == 8 || j == 10 || j == 11 || j == 12 || j == 13 || j == 14 || j == 15)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (j == 0 || j == 4 || j == 5 || j == 6 || j == 7 || j == 8 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
                             {
                                 if (j == 5 || j == 7 || j == 8 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                             {
                                 if (j == 10 || j == 12 || j == 14)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (j == 10 || j == 11 || j == 12 || j == 13 || j == 14 || j == 15)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (j == 11 || j == 13 || j == 15)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
                 }
 
                 // A contactor with no matching wires is left alone. An out-of-range one clears
-                // estado10 and breaks out of the whole module loop, so modules after it are not
-                // checked for wiring.
-                if (d > 0)
+                // contatorConectado and breaks out of the whole module loop, so modules after it
+                // are not checked for wiring.
+                if (qtdConexoes > 0)
                 {
-                    if (d >= 5 && d <= 26)
-                        estado10 = true;
+                    if (qtdConexoes >= 5 && qtdConexoes <= 26)
+                        contatorConectado = true;
                     else
                     {
-                        estado10 = false;
+                        contatorConectado = false;
                         break;
                     }
                 }
             }
             else if (modulo.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -290,31 +289,31 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (j == 0 || j == 1 || j == 2 || j == 3)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
                             {
                                 if (j == 0 || j == 1 || j == 2)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (j == 5)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
                 }
 
                 // The phase-fault relay passes with 5 to 20 matching wires.
-                if (d > 0 && d >= 5 && d <= 20)
-                    estado15 = true;
+                if (qtdConexoes > 0 && qtdConexoes >= 5 && qtdConexoes <= 20)
+                    releFaltaFaseConectado = true;
             }
             else if (modulo.Modulo == ModuloEnum.AUTOTRANSFORMADOR)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -326,37 +325,37 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (j == 0 || j == 1 || j == 2 || j == 7 || j == 8 || j == 9 || j == 13 || j == 14 || j == 15 || j == 17)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.RELE_TERMICO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (j == 7 || j == 8 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.BOTAO_EMERGENCIA ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.BOTAO_EMERGENCIA)
                             {
                                 if (j == 16)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (j == 17)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
                 }
 
                 // The autotransformer passes only with 11 to 13 matching wires.
-                if (d >= 11 && d <= 13)
-                    estado16 = true;
+                if (qtdConexoes >= 11 && qtdConexoes <= 13)
+                    autoTransformadorConectado = true;
             }
             else if (modulo.Modulo == ModuloEnum.RELE_TERMICO)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -368,25 +367,25 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.RELE_FALTA_FASE)
                             {
                                 if (j == 2)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.BOTAO_EMERGENCIA ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.BOTAO_EMERGENCIA)
                             {
                                 if (j == 3)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.CONTATOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (j == 4 || j == 6 || j == 8)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (j == 5 || j == 7 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
@@ -394,12 +393,12 @@ public class Ckt7
 
                 // The thermal relay needs exactly 8 matching wires. One more or one fewer fails
                 // it.
-                if (d == 8)
-                    estado13 = true;
+                if (qtdConexoes == 8)
+                    releTermicoConectado = true;
             }
             else if (modulo.Modulo == ModuloEnum.SINALEIROS_BOTOES)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -411,52 +410,52 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.CONTATOR)
                             {
                                 if (j == 0 || j == 1 || j == 2 || j == 4 || j == 5 || j == 6 || j == 7 || j == 8 || j == 9)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (j == 1 || j == 2)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.TEMPORIZADOR_ESTRELA_TRIANGULO)
                             {
                                 if (j == 1 || j == 2)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.SINALEIROS_BOTOES &&
                                     fio.vetModulo[1].Modulo == ModuloEnum.SINALEIROS_BOTOES)
                             {
                                 if (j == 1 || j == 2 || j == 4 || j == 7 || j == 8)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (j == 6)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
                 }
 
-                // Like the contactor check, an out-of-range button module clears estado17 and
-                // stops the wiring loop for all later modules.
-                if (d > 0)
+                // Like the contactor check, an out-of-range button module clears
+                // sinaleirosConectados and stops the wiring loop for all later modules.
+                if (qtdConexoes > 0)
                 {
-                    if (d >= 2 && d <= 14)
-                        estado17 = true;
+                    if (qtdConexoes >= 2 && qtdConexoes <= 14)
+                        sinaleirosConectados = true;
                     else
                     {
-                        estado17 = false;
+                        sinaleirosConectados = false;
                         break;
                     }
                 }
             }
             else if (modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -468,13 +467,13 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (j == 2)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.AUTOTRANSFORMADOR ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.AUTOTRANSFORMADOR)
                             {
                                 if (j == 3)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
@@ -482,12 +481,12 @@ public class Ckt7
 
                 // The emergency button needs exactly 2 matching wires: terminal 2 to the thermal
                 // relay and terminal 3 to the autotransformer.
-                if (d == 2)
-                    estado14 = true;
+                if (qtdConexoes == 2)
+                    botaoEmergenciaConectado = true;
             }
             else if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
             {
-                d = 0;
+                qtdConexoes = 0;
                 for (j = 0; j < modulo.vetFios.Length; j++)
                 {
                     for (k = 0; k < modulo.vetFios[j].Count; k++)
@@ -502,40 +501,40 @@ public class Ckt7
                                fio.vetModulo[1].Modulo == ModuloEnum.RELE_TERMICO)
                             {
                                 if (j != 6)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.ALIMENTACAO ||
                                     fio.vetModulo[1].Modulo == ModuloEnum.ALIMENTACAO)
                             {
                                 if (j == 6)
-                                    d++;
+                                    qtdConexoes++;
                             }
                             else if (fio.vetModulo[0].Modulo == ModuloEnum.MOTOR_TRIFASICO6 &&
                                     fio.vetModulo[1].Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (j != 6)
-                                    d++;
+                                    qtdConexoes++;
                             }
                         }
                     }
                 }
 
                 // The motor passes with 8 to 10 matching wires.
-                if (d > 7 && d < 11)
-                    estado18 = true;
+                if (qtdConexoes > 7 && qtdConexoes < 11)
+                    motorConectado = true;
             }
         }
 
-        // All nine wiring flags must be set. estado11 and estado12 take no part in this check.
-        if (estado8 == true &&
-           estado9 == true &&
-           estado10 == true &&
-           estado13 == true &&
-           estado16 == true &&
-           estado15 == true &&
-           estado18 == true &&
-           estado14 == true &&
-           estado17 == true)
+        // All nine wiring flags must be set. sentidoInvertido takes no part in this check.
+        if (alimentacaoConectada == true &&
+           disjuntorConectado == true &&
+           contatorConectado == true &&
+           releTermicoConectado == true &&
+           autoTransformadorConectado == true &&
+           releFaltaFaseConectado == true &&
+           motorConectado == true &&
+           botaoEmergenciaConectado == true &&
+           sinaleirosConectados == true)
             CorrecaoManager.g_todasPecasConectadasCorretas = true;
 
         #endregion
@@ -562,7 +561,7 @@ public class Ckt7
                 // DESENERGIZADO missing from Erro is read as energized throughout the operation
                 // checks.
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt1 = true;
+                    disjuntorEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
@@ -570,7 +569,7 @@ public class Ckt7
                 modulo.taLigado = false;
                 Win.g_res.levelMain.validaManager.Validar();
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt3 = true;
+                    botaoEmergenciaEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
@@ -582,10 +581,10 @@ public class Ckt7
         }
 
         /* checa o liga da sinaleiro*/
-        bt6 = false;
+        motorAcionado = false;
         // Presses and releases green, then red, on each button module in list order. It stops at
-        // the first module that leaves the motor energized, so bt6 means some press sequence
-        // energized the motor.
+        // the first module that leaves the motor energized, so motorAcionado means some press
+        // sequence energized the motor.
         for (i = 0; i < ModuloBase.g_VetModulos.Count; i++)
         {
             ModuloBase modulo = ModuloBase.g_VetModulos[i];
@@ -606,12 +605,12 @@ public class Ckt7
                     if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                     {
                         if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                            bt6 = true;
+                            motorAcionado = true;
 
                         break;
                     }
                 }
-                if (bt6)
+                if (motorAcionado)
                     break;
 
                 /* desligando o botao*/
@@ -627,12 +626,12 @@ public class Ckt7
                     if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                     {
                         if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                            bt6 = true;
+                            motorAcionado = true;
 
                         break;
                     }
                 }
-                if (bt6)
+                if (motorAcionado)
                     break;
             }
         }
@@ -645,30 +644,31 @@ public class Ckt7
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // cont1 to cont3 hold the first three energized contactors for the second pass.
-                    if (cont1 == null)
-                        cont1 = (ModuloContator)modulo;
-                    else if (cont2 == null)
-                        cont2 = (ModuloContator)modulo;
-                    else if (cont3 == null)
-                        cont3 = (ModuloContator)modulo;
-                    bt4 = true;
+                    // primeiroContatorLigado to terceiroContatorLigado hold the first three
+                    // energized contactors for the second pass.
+                    if (primeiroContatorLigado == null)
+                        primeiroContatorLigado = (ModuloContator)modulo;
+                    else if (segundoContatorLigado == null)
+                        segundoContatorLigado = (ModuloContator)modulo;
+                    else if (terceiroContatorLigado == null)
+                        terceiroContatorLigado = (ModuloContator)modulo;
+                    contatorEnergizado = true;
                 }
             }
             else if (modulo.Modulo == ModuloEnum.RELE_TERMICO)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt5 = true;
+                    releTermicoEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt7 = true;
+                    temporizadorEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt8 = true;
+                    releFaltaFaseEnergizado = true;
             }
         }
         Win.g_res.levelMain.validaManager.Validar();
@@ -680,17 +680,17 @@ public class Ckt7
             if (modulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt1 = true;
+                    disjuntorEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt3 = true;
+                    botaoEmergenciaEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.AUTOTRANSFORMADOR)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt9 = true;
+                    autoTransformadorEnergizado = true;
             }
         }
         Win.g_res.levelMain.validaManager.Validar();
@@ -702,11 +702,11 @@ public class Ckt7
             if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
             {
                 if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt2 = true;
+                    motorEnergizado = true;
 
                 // Keeps the motor's phase order from the first start so it can be compared after
                 // the restart.
-                estado11 = ((ModuloMotorTrifasico6)m).FasesTrocadas;
+                sentidoInvertido = ((ModuloMotorTrifasico6)m).FasesTrocadas;
             }
         }
 
@@ -728,7 +728,7 @@ public class Ckt7
         }
 
         /* checa o liga da sinaleiro*/
-        bt6 = false;
+        motorAcionado = false;
         for (i = ModuloBase.g_VetModulos.Count - 1; i >= 0; i--)
         {
             ModuloBase modulo = ModuloBase.g_VetModulos[i];
@@ -747,12 +747,12 @@ public class Ckt7
                     if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                     {
                         if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                            bt6 = true;
+                            motorAcionado = true;
 
                         break;
                     }
                 }
-                if (bt6)
+                if (motorAcionado)
                     break;
 
                 /* ligando o botao*/
@@ -768,12 +768,12 @@ public class Ckt7
                     if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                     {
                         if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                            bt6 = true;
+                            motorAcionado = true;
 
                         break;
                     }
                 }
-                if (bt6)
+                if (motorAcionado)
                     break;
             }
         }
@@ -786,25 +786,26 @@ public class Ckt7
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
                 {
-                    // Only a contactor not energized in the first pass sets bt4 here.
-                    if (cont1 != (ModuloContator)modulo && cont2 != (ModuloContator)modulo && cont3 != (ModuloContator)modulo)
-                        bt4 = true;
+                    // Only a contactor not energized in the first pass sets contatorEnergizado
+                    // here.
+                    if (primeiroContatorLigado != modulo && segundoContatorLigado != modulo && terceiroContatorLigado != modulo)
+                        contatorEnergizado = true;
                 }
             }
             else if (modulo.Modulo == ModuloEnum.RELE_TERMICO)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt5 = true;
+                    releTermicoEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt7 = true;
+                    temporizadorEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.RELE_FALTA_FASE)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt8 = true;
+                    releFaltaFaseEnergizado = true;
             }
         }
         Win.g_res.levelMain.validaManager.Validar();
@@ -816,12 +817,12 @@ public class Ckt7
             if (modulo.Modulo == ModuloEnum.DISJUNTOR_TRIPOLAR)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt1 = true;
+                    disjuntorEnergizado = true;
             }
             else if (modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
             {
                 if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt3 = true;
+                    botaoEmergenciaEnergizado = true;
             }
         }
         Win.g_res.levelMain.validaManager.Validar();
@@ -833,28 +834,28 @@ public class Ckt7
             if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
             {
                 if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                    bt10 = true;
+                    motorEnergizadoReverso = true;
 
                 // Ends true only when the phase order changed between the two starts. It turns
                 // true-then-false, or false-then-true, into true, and equal readings into false.
-                if (estado11)
-                    estado11 = !((ModuloMotorTrifasico6)m).FasesTrocadas;
+                if (sentidoInvertido)
+                    sentidoInvertido = !((ModuloMotorTrifasico6)m).FasesTrocadas;
                 else
-                    estado11 = ((ModuloMotorTrifasico6)m).FasesTrocadas;
+                    sentidoInvertido = ((ModuloMotorTrifasico6)m).FasesTrocadas;
             }
         }
 
         // Every operation flag must be set before the protective-device cycle runs.
-        if (bt1 == true &&
-           bt3 == true &&
-           bt5 == true &&
-           bt9 == true &&
-           bt6 == true &&
-           bt4 == true &&
-           bt7 == true &&
-           bt8 == true &&
-           bt2 == true &&
-           bt10 == true)
+        if (disjuntorEnergizado == true &&
+           botaoEmergenciaEnergizado == true &&
+           releTermicoEnergizado == true &&
+           autoTransformadorEnergizado == true &&
+           motorAcionado == true &&
+           contatorEnergizado == true &&
+           temporizadorEnergizado == true &&
+           releFaltaFaseEnergizado == true &&
+           motorEnergizado == true &&
+           motorEnergizadoReverso == true)
             CorrecaoManager.g_sistemaEnergizadoCorreto = true;
 
         /* faz mais um ciclo de checagem */
@@ -879,7 +880,7 @@ public class Ckt7
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt2 = false;
+                        motorEnergizado = false;
                 }
             }
 
@@ -895,9 +896,9 @@ public class Ckt7
                 }
             }
 
-            // Restarts with green and red after the emergency stop is released. bt6 shows whether
-            // the motor ran.
-            bt6 = false;
+            // Restarts with green and red after the emergency stop is released. motorAcionado shows
+            // whether the motor ran.
+            motorAcionado = false;
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++)
             {
                 ModuloBase modulo = ModuloBase.g_VetModulos[i];
@@ -916,12 +917,12 @@ public class Ckt7
                         if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                         {
                             if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                                bt6 = true;
+                                motorAcionado = true;
 
                             break;
                         }
                     }
-                    if (bt6)
+                    if (motorAcionado)
                         break;
 
                     /* desligando o botao*/
@@ -937,20 +938,20 @@ public class Ckt7
                         if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                         {
                             if (!m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                                bt6 = true;
+                                motorAcionado = true;
 
                             break;
                         }
                     }
-                    if (bt6)
+                    if (motorAcionado)
                         break;
                 }
             }
 
-            if (bt6 == true)
+            if (motorAcionado == true)
             {
                 /* se ele ligou inicialmente de inverter o ciclo da sinaleiro*/
-                bt6 = false;
+                motorAcionado = false;
                 for (i = 0; i < ModuloBase.g_VetModulos.Count; i++)
                 {
                     ModuloBase modulo = ModuloBase.g_VetModulos[i];
@@ -969,12 +970,12 @@ public class Ckt7
                             if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                                    bt6 = true;
+                                    motorAcionado = true;
 
                                 break;
                             }
                         }
-                        if (bt6)
+                        if (motorAcionado)
                             break;
 
                         /* ligando o botao*/
@@ -990,12 +991,12 @@ public class Ckt7
                             if (m.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                             {
                                 if (m.Erro.Contains(ErroEnum.DESENERGIZADO))
-                                    bt6 = true;
+                                    motorAcionado = true;
 
                                 break;
                             }
                         }
-                        if (bt6)
+                        if (motorAcionado)
                             break;
                     }
                 }
@@ -1008,7 +1009,7 @@ public class Ckt7
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt2 = false;
+                        motorEnergizado = false;
                 }
             }
 
@@ -1041,17 +1042,18 @@ public class Ckt7
             /* checa o leitor de ligados*/
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++)
             {
-                // With the thermal relay open, any energized motor or contactor clears bt5.
+                // With the thermal relay open, any energized motor or contactor clears
+                // releTermicoEnergizado.
                 ModuloBase modulo = ModuloBase.g_VetModulos[i];
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt5 = false;
+                        releTermicoEnergizado = false;
                 }
                 else if (modulo.Modulo == ModuloEnum.CONTATOR)
                 {
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt5 = false;
+                        releTermicoEnergizado = false;
                 }
             }
 
@@ -1097,11 +1099,11 @@ public class Ckt7
             for (i = 0; i < ModuloBase.g_VetModulos.Count; i++)
             {
                 ModuloBase modulo = ModuloBase.g_VetModulos[i];
-                // With the breaker open, an energized motor clears bt1.
+                // With the breaker open, an energized motor clears disjuntorEnergizado.
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt1 = false;
+                        disjuntorEnergizado = false;
                 }
             }
 
@@ -1149,10 +1151,10 @@ public class Ckt7
                 ModuloBase modulo = ModuloBase.g_VetModulos[i];
                 if (modulo.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
                 {
-                    // With the phase relay open, an energized motor clears bt8, which fails the
-                    // final test below.
+                    // With the phase relay open, an energized motor clears releFaltaFaseEnergizado,
+                    // which fails the final test below.
                     if (!modulo.Erro.Contains(ErroEnum.DESENERGIZADO))
-                        bt8 = false;
+                        releFaltaFaseEnergizado = false;
                 }
             }
 
@@ -1169,20 +1171,20 @@ public class Ckt7
             }
 
             /* se durante as apertadas dos botoes qualquer pecas nao estiver funcionando, encerra a checagem final*/
-            if (bt1 == false ||
-               bt3 == false ||
-               bt5 == false ||
-               bt4 == false ||
-               bt2 == false ||
-               bt10 == false ||
-               estado11 == false ||
-               bt8 == false)
+            if (disjuntorEnergizado == false ||
+               botaoEmergenciaEnergizado == false ||
+               releTermicoEnergizado == false ||
+               contatorEnergizado == false ||
+               motorEnergizado == false ||
+               motorEnergizadoReverso == false ||
+               sentidoInvertido == false ||
+               releFaltaFaseEnergizado == false)
                 CorrecaoManager.g_sistemaEnergizadoCorreto = false;
         }
 
-        // The report receives only bt2, which is whether the motor ran and then stopped under the
-        // emergency stop.
-        CorrecaoManager.EscreveRelatorio(bt2);
+        // The report receives only motorEnergizado, which is whether the motor ran and then stopped
+        // under the emergency stop.
+        CorrecaoManager.EscreveRelatorio(motorEnergizado);
 
         #endregion
     }
