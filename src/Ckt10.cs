@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ICSharpCode.SharpZipLib.Zip;
 
 
 public class Ckt10
@@ -28,23 +27,23 @@ public class Ckt10
 		bool contemSinaleirosBotoes = true;
 		bool contemBotaoEmergencia = true;
 		bool contemContator = true;
-		bool contemDisjuntorMotoplusadorA = true;
+		bool contemDisjuntorMotor = true;
 		bool contemTempOnDelay = true;
 		bool contemRFF = true;
 
-		bool desenergizarDM = false;
+		bool disjuntorMotorEnergizado = false;
 
-		bool desenergizarTempOnDelay = false;
+		bool temporizadorEnergizado = false;
 
-		bool desenergizarContadores = false;
+		bool motorEnergizado = false;
 
-		bool desenergizarBE = false;
+		bool botaoEmergenciaEnergizado = false;
 
 		bool contatoresEnergizados = false;
 
-		bool desenergizarRFF = false;
+		bool releFaltaFaseEnergizado = false;
 
-		bool desenergizarSinaleirosTrifasico = false;
+		bool motorEnergizadoSegundaPartida = false;
 
 
 		ModuloContator modContS1 = null;
@@ -56,7 +55,7 @@ public class Ckt10
 		bool contemModSinaleirosBotoes = false;
 		bool contemModBotaoEmerg = false;
 		bool contemModContator = false;
-		bool contemDisjMotoplusadorA = false;
+		bool contemModDisjMotor = false;
 		bool contemModRFF = false;
 		bool contemMotorTrifasico12 = false;
 
@@ -107,7 +106,7 @@ public class Ckt10
 		}
 		if(qtdDisjMot == 0)
 		{
-			contemDisjuntorMotoplusadorA = false;
+			contemDisjuntorMotor = false;
 		}
 		if(qtdTempOnDelay == 0)
 		{
@@ -125,7 +124,7 @@ public class Ckt10
 			CorrecaoManager.g_pecasAmais = true;
 		}
 
-		if(contemSinaleirosBotoes == true && contemBotaoEmergencia == true && contemContator == true && contemDisjuntorMotoplusadorA == true && contemTempOnDelay == true && contemRFF == true)
+		if(contemSinaleirosBotoes == true && contemBotaoEmergencia == true && contemContator == true && contemDisjuntorMotor == true && contemTempOnDelay == true && contemRFF == true)
 		{
 			CorrecaoManager.g_qtdPecasCorreta = true;
 		}
@@ -255,7 +254,7 @@ public class Ckt10
 				// supply/relay and contactor sides plus the one emergency-button wire.
 				if(qtdFiosCertoParaMod != 0 && qtdFiosCertoParaMod >= 8 && qtdFiosCertoParaMod <= 11)
 				{
-					contemDisjMotoplusadorA = true;
+					contemModDisjMotor = true;
 				}
 			}
 			else if(modulo.Modulo == ModuloEnum.CONTATOR)
@@ -508,7 +507,7 @@ public class Ckt10
 			}
 		}
 
-		if(contemModAlimentacao && contemDisjMotoplusadorA && contemModContator && contemModRFF && contemMotorTrifasico12 && contemModSinaleirosBotoes && contemModBotaoEmerg)
+		if(contemModAlimentacao && contemModDisjMotor && contemModContator && contemModRFF && contemMotorTrifasico12 && contemModSinaleirosBotoes && contemModBotaoEmerg)
 		{
 			CorrecaoManager.g_todasPecasConectadasCorretas = true;
 		}
@@ -539,7 +538,7 @@ public class Ckt10
 				// energized.
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarDM = true;
+					disjuntorMotorEnergizado = true;
 				}
 			}
 			else if(modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
@@ -552,7 +551,7 @@ public class Ckt10
 
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarBE = true;
+					botaoEmergenciaEnergizado = true;
 				}
 			}
 			else if(modulo.Modulo == ModuloEnum.TEMPORIZADOR_ONDELAY)
@@ -666,14 +665,14 @@ public class Ckt10
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarTempOnDelay = true;
+					temporizadorEnergizado = true;
 				}
 			}
 			else if(modulo.Modulo == ModuloEnum.RELE_FALTA_FASE)
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarRFF = true;
+					releFaltaFaseEnergizado = true;
 				}
 			}
 		}
@@ -700,14 +699,14 @@ public class Ckt10
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarDM = true;
+					disjuntorMotorEnergizado = true;
 				}
 			}
 			else if(modulo.Modulo == ModuloEnum.BOTAO_EMERGENCIA)
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarBE = true;
+					botaoEmergenciaEnergizado = true;
 				}
 			}
 		}
@@ -724,7 +723,7 @@ public class Ckt10
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarContadores = true;
+					motorEnergizado = true;
 				}
 			}
 		}
@@ -879,14 +878,14 @@ public class Ckt10
 			{
 				if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 				{
-					desenergizarSinaleirosTrifasico = true;
+					motorEnergizadoSegundaPartida = true;
 				}
 			}
 		}
 
-		// All seven checks must pass; desenergizarContadores was set from the motor running after
+		// All seven checks must pass; motorEnergizado was set from the motor running after
 		// the supply cycle.
-		if(desenergizarDM && desenergizarBE && contatoresEnergizados && desenergizarTempOnDelay && desenergizarRFF && desenergizarSinaleirosTrifasico && desenergizarContadores)
+		if(disjuntorMotorEnergizado && botaoEmergenciaEnergizado && contatoresEnergizados && temporizadorEnergizado && releFaltaFaseEnergizado && motorEnergizadoSegundaPartida && motorEnergizado)
 		{
 			CorrecaoManager.g_sistemaEnergizadoCorreto = true;
 		}
@@ -919,7 +918,7 @@ public class Ckt10
 					{
 						// A motor still running with the emergency button pressed fails this
 						// stage.
-						desenergizarContadores = false;
+						motorEnergizado = false;
 					}
 				}
 			}
@@ -975,7 +974,7 @@ public class Ckt10
 				{
 					if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 					{
-						desenergizarDM = false;
+						disjuntorMotorEnergizado = false;
 					}
 				}
 			}
@@ -1032,7 +1031,7 @@ public class Ckt10
 				{
 					if(modulo.Erro.Contains(ErroEnum.DESENERGIZADO) == false)
 					{
-						desenergizarRFF = false;
+						releFaltaFaseEnergizado = false;
 					}
 				}
 			}
@@ -1049,17 +1048,17 @@ public class Ckt10
 				}
 			}
 
-			// desenergizarTempOnDelay is not part of this recheck; a failed phase-loss relay test
-			// clears desenergizarRFF and with it the flag.
-			if(desenergizarDM == false || desenergizarBE == false || contatoresEnergizados == false ||
-				desenergizarContadores == false || desenergizarSinaleirosTrifasico == false || desenergizarRFF == false)
+			// temporizadorEnergizado is not part of this recheck; a failed phase-loss relay test
+			// clears releFaltaFaseEnergizado and with it the flag.
+			if(disjuntorMotorEnergizado == false || botaoEmergenciaEnergizado == false || contatoresEnergizados == false ||
+				motorEnergizado == false || motorEnergizadoSegundaPartida == false || releFaltaFaseEnergizado == false)
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}
 		}
 
-		// Only desenergizarContadores is passed to the report; the other results travel through
+		// Only motorEnergizado is passed to the report; the other results travel through
 		// the CorrecaoManager statics.
-		CorrecaoManager.EscreveRelatorio(desenergizarContadores);
+		CorrecaoManager.EscreveRelatorio(motorEnergizado);
 	}
 }

@@ -7,20 +7,20 @@ public class Ckt11{
 		int qtdDisjuntores = 0;
 		int qtdInversores = 0;
 
-		bool taTudoCorreto = true;
-		bool taTudoCorreto2 = true;
-		bool taTudoCorreto3 = true;
+		bool temBotoes = true;
+		bool temDisjuntor = true;
+		bool temInversor = true;
 
 		bool fasesTroc = false;
-		bool taTudoDesenergizado = false;
-		bool taTudoDesenergizado3 = false;
+		bool disjuntorEnergizado = false;
+		bool motorEnergizado = false;
 
-		bool taTudoDesenergizado4 = false;
-		bool taTudoCorreto4 = false;
-		bool taTudoCorreto5 = false;
-		bool taTudoCorreto6 = false;
-		bool taTudoCorreto7 = false;
-		bool taTudoCorreto8 = false;
+		bool motorAcionado = false;
+		bool alimentacaoConectada = false;
+		bool motorEnergizadoReverso = false;
+		bool disjuntorConectado = false;
+		bool motorConectado = false;
+		bool inversorConectado = false;
 
 		int cont = 0;
 		#endregion
@@ -36,13 +36,13 @@ public class Ckt11{
 		// Each part is checked separately: at least 2 button modules, and at least one breaker and
 		// one inverter. Any count above those limits sets the extra-parts flag but does not clear
 		// g_qtdPecasCorreta.
-		if(qtdBotoes < 2){ taTudoCorreto = false; }
-		if(qtdDisjuntores == 0){ taTudoCorreto2 = false; }
-		if(qtdInversores == 0){ taTudoCorreto3 = false; }
+		if(qtdBotoes < 2){ temBotoes = false; }
+		if(qtdDisjuntores == 0){ temDisjuntor = false; }
+		if(qtdInversores == 0){ temInversor = false; }
 
 		if(qtdBotoes > 2 || qtdDisjuntores > 1 || qtdInversores > 1){ CorrecaoManager.g_pecasAmais = true; }
 
-		if(taTudoCorreto && taTudoCorreto2 && taTudoCorreto3){ CorrecaoManager.g_qtdPecasCorreta = true; }
+		if(temBotoes && temDisjuntor && temInversor){ CorrecaoManager.g_qtdPecasCorreta = true; }
 		#endregion
 
 		#region validar conexão de fios
@@ -107,7 +107,7 @@ public class Ckt11{
 				{
 					if(cont >= 5 && cont <= 10)
 					{
-						taTudoCorreto4 = true;
+						alimentacaoConectada = true;
 					}
 				}
 			}
@@ -143,7 +143,7 @@ public class Ckt11{
 				// 0 and one to the inverter on slot 1. A third counted wire fails it.
 				if(cont == 2)
 				{
-					taTudoCorreto6 = true;
+					disjuntorConectado = true;
 				}
 			}
 			#endregion
@@ -194,7 +194,7 @@ public class Ckt11{
 					// button and motor slots.
 					if(cont >= 11 && cont <= 12 )
 					{
-						taTudoCorreto8 =  true;
+						inversorConectado =  true;
 					}
 				}
 			}
@@ -237,7 +237,7 @@ public class Ckt11{
 				// terminals and 1 to the supply.
 				if(cont == 7)
 				{
-					taTudoCorreto7 = true;
+					motorConectado = true;
 				}
 			}
 			#endregion
@@ -245,7 +245,7 @@ public class Ckt11{
 
 		// The wiring is judged correct if any module of each type passed. The flags are never
 		// reset to false by a failing duplicate module.
-		if(taTudoCorreto4 && taTudoCorreto6 && taTudoCorreto7 && taTudoCorreto8){ CorrecaoManager.g_todasPecasConectadasCorretas = true; }
+		if(alimentacaoConectada && disjuntorConectado && motorConectado && inversorConectado){ CorrecaoManager.g_todasPecasConectadasCorretas = true; }
 		#endregion
 
 		#region validar energização
@@ -260,13 +260,13 @@ public class Ckt11{
 				Win.g_res.levelMain.validaManager.Validar();
 				// Here the flag records that a breaker carries power. It is true if any breaker
 				// does, not all of them.
-				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado = true; }
+				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ disjuntorEnergizado = true; }
 			}
 		}
 
 		// This is reset before each sequence. It becomes true when the motor is seen energized,
 		// and the button loop then stops early.
-		taTudoDesenergizado4 = false;
+		motorAcionado = false;
 		for(i = 0; i < ModuloBase.g_VetModulos.Count; i++){
 			ModuloBase mb = ModuloBase.g_VetModulos[i];
 			if(mb.Modulo == ModuloEnum.SINALEIROS_BOTOES)
@@ -281,12 +281,12 @@ public class Ckt11{
 					ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 					if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 					{
-						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 						break;
 					}
 				}
 
-				if(taTudoDesenergizado4)
+				if(motorAcionado)
 				{
 					break;
 				}
@@ -300,11 +300,11 @@ public class Ckt11{
 					ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 					if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 					{
-						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 						break;
 					}
 				}
-				if(taTudoDesenergizado4)
+				if(motorAcionado)
 				{
 					break;
 				}
@@ -314,7 +314,7 @@ public class Ckt11{
 		// breaker is energized.
 		for(i = 0; i < ModuloBase.g_VetModulos.Count; i++){
 			ModuloBase mb = ModuloBase.g_VetModulos[i];
-			if(mb.Modulo == ModuloEnum.DISJUNTOR_MONOPOLAR && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado = true; }			
+			if(mb.Modulo == ModuloEnum.DISJUNTOR_MONOPOLAR && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ disjuntorEnergizado = true; }			
 		}
 		Win.g_res.levelMain.validaManager.Validar();
 
@@ -322,7 +322,7 @@ public class Ckt11{
 			ModuloBase mb = ModuloBase.g_VetModulos[i];
 			if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 			{
-				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado3 = true; }
+				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorEnergizado = true; }
 				// This is the phase state of the first run. It is kept only for comparison with
 				// the second run.
 				fasesTroc = ((ModuloMotorTrifasico6)mb).FasesTrocadas;
@@ -342,7 +342,7 @@ public class Ckt11{
 			}
 		}
 
-		taTudoDesenergizado4 = false;
+		motorAcionado = false;
 		// This walks the modules backwards and presses red before green, the reverse of the first
 		// sequence. With more than one button module this drives a different module first, which
 		// is how the reversal is exercised.
@@ -359,12 +359,12 @@ public class Ckt11{
 					ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 					if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 					{
-						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 						break;
 					}
 				}
 
-				if(taTudoDesenergizado4)
+				if(motorAcionado)
 				{
 					break;
 				}
@@ -378,11 +378,11 @@ public class Ckt11{
 					ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 					if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 					{
-						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+						if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 						break;
 					}
 				}
-				if(taTudoDesenergizado4)
+				if(motorAcionado)
 				{
 					break;
 				}
@@ -393,21 +393,21 @@ public class Ckt11{
 			ModuloBase mb = ModuloBase.g_VetModulos[i];
 			if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 			{
-				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoCorreto5 = true; }
+				if(!mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorEnergizadoReverso = true; }
 				// fasesTroc now means the phase state differs from the one captured in the first
 				// run. If the motor reports the same FasesTrocadas both times, this flag is false
 				// and the check fails.
-				fasesTroc = ((ModuloMotorTrifasico6)mb).FasesTrocadas == fasesTroc ? false : true;
+				fasesTroc = ((ModuloMotorTrifasico6)mb).FasesTrocadas != fasesTroc;
 			}		
 		}
 		#endregion
 		// Powered-state success needs four things: a breaker left energized, the motor running
 		// after the first and second start/stop sequences, and a change in FasesTrocadas between
 		// those two runs, which shows the motor reversed.
-		if(taTudoDesenergizado && taTudoCorreto5 && taTudoDesenergizado3 && fasesTroc){ CorrecaoManager.g_sistemaEnergizadoCorreto = true; }
+		if(disjuntorEnergizado && motorEnergizadoReverso && motorEnergizado && fasesTroc){ CorrecaoManager.g_sistemaEnergizadoCorreto = true; }
 	
 		if(CorrecaoManager.g_sistemaEnergizadoCorreto){
-			taTudoDesenergizado4 = false;
+			motorAcionado = false;
 			for(i = 0; i < ModuloBase.g_VetModulos.Count; i++){
 				ModuloBase mb = ModuloBase.g_VetModulos[i];
 				if(mb.Modulo == ModuloEnum.SINALEIROS_BOTOES)
@@ -421,11 +421,11 @@ public class Ckt11{
 						ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 						if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 						{
-							if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+							if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 							break;
 						}
 					}
-					if(taTudoDesenergizado4)
+					if(motorAcionado)
 					{
 						break;
 					}
@@ -439,20 +439,20 @@ public class Ckt11{
 						ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 						if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 						{
-							if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+							if(!mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 							break;
 						}
 					}
-					if(taTudoDesenergizado4)
+					if(motorAcionado)
 					{
 						break;
 					}
 				}
 			}
 
-			if(taTudoDesenergizado4)
+			if(motorAcionado)
 			{
-				taTudoDesenergizado4 = false;
+				motorAcionado = false;
 				for(i = 0; i < ModuloBase.g_VetModulos.Count; i++){
 					ModuloBase mb = ModuloBase.g_VetModulos[i];
 					if(mb.Modulo == ModuloEnum.SINALEIROS_BOTOES)
@@ -469,11 +469,11 @@ public class Ckt11{
 								// The test is inverted here: after the stop presses the motor is
 								// expected to be de-energized, so DESENERGIZADO marks success and
 								// ends the loop.
-								if(mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+								if(mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 								break;
 							}
 						}
-						if(taTudoDesenergizado4)
+						if(motorAcionado)
 						{
 							break;
 						}
@@ -487,11 +487,11 @@ public class Ckt11{
 							ModuloBase mb1 = ModuloBase.g_VetModulos[j];
 							if(mb1.Modulo == ModuloEnum.MOTOR_TRIFASICO6)
 							{
-								if(mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado4 = true; }
+								if(mb1.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorAcionado = true; }
 								break;
 							}
 						}
-						if(taTudoDesenergizado4)
+						if(motorAcionado)
 						{
 							break;
 						}
@@ -504,7 +504,7 @@ public class Ckt11{
 				ModuloBase mb = ModuloBase.g_VetModulos[i];
 				// After the stop sequence the motor must be off. If it is still energized, the
 				// earlier "ran" result is cleared and the check fails.
-				if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado3 = false; }
+				if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ motorEnergizado = false; }
 			}
 
 
@@ -531,8 +531,8 @@ public class Ckt11{
 			for(i = 0; i < ModuloBase.g_VetModulos.Count; i++){
 				ModuloBase mb = ModuloBase.g_VetModulos[i];
 				// Once the breakers are opened, an energized motor means power bypasses the
-				// breaker, and taTudoDesenergizado is cleared.
-				if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ taTudoDesenergizado = false; }	
+				// breaker, and disjuntorEnergizado is cleared.
+				if(mb.Modulo == ModuloEnum.MOTOR_TRIFASICO6 && !mb.Erro.Contains(ErroEnum.DESENERGIZADO)){ disjuntorEnergizado = false; }	
 			}
 
 
@@ -547,13 +547,13 @@ public class Ckt11{
 			}
 
 			// This can only revoke the earlier success flag, never grant it.
-			if(!taTudoDesenergizado || !taTudoDesenergizado3 || !taTudoCorreto5)
+			if(!disjuntorEnergizado || !motorEnergizado || !motorEnergizadoReverso)
 			{
 				CorrecaoManager.g_sistemaEnergizadoCorreto = false;
 			}
 		}
 
 		// The report receives whether the motor ran, after any revocation above.
-		CorrecaoManager.EscreveRelatorio(taTudoDesenergizado3);
+		CorrecaoManager.EscreveRelatorio(motorEnergizado);
 	}
 }

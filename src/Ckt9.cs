@@ -519,7 +519,7 @@ public class Ckt9
 			// Contactors that come on after the changeover are recorded only if they were not
 			// already taken as contatorSec0 or contatorSec2, so the same module is never counted
 			// for both stages.
-			if (modulo.Modulo == ModuloEnum.CONTATOR && !modulo.Erro.Contains (ErroEnum.DESENERGIZADO) && contatorSec0 != (ModuloContator)modulo && contatorSec2 != (ModuloContator)modulo) {
+			if (modulo.Modulo == ModuloEnum.CONTATOR && !modulo.Erro.Contains (ErroEnum.DESENERGIZADO) && contatorSec0 != modulo && contatorSec2 != modulo) {
 				if (contatorSec1 == null) {
 					contatorSec1 = (ModuloContator)modulo;
 				} else {

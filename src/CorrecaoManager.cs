@@ -21,7 +21,7 @@ public static class CorrecaoManager
         // "07.1234567" gives "07".
         TimeSpan decorrido = DateTime.Now - Win.g_res.levelMain.TempoIni;
         string[] tempo = (((int)decorrido.TotalHours).ToString("00") + ":" + decorrido.ToString(@"mm\:ss\.fffffff")).Split(new char[] { ':' });
-        g_tempoExec = (int.Parse(tempo[0]) > 0 ? tempo[0] + " horas, " : string.Empty) + (int.Parse(tempo[1]) > 0 ? tempo[1] + " minutos y " : string.Empty) + tempo[2].ToString().Substring(0, 2) + " segundos.";
+        g_tempoExec = (int.Parse(tempo[0]) > 0 ? tempo[0] + " horas, " : string.Empty) + (int.Parse(tempo[1]) > 0 ? tempo[1] + " minutos y " : string.Empty) + tempo[2].Substring(0, 2) + " segundos.";
         Win.g_res.levelMain.validaManager.Validar();
         // The flags are cleared and the score reset to 100 before the Ckt constructor for the task
         // runs, so that it scores only from the current state.
@@ -70,11 +70,11 @@ public static class CorrecaoManager
     {
         for (int i = 0; i < ModuloBase.g_VetModulos.Count; i++)
         {
-            ModuloBase obj = ModuloBase.g_VetModulos[i];
-            if (obj.Modulo != ModuloEnum.RELE_TERMICO)
-                obj.taLigado = false;
+            ModuloBase modulo = ModuloBase.g_VetModulos[i];
+            if (modulo.Modulo != ModuloEnum.RELE_TERMICO)
+                modulo.taLigado = false;
             else
-                obj.taLigado = true;
+                modulo.taLigado = true;
         }
         Win.g_res.levelMain.validaManager.Validar();
     }
