@@ -214,7 +214,7 @@ public class BancadaControles
             {
                 GUI.Box(_rtAlert, string.Empty);
                 {
-                    GUI.Label(new Rect(_rtAlert.x + 20, _rtAlert.y + 10, _rtAlert.width - 40, 50), "¿Quiere quitar el candado?", GUI.skin.customStyles[17]);
+                    GUI.Label(new Rect(_rtAlert.x + 20, _rtAlert.y + 10, _rtAlert.width - 40, 50), "¿Quiere quitar el candado?", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 }
                 if (GUI.Button(new Rect(_rtAlert.x + 82, _rtAlert.y + 60, 50, 25), "Si"))
                 {
@@ -244,7 +244,7 @@ public class BancadaControles
             {
                 GUI.Box(_rtAlert, string.Empty);
                 {
-                    GUI.Label(new Rect(_rtAlert.x + 20, _rtAlert.y + 10, _rtAlert.width - 40, 50), "¿Quiere quitar todos los plug?", GUI.skin.customStyles[17]);
+                    GUI.Label(new Rect(_rtAlert.x + 20, _rtAlert.y + 10, _rtAlert.width - 40, 50), "¿Quiere quitar todos los plug?", GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
                 }
                 if (GUI.Button(new Rect(_rtAlert.x + 82, _rtAlert.y + 60, 50, 25), "Si"))
                 {
@@ -280,8 +280,8 @@ public class BancadaControles
             }
 
             // caixas janela lateral
-            GUI.Box(new Rect(0, Screen.height - 30, Screen.width / 2 - 235, 20), string.Empty, GUI.skin.customStyles[5]);
-            GUI.Box(new Rect(Screen.width / 2 + 230, Screen.height - 30, Screen.width / 2 - 230, 20), string.Empty, GUI.skin.customStyles[5]);
+            GUI.Box(new Rect(0, Screen.height - 30, Screen.width / 2 - 235, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
+            GUI.Box(new Rect(Screen.width / 2 + 230, Screen.height - 30, Screen.width / 2 - 230, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
 
             // The tab art depends on the mode. In run mode with the circuit view, narrower VER_CKT
             // tabs replace the install and run tabs.
@@ -357,7 +357,7 @@ public class BancadaControles
                 // clicks.
                 GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)TexEnum.StatusDisp]);
                 GUI.DrawTexture(_rtLampada, Win.g_res.vetTex[(int)TexEnum.LampDisp]);
-                GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[4]);
+                GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[(int)CustomStyle.BtTransp]);
             }
             else
             {
@@ -371,7 +371,7 @@ public class BancadaControles
                     if (LevelMain.tutPasso == TutPassos.CliqueLampTeste)
                         LevelMain.AlphaTex(new Rect(_rtStatusLampada.x - 2, _rtLampada.y + 17, _rtLampada.width + 43, _rtLampada.height - 8));
 
-                    GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[4]);
+                    GUI.Label(new Rect(_rtLampada.x, _rtLampada.y + 100, 150, 30), "Lámpara de prueba", GUI.skin.customStyles[(int)CustomStyle.BtTransp]);
                     GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexEnum.StatusOn : TexEnum.StatusOff)]);
                     // In run mode the wiring controls are still drawn, using their disabled
                     // textures, so the panel layout stays the same.
@@ -386,8 +386,8 @@ public class BancadaControles
                     GUI.DrawTexture(_rtStatusLampada, Win.g_res.vetTex[(int)(LampadaTeste.g_ativado ? TexEnum.VisuOn : TexEnum.VisuOff)]);
                     // These two boxes are at fixed positions measured from the top-right corner,
                     // not from the panel. AtualizaRect does not move them.
-                    GUI.Box(new Rect(Screen.width - 161, 113, 25, 25), string.Empty, GUI.skin.customStyles[20]);
-                    GUI.Box(new Rect(Screen.width - 131, 113, 115, 45), "VER EL CIRCUITO", GUI.skin.customStyles[22]);
+                    GUI.Box(new Rect(Screen.width - 161, 113, 25, 25), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BtOlhoOn]);
+                    GUI.Box(new Rect(Screen.width - 131, 113, 115, 45), "VER EL CIRCUITO", GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
                 }
             }
         }

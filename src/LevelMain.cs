@@ -127,7 +127,7 @@ public class LevelMain : MonoBehaviour
             return;
         }
         GUI.color = new Color(1, 1, 1, Mathf.Abs(LevelMain.g_acum));
-        GUI.Box(rc, string.Empty, GUI.skin.customStyles[24]);        
+        GUI.Box(rc, string.Empty, GUI.skin.customStyles[(int)CustomStyle.Highlight]);        
         GUI.color = Color.white;
     }
 
@@ -854,9 +854,9 @@ public class LevelMain : MonoBehaviour
         GUI.skin = Win.g_res.guiSkin;
         // The top bar is three stacked strips: 0-58, 58-93 and 93-97 pixels. The full-screen fault
         // overlays start at y = 97 to leave it visible.
-        GUI.Box(new Rect(0, 0, Screen.width, 58), string.Empty, GUI.skin.customStyles[2]);
-        GUI.Box(new Rect(0, 58, Screen.width, 35), string.Empty, GUI.skin.customStyles[5]);
-        GUI.Box(new Rect(0, 93, Screen.width, 4), string.Empty, GUI.skin.customStyles[2]);
+        GUI.Box(new Rect(0, 0, Screen.width, 58), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
+        GUI.Box(new Rect(0, 58, Screen.width, 35), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
+        GUI.Box(new Rect(0, 93, Screen.width, 4), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
 
 
         if (LevelMain.tutPasso == TutPassos.CliqueCircuito)
@@ -867,11 +867,11 @@ public class LevelMain : MonoBehaviour
         if (GUI.Button(new Rect(Screen.width - 469, 8, 82, 50),
                 new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.Ckt ?
                                     TexEnum.BtCircuitoOn : TexEnum.BtCircuitoOff)]),
-                GUI.skin.customStyles[23])
+                GUI.skin.customStyles[(int)CustomStyle.BtGenerico])
             ||
             GUI.Button(new Rect(Screen.width - 483, 63, 110, 25),
                 "Circuito",
-                GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Ckt ? 3 : 4)]))
+                GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Ckt ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
         {
             // The circuit button only works before or on the CliqueCircuito step. The later steps
             // of the tutorial are all greater than it.
@@ -903,18 +903,18 @@ public class LevelMain : MonoBehaviour
             icoOpcao = (Win.g_res.WinVisible == WinEnum.Componentes ? TexEnum.BtComponentesOn : TexEnum.BtComponentesOff);
         }
 
-        GUI.Box(new Rect(Screen.width - 368, 65, 1, 20), string.Empty, GUI.skin.customStyles[2]);
+        GUI.Box(new Rect(Screen.width - 368, 65, 1, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
         if (LevelMain.tutPasso == TutPassos.CliqueComponentes)
         {
             LevelMain.AlphaTex(new Rect(Screen.width - 355, 4, 125, 90));
         }
         if (GUI.Button(new Rect(Screen.width - 336, 8, 82, 50),
                 new GUIContent(string.Empty, Win.g_res.vetTex[(int)icoOpcao]),
-                GUI.skin.customStyles[23])
+                GUI.skin.customStyles[(int)CustomStyle.BtGenerico])
             ||
             GUI.Button(new Rect(Screen.width - 362, 63, 135, 25),
                 (WinStatusUsuario.g_verCkt ? "Relatório" : "Componentes"),
-                GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Componentes ? 3 : 4)]))
+                GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Componentes ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
         {
             // During the tutorial, the components button responds only on its own step and on the
             // drag step. Closing the window on the drag step goes back one step.
@@ -958,14 +958,14 @@ public class LevelMain : MonoBehaviour
             }
         }
 
-		GUI.Box(new Rect(Screen.width - 222, 65, 1, 20), string.Empty, GUI.skin.customStyles[2]);
+		GUI.Box(new Rect(Screen.width - 222, 65, 1, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
         if (GUI.Button(new Rect(Screen.width - 203, 8, 82, 50), 
 				new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.EditarLogin ? 
 									TexEnum.BtEditarOn : TexEnum.BtEditarOff)]), 
-				GUI.skin.customStyles[23])
+				GUI.skin.customStyles[(int)CustomStyle.BtGenerico])
 				|| 
 				GUI.Button(new Rect(Screen.width - 216, 63, 110, 25), 
-				"Editar login", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.EditarLogin ? 3 : 4)]))
+				"Editar login", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.EditarLogin ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
 		{
             if (LevelMain.tutPasso == TutPassos.Nada)
             {
@@ -977,7 +977,7 @@ public class LevelMain : MonoBehaviour
             }
 		}
 
-        GUI.Box(new Rect(Screen.width - 102, 65, 1, 20), string.Empty, GUI.skin.customStyles[2]);
+        GUI.Box(new Rect(Screen.width - 102, 65, 1, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
         if (LevelMain.tutPasso == TutPassos.CliqueOpcoes)
         {
             LevelMain.AlphaTex(new Rect(Screen.width - 93, 4, 76, 90));
@@ -985,10 +985,10 @@ public class LevelMain : MonoBehaviour
         if (GUI.Button(new Rect(Screen.width - 86, 8, 58, 50),
                 new GUIContent(string.Empty, Win.g_res.vetTex[(int)(Win.g_res.WinVisible == WinEnum.Opcoes ? 
                                     TexEnum.BtOpcoesOn : TexEnum.BtOpcoesOff)]), 
-                GUI.skin.customStyles[23])
+                GUI.skin.customStyles[(int)CustomStyle.BtGenerico])
                 || 
                 GUI.Button(new Rect(Screen.width - 96, 63, 80, 25), 
-                    "Opciones", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Opcoes ? 3 : 4)]))            
+                    "Opciones", GUI.skin.customStyles[(int)(Win.g_res.WinVisible == WinEnum.Opcoes ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))            
         {
             if (Win.g_res.WinVisible != WinEnum.Opcoes ||
                 ((WinOpcoes)Win.g_res.vetWin[(int)WinEnum.Opcoes]).Opcao == OpcoesEnum.Nada)
@@ -1047,19 +1047,19 @@ public class LevelMain : MonoBehaviour
 
 #region INDICADOR CIRCUITO
 		// coloca um prefixo de 0 nos numeros menores que 10
-        GUI.Box(new Rect(148, 65, 4, 20), string.Empty, GUI.skin.customStyles[3]);
+        GUI.Box(new Rect(148, 65, 4, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]);
         // Format "d2" pads the circuit number to two digits: 3 becomes "03".
-        GUI.Label(new Rect(148, 63, 97, 25), "TAREA " + (WinCkt.g_idCkt).ToString("d2"), GUI.skin.customStyles[4]);
-        GUI.Box(new Rect(243, 65, 2, 20), string.Empty, GUI.skin.customStyles[2]);
+        GUI.Label(new Rect(148, 63, 97, 25), "TAREA " + (WinCkt.g_idCkt).ToString("d2"), GUI.skin.customStyles[(int)CustomStyle.BtTransp]);
+        GUI.Box(new Rect(243, 65, 2, 20), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
         // Style 4 is shared with the rest of the GUI, so its alignment is changed only for this
         // label and restored right after.
-        GUI.skin.customStyles[4].alignment = TextAnchor.MiddleLeft;
+        GUI.skin.customStyles[(int)CustomStyle.BtTransp].alignment = TextAnchor.MiddleLeft;
         // A negative circuit id has no title to show.
         if (WinCkt.g_idCkt >= 0)
         {
-            GUI.Label(new Rect(243, 63, 550, 25), WinCkt.vetLbCkt[WinCkt.g_idCkt], GUI.skin.customStyles[4]);
+            GUI.Label(new Rect(243, 63, 550, 25), WinCkt.vetLbCkt[WinCkt.g_idCkt], GUI.skin.customStyles[(int)CustomStyle.BtTransp]);
         }
-        GUI.skin.customStyles[4].alignment = TextAnchor.MiddleCenter;
+        GUI.skin.customStyles[(int)CustomStyle.BtTransp].alignment = TextAnchor.MiddleCenter;
 #endregion INDICADOR CIRCUITO
 
 
@@ -1072,7 +1072,7 @@ public class LevelMain : MonoBehaviour
 		if (tutPasso > TutPassos.Nada)
 		{
 			// The caption is centred in a 610-pixel box placed 210 pixels above the bottom edge.
-			GUI.Label(new Rect((Screen.width - 610) / 2, Screen.height - 210, 610, 43), tutVetPassosLb[(int)tutPasso], GUI.skin.customStyles[22]);
+			GUI.Label(new Rect((Screen.width - 610) / 2, Screen.height - 210, 610, 43), tutVetPassosLb[(int)tutPasso], GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
 		}
 
         // The burned-module notice takes over the screen and closes every window until OK is
@@ -1083,11 +1083,11 @@ public class LevelMain : MonoBehaviour
             Win.g_res.WinVisible = WinEnum.Nada;
            
 
-            GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[22]);
+            GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
             GUI.Box(new Rect((Screen.width / 2) - 150, (Screen.height / 2) - 75, 300, 100), string.Empty);
             string s = "Hay un módulo(s) quemado.";
             s += "Haga clic en 'Aceptar' para eliminarlos y volver al modo de instalación.";
-            GUI.Label(new Rect((Screen.width / 2) - 150, (Screen.height / 2) - 75, 300, 50), s, GUI.skin.customStyles[17]);
+            GUI.Label(new Rect((Screen.width / 2) - 150, (Screen.height / 2) - 75, 300, 50), s, GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
             if (GUI.Button(new Rect((Screen.width / 2) - 25, (Screen.height / 2) - 20, 50, 25), "OK"))
             {
                 // The outer loop runs until the list is empty, so each RemoverTudo call must take
@@ -1114,12 +1114,12 @@ public class LevelMain : MonoBehaviour
 		{
 			BancadaControles.g_mostraBancadaControles = false;
 			Win.g_res.WinVisible = WinEnum.Nada;
-			GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[22]);
+			GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
 			GUI.Box(new Rect((Screen.width/2) - 150, (Screen.height/2) - 90, 300, 120), string.Empty);
 			string s = "Se disparó el disyuntor general." +
 					"\u00A0Se produjo un cortocircuito y no se instaló ninguna protección." +
 					"\nHaga clic en 'Aceptar' para eliminarlos y volver al modo de instalación.";
-			GUI.Label(new Rect((Screen.width/2) - 150, (Screen.height/2) - 75, 300, 50), s, GUI.skin.customStyles[17]);
+			GUI.Label(new Rect((Screen.width/2) - 150, (Screen.height/2) - 75, 300, 50), s, GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
 			if (GUI.Button(new Rect((Screen.width/2) - 25, (Screen.height/2) - 15, 50, 25), "OK"))
 			{
 				ModuloAlimentacao.g_caiuDisjuntorGeral = false;
@@ -1133,11 +1133,11 @@ public class LevelMain : MonoBehaviour
 		{
 			BancadaControles.g_mostraBancadaControles = false;
 			Win.g_res.WinVisible = WinEnum.Nada;
-			GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[22]);
+			GUI.Box(new Rect(0, 97, Screen.width, Screen.height - 97), string.Empty, GUI.skin.customStyles[(int)CustomStyle.Transp70preto]);
 			GUI.Box(new Rect((Screen.width/2) - 150, (Screen.height/2) - 90, 300, 120), string.Empty);
 			string s = "Circuito desconectado por un módulo de protección. " +
 					"\nHaga clic en 'Aceptar' para eliminarlos y volver al modo de instalación.";
-			GUI.Label(new Rect((Screen.width/2) - 150, (Screen.height/2) - 75, 300, 50), s, GUI.skin.customStyles[17]);
+			GUI.Label(new Rect((Screen.width/2) - 150, (Screen.height/2) - 75, 300, 50), s, GUI.skin.customStyles[(int)CustomStyle.LabelDiretorios]);
 			if (GUI.Button(new Rect((Screen.width/2) - 25, (Screen.height/2) - 15, 50, 25), "OK"))
 			{
 				CorrecaoManager.g_qtdProtecaoCaiu++;
@@ -1164,7 +1164,7 @@ public class LevelMain : MonoBehaviour
 		#region CURSOR
 		// Only the normal arrow is shifted 12 pixels left. The other cursors have their hotspot at
 		// the top-left corner.
-		Rect mouseRect = new Rect(Input.mousePosition.x - ((int)g_Cursor == (int)CursorEnum.Normal ? 12F : 0),
+		Rect mouseRect = new Rect(Input.mousePosition.x - (g_Cursor == CursorEnum.Normal ? 12F : 0),
 									Win.g_mouseY, 32, 32);
 		GUI.DrawTexture(mouseRect, Win.g_res.vetCursores[(int)g_Cursor]);
 		#endregion CURSOR

@@ -162,12 +162,12 @@ public class ModuloMotorDahlander : ModuloBase
     {
         int i, k;
         int tam = _vetTensaoBornesEntrada.Length;
-        bool[] warning_110 = new bool[tam];
-        bool[] warning_110S = new bool[tam];
-        bool[] warning_110T = new bool[tam];
-        bool[] warning_110M1 = new bool[tam];
-        bool[] warning_110M2 = new bool[tam];
-        bool[] warning_110M3 = new bool[tam];
+        bool[] temR = new bool[tam];
+        bool[] temS = new bool[tam];
+        bool[] temT = new bool[tam];
+        bool[] temM1 = new bool[tam];
+        bool[] temM2 = new bool[tam];
+        bool[] temM3 = new bool[tam];
 
         if (VetIdBornesEntrada.Count > 0)
         {
@@ -179,62 +179,62 @@ public class ModuloMotorDahlander : ModuloBase
             {
                 // The three winding-marker arrays are not reset here, but they are newly allocated
                 // in each call, so they begin as false anyway.
-                warning_110[k] = warning_110S[k] = warning_110T[k] = false;
+                temR[k] = temS[k] = temT[k] = false;
                 for (i = 0; i < _vetTensaoBornesEntrada[k].Count; i++)
                 {
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.R)
-                        warning_110[k] = true;
+                        temR[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.S)
-                        warning_110S[k] = true;
+                        temS[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.T)
-                        warning_110T[k] = true;
+                        temT[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR1)
-                        warning_110M1[k] = true;
+                        temM1[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR2)
-                        warning_110M2[k] = true;
+                        temM2[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR3)
-                        warning_110M3[k] = true;
+                        temM3[k] = true;
                 }
             }
 
             //POLOS 4        
-            if (((warning_110[2] && !warning_110T[2] && !warning_110S[2] && warning_110S[5] && !warning_110[5] && !warning_110T[5] && warning_110T[1] && !warning_110S[1] && !warning_110[1])) ||
-                ((warning_110S[2] && !warning_110T[2] && !warning_110[2] && warning_110T[5] && !warning_110[5] && !warning_110S[5] && warning_110[1] && !warning_110S[1] && !warning_110T[1])) ||
-                ((warning_110T[2] && !warning_110S[2] && !warning_110[2] && warning_110[5] && !warning_110T[5] && !warning_110S[5] && warning_110S[1] && !warning_110[1] && !warning_110T[1])))
+            if (((temR[2] && !temT[2] && !temS[2] && temS[5] && !temR[5] && !temT[5] && temT[1] && !temS[1] && !temR[1])) ||
+                ((temS[2] && !temT[2] && !temR[2] && temT[5] && !temR[5] && !temS[5] && temR[1] && !temS[1] && !temT[1])) ||
+                ((temT[2] && !temS[2] && !temR[2] && temR[5] && !temT[5] && !temS[5] && temS[1] && !temR[1] && !temT[1])))
             {
                 //verifica se é 220V
                 _polos4 = true;
             }
             //POLOS 4 FASES TROCADAS          
-            else if (((warning_110[2] && !warning_110T[2] && !warning_110S[2] && warning_110T[5] && !warning_110S[5] && !warning_110[5] && warning_110S[1] && !warning_110T[1] && !warning_110[1])) ||
-                ((warning_110T[2] && !warning_110[2] && !warning_110S[2] && warning_110S[5] && !warning_110[5] && !warning_110T[5] && warning_110[1] && !warning_110T[1] && !warning_110S[1])) ||
-                ((warning_110S[2] && !warning_110[2] && !warning_110T[2] && warning_110[5] && !warning_110S[5] && !warning_110T[5] && warning_110T[1] && !warning_110[1] && !warning_110S[1])))
+            else if (((temR[2] && !temT[2] && !temS[2] && temT[5] && !temS[5] && !temR[5] && temS[1] && !temT[1] && !temR[1])) ||
+                ((temT[2] && !temR[2] && !temS[2] && temS[5] && !temR[5] && !temT[5] && temR[1] && !temT[1] && !temS[1])) ||
+                ((temS[2] && !temR[2] && !temT[2] && temR[5] && !temS[5] && !temT[5] && temT[1] && !temR[1] && !temS[1])))
             {
                 _polos4 = true;
                 _fasesTrocadas = true;
             }
 
             //POLOS 8
-            if ((warning_110M1[1] && warning_110M2[1] && warning_110M3[1]) &&
-                (warning_110M1[2] && warning_110M2[2] && warning_110M3[2]) &&
-                (warning_110M1[5] && warning_110M2[5] && warning_110M3[5]))
+            if ((temM1[1] && temM2[1] && temM3[1]) &&
+                (temM1[2] && temM2[2] && temM3[2]) &&
+                (temM1[5] && temM2[5] && temM3[5]))
             {
-                if ((warning_110[4] && !warning_110T[4] && !warning_110S[4] && warning_110S[3] && !warning_110[3] && !warning_110T[3] && warning_110T[0] && !warning_110S[0] && !warning_110[0]) ||
-                    ((warning_110S[4] && !warning_110T[4] && !warning_110[4] && warning_110T[3] && !warning_110[3] && !warning_110S[3] && warning_110[0] && !warning_110S[0] && !warning_110T[0])) ||
-                    ((warning_110T[4] && !warning_110S[4] && !warning_110[4] && warning_110[3] && !warning_110T[3] && !warning_110S[3] && warning_110S[0] && !warning_110[0] && !warning_110T[0])))
+                if ((temR[4] && !temT[4] && !temS[4] && temS[3] && !temR[3] && !temT[3] && temT[0] && !temS[0] && !temR[0]) ||
+                    ((temS[4] && !temT[4] && !temR[4] && temT[3] && !temR[3] && !temS[3] && temR[0] && !temS[0] && !temT[0])) ||
+                    ((temT[4] && !temS[4] && !temR[4] && temR[3] && !temT[3] && !temS[3] && temS[0] && !temR[0] && !temT[0])))
                 {
                     //verifica se é 220V
                     _polos8 = true;
                 }
                 //POLOS 8 FASES TROCADAS          
-                else if ((warning_110[4] && !warning_110T[4] && !warning_110S[4] && warning_110T[3] && !warning_110S[3] && !warning_110[3] && warning_110S[0] && !warning_110T[0] && !warning_110[0]) ||
-                    ((warning_110T[4] && !warning_110[4] && !warning_110S[4] && warning_110S[3] && !warning_110[3] && !warning_110T[3] && warning_110[0] && !warning_110T[0] && !warning_110S[0])) ||
-                    ((warning_110S[4] && !warning_110[4] && !warning_110T[4] && warning_110[3] && !warning_110S[3] && !warning_110T[3] && warning_110T[0] && !warning_110[0] && !warning_110S[0])))
+                else if ((temR[4] && !temT[4] && !temS[4] && temT[3] && !temS[3] && !temR[3] && temS[0] && !temT[0] && !temR[0]) ||
+                    ((temT[4] && !temR[4] && !temS[4] && temS[3] && !temR[3] && !temT[3] && temR[0] && !temT[0] && !temS[0])) ||
+                    ((temS[4] && !temR[4] && !temT[4] && temR[3] && !temS[3] && !temT[3] && temT[0] && !temR[0] && !temS[0])))
                 {
                     _polos8 = true;
                     _fasesTrocadas = true;

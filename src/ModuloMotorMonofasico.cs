@@ -134,72 +134,72 @@ public class ModuloMotorMonofasico : ModuloBase
         int i, k;
         int tam = _vetTensaoBornesEntrada.Length;
         bool power = false;
-        bool[] warning_110 = new bool[tam];
-        bool[] warning_110S = new bool[tam];
-        bool[] warning_110T = new bool[tam];
-        bool[] warning_110N = new bool[tam];
-        bool[] warning_110M1 = new bool[tam];
-        bool[] warning_110M2 = new bool[tam];
-        bool[] warning_110M3 = new bool[tam];
+        bool[] temR = new bool[tam];
+        bool[] temS = new bool[tam];
+        bool[] temT = new bool[tam];
+        bool[] temN = new bool[tam];
+        bool[] temM1 = new bool[tam];
+        bool[] temM2 = new bool[tam];
+        bool[] temM3 = new bool[tam];
 
         if (VetIdBornesEntrada.Count > 0)
         {
             for (k = 0; k < _vetTensaoBornesEntrada.Length; k++)
             {
-                // warning_110N is not reset here, but every array is newly allocated in each call
+                // temN is not reset here, but every array is newly allocated in each call
                 // and begins as false.
-                warning_110[k] = warning_110S[k] = warning_110T[k] = false;
+                temR[k] = temS[k] = temT[k] = false;
                 for (i = 0; i < _vetTensaoBornesEntrada[k].Count; i++)
                 {
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.R)
-                        warning_110[k] = true;
+                        temR[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.S)
-                        warning_110S[k] = true;
+                        temS[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.T)
-                        warning_110T[k] = true;
+                        temT[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.N)
-                        warning_110N[k] = true;
+                        temN[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR1)
-                        warning_110M1[k] = true;
+                        temM1[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR2)
-                        warning_110M2[k] = true;
+                        temM2[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR3)
-                        warning_110M3[k] = true;
+                        temM3[k] = true;
                 }
             }
 
             //verifica se é 220V
-            if (((warning_110[0] && warning_110[2] && warning_110[4]) || (warning_110S[0] && warning_110S[2] && warning_110S[4]) || (warning_110T[0] && warning_110T[2] && warning_110T[4])) &&
-                (!warning_110N[0] && !warning_110N[2] && !warning_110N[4] && warning_110N[1] && warning_110N[3] && warning_110N[5]) ||
-                ((warning_110[1] && warning_110[3] && warning_110[5]) || (warning_110S[1] && warning_110S[3] && warning_110S[5]) || (warning_110T[1] && warning_110T[3] && warning_110T[5])) &&
-                (!warning_110N[1] && !warning_110N[3] && !warning_110N[5] && warning_110N[0] && warning_110N[2] && warning_110N[4]))
+            if (((temR[0] && temR[2] && temR[4]) || (temS[0] && temS[2] && temS[4]) || (temT[0] && temT[2] && temT[4])) &&
+                (!temN[0] && !temN[2] && !temN[4] && temN[1] && temN[3] && temN[5]) ||
+                ((temR[1] && temR[3] && temR[5]) || (temS[1] && temS[3] && temS[5]) || (temT[1] && temT[3] && temT[5])) &&
+                (!temN[1] && !temN[3] && !temN[5] && temN[0] && temN[2] && temN[4]))
             {
                 power = true;
             }
             else
                 //verifica se é 110V
-                if ((warning_110[0] && warning_110[4]) || (warning_110S[0] && warning_110S[4]) || (warning_110T[0] && warning_110T[4]))
+                if ((temR[0] && temR[4]) || (temS[0] && temS[4]) || (temT[0] && temT[4]))
             {
-                if ((warning_110N[1] && warning_110N[2] && warning_110N[3] && warning_110N[5]) ||
-                    (warning_110N[3] || warning_110N[2] || (warning_110N[1] || warning_110N[2] || warning_110N[3] || warning_110N[5]) &&
-                (warning_110M1[1] && warning_110M1[2] && warning_110M1[3] && warning_110M1[5]) && (warning_110M2[1] && warning_110M2[2] && warning_110M2[3] && warning_110M2[5]) && (warning_110M3[1] && warning_110M3[2] && warning_110M3[3] && warning_110M3[5])))
+                if ((temN[1] && temN[2] && temN[3] && temN[5]) ||
+                    (temN[3] || temN[2] || (temN[1] || temN[2] || temN[3] || temN[5]) &&
+                (temM1[1] && temM1[2] && temM1[3] && temM1[5]) && (temM2[1] && temM2[2] && temM2[3] && temM2[5]) && (temM3[1] && temM3[2] && temM3[3] && temM3[5])))
                 {
                     power = true;
                 }
             }
             else
                 //verifica se é 110V
-                if ((warning_110[1] && warning_110[5]) || (warning_110S[1] && warning_110S[5]) || (warning_110T[1] && warning_110T[5]))
+                if ((temR[1] && temR[5]) || (temS[1] && temS[5]) || (temT[1] && temT[5]))
             {
-                if ((warning_110N[0] && warning_110N[2] && warning_110N[3] && warning_110N[4]) ||
-                    (warning_110N[3] || warning_110N[2] || (warning_110N[0] || warning_110N[2] || warning_110N[3] || warning_110N[4]) &&
-                (warning_110M1[0] && warning_110M1[2] && warning_110M1[3] && warning_110M1[4]) && (warning_110M2[0] && warning_110M2[2] && warning_110M2[3] && warning_110M2[4]) && (warning_110M3[0] && warning_110M3[2] && warning_110M3[3] && warning_110M3[4])))
+                if ((temN[0] && temN[2] && temN[3] && temN[4]) ||
+                    (temN[3] || temN[2] || (temN[0] || temN[2] || temN[3] || temN[4]) &&
+                (temM1[0] && temM1[2] && temM1[3] && temM1[4]) && (temM2[0] && temM2[2] && temM2[3] && temM2[4]) && (temM3[0] && temM3[2] && temM3[3] && temM3[4])))
                 {
                     power = true;
                 }

@@ -146,15 +146,15 @@ public class ModuloMotorTrifasico12 : ModuloBase
         int tam = _vetTensaoBornesEntrada.Length;
         bool power = false;
         bool power_trifasico_12 = false;
-        bool[] warning_110 = new bool[tam];
-        bool[] warning_110S = new bool[tam];
-        bool[] warning_110T = new bool[tam];
-        bool[] warning_110M1 = new bool[tam];
-        bool[] warning_110M2 = new bool[tam];
-        bool[] warning_110M3 = new bool[tam];
-        bool[] warning_110M4 = new bool[tam];
-        bool[] warning_110M5 = new bool[tam];
-        bool[] warning_110M6 = new bool[tam];
+        bool[] temR = new bool[tam];
+        bool[] temS = new bool[tam];
+        bool[] temT = new bool[tam];
+        bool[] temM1 = new bool[tam];
+        bool[] temM2 = new bool[tam];
+        bool[] temM3 = new bool[tam];
+        bool[] temM4 = new bool[tam];
+        bool[] temM5 = new bool[tam];
+        bool[] temM6 = new bool[tam];
 
         if (VetIdBornesEntrada.Count > 0)
         {
@@ -164,69 +164,69 @@ public class ModuloMotorTrifasico12 : ModuloBase
 
             for (k = 0; k < _vetTensaoBornesEntrada.Length; k++)
             {
-                warning_110[k] = warning_110S[k] = warning_110T[k] = warning_110M1[k] = warning_110M2[k] = warning_110M3[k] = warning_110M4[k] = warning_110M5[k] = warning_110M6[k] = false;
+                temR[k] = temS[k] = temT[k] = temM1[k] = temM2[k] = temM3[k] = temM4[k] = temM5[k] = temM6[k] = false;
                 for (i = 0; i < _vetTensaoBornesEntrada[k].Count; i++)
                 {
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.R)
-                        warning_110[k] = true;
+                        temR[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.S)
-                        warning_110S[k] = true;
+                        temS[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.T)
-                        warning_110T[k] = true;
+                        temT[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR1)
-                        warning_110M1[k] = true;
+                        temM1[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR2)
-                        warning_110M2[k] = true;
+                        temM2[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR3)
-                        warning_110M3[k] = true;
+                        temM3[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR4)
-                        warning_110M4[k] = true;
+                        temM4[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR5)
-                        warning_110M5[k] = true;
+                        temM5[k] = true;
 
                     if (_vetTensaoBornesEntrada[k][i].TpTensao == TpTensaoEnum.MOTOR6)
-                        warning_110M6[k] = true;
+                        temM6[k] = true;
                 }
             }
 
             //verifica se é 220V
             //fases nos bornes 1, 2 e 3
-            if (((warning_110[0] && !warning_110S[0] && !warning_110T[0] && warning_110S[2] && !warning_110[2] && !warning_110T[2] && warning_110T[4] && !warning_110[4] && !warning_110S[4]) ||
-                 (warning_110S[0] && !warning_110[0] && !warning_110T[0] && warning_110T[2] && !warning_110[2] && !warning_110S[2] && warning_110[4] && !warning_110S[4] && !warning_110T[4]) ||
-                 (warning_110T[0] && !warning_110[0] && !warning_110S[0] && warning_110[2] && !warning_110S[2] && !warning_110T[2] && warning_110S[4] && !warning_110[4] && !warning_110T[4])) &&
+            if (((temR[0] && !temS[0] && !temT[0] && temS[2] && !temR[2] && !temT[2] && temT[4] && !temR[4] && !temS[4]) ||
+                 (temS[0] && !temR[0] && !temT[0] && temT[2] && !temR[2] && !temS[2] && temR[4] && !temS[4] && !temT[4]) ||
+                 (temT[0] && !temR[0] && !temS[0] && temR[2] && !temS[2] && !temT[2] && temS[4] && !temR[4] && !temT[4])) &&
                 //verifica 6 fios tri 220V
-                ((warning_110M1[1] && warning_110M2[1] && warning_110M3[1] &&
-                  warning_110M1[3] && warning_110M2[3] && warning_110M3[3] &&
-                  warning_110M1[5] && warning_110M2[5] && warning_110M3[5]) ||
+                ((temM1[1] && temM2[1] && temM3[1] &&
+                  temM1[3] && temM2[3] && temM3[3] &&
+                  temM1[5] && temM2[5] && temM3[5]) ||
                 //verifica 12 fios tri 220V
-                 ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                  (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                  (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                  (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                  (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                  (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))) ||
+                 ((temM4[1] || temM5[1] || temM6[1]) &&
+                  (temM4[3] || temM5[3] || temM6[3]) &&
+                  (temM4[5] || temM5[5] || temM6[5]) &&
+                  (temM1[6] || temM2[6] || temM3[6]) &&
+                  (temM1[8] || temM2[8] || temM3[8]) &&
+                  (temM1[10] || temM2[10] || temM3[10]))) ||
                 //fases nos bornes 4, 5 e 6
-                ((warning_110[1] && !warning_110S[1] && !warning_110T[1] && warning_110S[3] && !warning_110[3] && !warning_110T[3] && warning_110T[5] && !warning_110[5] && !warning_110S[5]) ||
-                 (warning_110S[1] && !warning_110[1] && !warning_110T[1] && warning_110T[3] && !warning_110[3] && !warning_110S[3] && warning_110[5] && !warning_110S[5] && !warning_110T[5]) ||
-                 (warning_110T[1] && !warning_110[1] && !warning_110S[1] && warning_110[3] && !warning_110S[3] && !warning_110T[3] && warning_110S[5] && !warning_110[5] && !warning_110T[5])) &&
+                ((temR[1] && !temS[1] && !temT[1] && temS[3] && !temR[3] && !temT[3] && temT[5] && !temR[5] && !temS[5]) ||
+                 (temS[1] && !temR[1] && !temT[1] && temT[3] && !temR[3] && !temS[3] && temR[5] && !temS[5] && !temT[5]) ||
+                 (temT[1] && !temR[1] && !temS[1] && temR[3] && !temS[3] && !temT[3] && temS[5] && !temR[5] && !temT[5])) &&
                 //verifica 6 fios tri 220V
-                ((warning_110M1[0] && warning_110M2[0] && warning_110M3[0] &&
-                  warning_110M1[2] && warning_110M2[2] && warning_110M3[2] &&
-                  warning_110M1[4] && warning_110M2[4] && warning_110M3[4]) ||
+                ((temM1[0] && temM2[0] && temM3[0] &&
+                  temM1[2] && temM2[2] && temM3[2] &&
+                  temM1[4] && temM2[4] && temM3[4]) ||
                 //verifica 12 fios tri 220V
-                 ((warning_110M4[0] || warning_110M5[0] || warning_110M6[0]) &&
-                  (warning_110M4[2] || warning_110M5[2] || warning_110M6[2]) &&
-                  (warning_110M4[4] || warning_110M5[4] || warning_110M6[4]) &&
-                  (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                  (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                  (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))))
+                 ((temM4[0] || temM5[0] || temM6[0]) &&
+                  (temM4[2] || temM5[2] || temM6[2]) &&
+                  (temM4[4] || temM5[4] || temM6[4]) &&
+                  (temM1[6] || temM2[6] || temM3[6]) &&
+                  (temM1[8] || temM2[8] || temM3[8]) &&
+                  (temM1[10] || temM2[10] || temM3[10]))))
             {
                 power = true;
                 _velocidade = -400;
@@ -234,35 +234,35 @@ public class ModuloMotorTrifasico12 : ModuloBase
 
             //verifica se é 220V
             //fases nos bornes 7, 8 e 9
-            if (((warning_110[6] && !warning_110S[6] && !warning_110T[6] && warning_110S[8] && !warning_110[8] && !warning_110T[8] && warning_110T[10] && !warning_110[10] && !warning_110S[10]) ||
-                 (warning_110S[6] && !warning_110[6] && !warning_110T[6] && warning_110T[8] && !warning_110[8] && !warning_110S[8] && warning_110[10] && !warning_110S[10] && !warning_110T[10]) ||
-                 (warning_110T[6] && !warning_110[6] && !warning_110S[6] && warning_110[8] && !warning_110S[8] && !warning_110T[8] && warning_110S[10] && !warning_110[10] && !warning_110T[10])) &&
+            if (((temR[6] && !temS[6] && !temT[6] && temS[8] && !temR[8] && !temT[8] && temT[10] && !temR[10] && !temS[10]) ||
+                 (temS[6] && !temR[6] && !temT[6] && temT[8] && !temR[8] && !temS[8] && temR[10] && !temS[10] && !temT[10]) ||
+                 (temT[6] && !temR[6] && !temS[6] && temR[8] && !temS[8] && !temT[8] && temS[10] && !temR[10] && !temT[10])) &&
                 //verifica 6 fios tri 220V
-                ((warning_110M4[7] && warning_110M5[7] && warning_110M6[7] &&
-                  warning_110M4[9] && warning_110M5[9] && warning_110M6[9] &&
-                  warning_110M4[11] && warning_110M5[11] && warning_110M6[11]) ||
+                ((temM4[7] && temM5[7] && temM6[7] &&
+                  temM4[9] && temM5[9] && temM6[9] &&
+                  temM4[11] && temM5[11] && temM6[11]) ||
                 //verifica 12 fios tri 220V
-                 ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                  (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                  (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                  (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                  (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                  (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))) ||
+                 ((temM4[1] || temM5[1] || temM6[1]) &&
+                  (temM4[3] || temM5[3] || temM6[3]) &&
+                  (temM4[5] || temM5[5] || temM6[5]) &&
+                  (temM1[6] || temM2[6] || temM3[6]) &&
+                  (temM1[8] || temM2[8] || temM3[8]) &&
+                  (temM1[10] || temM2[10] || temM3[10]))) ||
                 //fases nos bornes 10, 11 e 12
-                ((warning_110[7] && !warning_110S[7] && !warning_110T[7] && warning_110S[9] && !warning_110[9] && !warning_110T[9] && warning_110T[11] && !warning_110[11] && !warning_110S[11]) ||
-                 (warning_110S[7] && !warning_110[7] && !warning_110T[7] && warning_110T[9] && !warning_110[9] && !warning_110S[9] && warning_110[11] && !warning_110S[11] && !warning_110T[11]) ||
-                 (warning_110T[7] && !warning_110[7] && !warning_110S[7] && warning_110[9] && !warning_110S[9] && !warning_110T[9] && warning_110S[11] && !warning_110[11] && !warning_110T[11])) &&
+                ((temR[7] && !temS[7] && !temT[7] && temS[9] && !temR[9] && !temT[9] && temT[11] && !temR[11] && !temS[11]) ||
+                 (temS[7] && !temR[7] && !temT[7] && temT[9] && !temR[9] && !temS[9] && temR[11] && !temS[11] && !temT[11]) ||
+                 (temT[7] && !temR[7] && !temS[7] && temR[9] && !temS[9] && !temT[9] && temS[11] && !temR[11] && !temT[11])) &&
                 //verifica 6 fios tri 220V
-                ((warning_110M4[6] && warning_110M5[6] && warning_110M6[6] &&
-                  warning_110M4[8] && warning_110M5[8] && warning_110M6[8] &&
-                  warning_110M4[10] && warning_110M5[10] && warning_110M6[10]) ||
+                ((temM4[6] && temM5[6] && temM6[6] &&
+                  temM4[8] && temM5[8] && temM6[8] &&
+                  temM4[10] && temM5[10] && temM6[10]) ||
                 //verifica 12 fios tri 220V
-                 ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                  (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                  (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                  (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                  (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                  (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))))
+                 ((temM4[1] || temM5[1] || temM6[1]) &&
+                  (temM4[3] || temM5[3] || temM6[3]) &&
+                  (temM4[5] || temM5[5] || temM6[5]) &&
+                  (temM1[6] || temM2[6] || temM3[6]) &&
+                  (temM1[8] || temM2[8] || temM3[8]) &&
+                  (temM1[10] || temM2[10] || temM3[10]))))
             {
                 if (power)
                 {
@@ -282,35 +282,35 @@ public class ModuloMotorTrifasico12 : ModuloBase
             {
                 //verifica se é 220V com fases trocadas
                 //fases nos bornes 1, 2 e 3
-                if (((warning_110[0] && !warning_110S[0] && !warning_110T[0] && warning_110T[2] && !warning_110[2] && !warning_110S[2] && warning_110S[4] && !warning_110[4] && !warning_110T[4]) ||
-                     (warning_110T[0] && !warning_110[0] && !warning_110S[0] && warning_110S[2] && !warning_110[2] && !warning_110T[2] && warning_110[4] && !warning_110S[4] && !warning_110T[4]) ||
-                     (warning_110S[0] && !warning_110[0] && !warning_110T[0] && warning_110[2] && !warning_110S[2] && !warning_110T[2] && warning_110T[4] && !warning_110[4] && !warning_110S[4])) &&
+                if (((temR[0] && !temS[0] && !temT[0] && temT[2] && !temR[2] && !temS[2] && temS[4] && !temR[4] && !temT[4]) ||
+                     (temT[0] && !temR[0] && !temS[0] && temS[2] && !temR[2] && !temT[2] && temR[4] && !temS[4] && !temT[4]) ||
+                     (temS[0] && !temR[0] && !temT[0] && temR[2] && !temS[2] && !temT[2] && temT[4] && !temR[4] && !temS[4])) &&
                     //verifica 6 fios tri 220V
-                    ((warning_110M1[1] && warning_110M2[1] && warning_110M3[1] &&
-                      warning_110M1[3] && warning_110M2[3] && warning_110M3[3] &&
-                      warning_110M1[5] && warning_110M2[5] && warning_110M3[5]) ||
+                    ((temM1[1] && temM2[1] && temM3[1] &&
+                      temM1[3] && temM2[3] && temM3[3] &&
+                      temM1[5] && temM2[5] && temM3[5]) ||
                     //verifica 12 fios tri 220V
-                     ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                      (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                      (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                      (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                      (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                      (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))) ||
+                     ((temM4[1] || temM5[1] || temM6[1]) &&
+                      (temM4[3] || temM5[3] || temM6[3]) &&
+                      (temM4[5] || temM5[5] || temM6[5]) &&
+                      (temM1[6] || temM2[6] || temM3[6]) &&
+                      (temM1[8] || temM2[8] || temM3[8]) &&
+                      (temM1[10] || temM2[10] || temM3[10]))) ||
                     //fases nos bornes 4, 5 e 6
-                    ((warning_110[1] && !warning_110S[1] && !warning_110T[1] && warning_110T[3] && !warning_110[3] && !warning_110S[3] && warning_110S[5] && !warning_110[5] && !warning_110T[5]) ||
-                     (warning_110T[1] && !warning_110[1] && !warning_110S[1] && warning_110S[3] && !warning_110[3] && !warning_110T[3] && warning_110[5] && !warning_110S[5] && !warning_110T[5]) ||
-                     (warning_110S[1] && !warning_110[1] && !warning_110T[1] && warning_110[3] && !warning_110S[3] && !warning_110T[3] && warning_110T[5] && !warning_110[5] && !warning_110S[5])) &&
+                    ((temR[1] && !temS[1] && !temT[1] && temT[3] && !temR[3] && !temS[3] && temS[5] && !temR[5] && !temT[5]) ||
+                     (temT[1] && !temR[1] && !temS[1] && temS[3] && !temR[3] && !temT[3] && temR[5] && !temS[5] && !temT[5]) ||
+                     (temS[1] && !temR[1] && !temT[1] && temR[3] && !temS[3] && !temT[3] && temT[5] && !temR[5] && !temS[5])) &&
                     //verifica 6 fios tri 220V
-                    ((warning_110M1[0] && warning_110M2[0] && warning_110M3[0] &&
-                      warning_110M1[2] && warning_110M2[2] && warning_110M3[2] &&
-                      warning_110M1[4] && warning_110M2[4] && warning_110M3[4]) ||
+                    ((temM1[0] && temM2[0] && temM3[0] &&
+                      temM1[2] && temM2[2] && temM3[2] &&
+                      temM1[4] && temM2[4] && temM3[4]) ||
                     //verifica 12 fios tri 220V
-                     ((warning_110M4[0] || warning_110M5[0] || warning_110M6[0]) &&
-                      (warning_110M4[2] || warning_110M5[2] || warning_110M6[2]) &&
-                      (warning_110M4[4] || warning_110M5[4] || warning_110M6[4]) &&
-                      (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                      (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                      (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))))
+                     ((temM4[0] || temM5[0] || temM6[0]) &&
+                      (temM4[2] || temM5[2] || temM6[2]) &&
+                      (temM4[4] || temM5[4] || temM6[4]) &&
+                      (temM1[6] || temM2[6] || temM3[6]) &&
+                      (temM1[8] || temM2[8] || temM3[8]) &&
+                      (temM1[10] || temM2[10] || temM3[10]))))
                 {
                     power = true;
                     _velocidade = -400;
@@ -318,35 +318,35 @@ public class ModuloMotorTrifasico12 : ModuloBase
                 }
 
                 //fases nos bornes 7, 8 e 9
-                if (((warning_110[6] && !warning_110S[6] && !warning_110T[6] && warning_110T[8] && !warning_110[8] && !warning_110S[8] && warning_110S[10] && !warning_110[10] && !warning_110T[10]) ||
-                     (warning_110T[6] && !warning_110[6] && !warning_110S[6] && warning_110S[8] && !warning_110[8] && !warning_110T[8] && warning_110[10] && !warning_110S[10] && !warning_110T[10]) ||
-                     (warning_110S[6] && !warning_110[6] && !warning_110T[6] && warning_110[8] && !warning_110S[8] && !warning_110T[8] && warning_110T[10] && !warning_110[10] && !warning_110S[10])) &&
+                if (((temR[6] && !temS[6] && !temT[6] && temT[8] && !temR[8] && !temS[8] && temS[10] && !temR[10] && !temT[10]) ||
+                     (temT[6] && !temR[6] && !temS[6] && temS[8] && !temR[8] && !temT[8] && temR[10] && !temS[10] && !temT[10]) ||
+                     (temS[6] && !temR[6] && !temT[6] && temR[8] && !temS[8] && !temT[8] && temT[10] && !temR[10] && !temS[10])) &&
                     //verifica 6 fios tri 220V
-                    ((warning_110M4[7] && warning_110M5[7] && warning_110M6[7] &&
-                      warning_110M4[9] && warning_110M5[9] && warning_110M6[9] &&
-                      warning_110M4[11] && warning_110M5[11] && warning_110M6[11]) ||
+                    ((temM4[7] && temM5[7] && temM6[7] &&
+                      temM4[9] && temM5[9] && temM6[9] &&
+                      temM4[11] && temM5[11] && temM6[11]) ||
                     //verifica 12 fios tri 220V
-                     ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                      (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                      (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                      (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                      (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                      (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))) ||
+                     ((temM4[1] || temM5[1] || temM6[1]) &&
+                      (temM4[3] || temM5[3] || temM6[3]) &&
+                      (temM4[5] || temM5[5] || temM6[5]) &&
+                      (temM1[6] || temM2[6] || temM3[6]) &&
+                      (temM1[8] || temM2[8] || temM3[8]) &&
+                      (temM1[10] || temM2[10] || temM3[10]))) ||
                     //fases nos bornes 10, 11 e 12
-                    ((warning_110[7] && !warning_110S[7] && !warning_110T[7] && warning_110T[9] && !warning_110[9] && !warning_110S[9] && warning_110S[11] && !warning_110[11] && !warning_110T[11]) ||
-                     (warning_110T[7] && !warning_110[7] && !warning_110S[7] && warning_110S[9] && !warning_110[9] && !warning_110T[9] && warning_110[11] && !warning_110S[11] && !warning_110T[11]) ||
-                     (warning_110S[7] && !warning_110[7] && !warning_110T[7] && warning_110[9] && !warning_110S[9] && !warning_110T[9] && warning_110T[11] && !warning_110[11] && !warning_110S[11])) &&
+                    ((temR[7] && !temS[7] && !temT[7] && temT[9] && !temR[9] && !temS[9] && temS[11] && !temR[11] && !temT[11]) ||
+                     (temT[7] && !temR[7] && !temS[7] && temS[9] && !temR[9] && !temT[9] && temR[11] && !temS[11] && !temT[11]) ||
+                     (temS[7] && !temR[7] && !temT[7] && temR[9] && !temS[9] && !temT[9] && temT[11] && !temR[11] && !temS[11])) &&
                     //verifica 6 fios tri 220V
-                    ((warning_110M4[6] && warning_110M5[6] && warning_110M6[6] &&
-                      warning_110M4[8] && warning_110M5[8] && warning_110M6[8] &&
-                      warning_110M4[10] && warning_110M5[10] && warning_110M6[10]) ||
+                    ((temM4[6] && temM5[6] && temM6[6] &&
+                      temM4[8] && temM5[8] && temM6[8] &&
+                      temM4[10] && temM5[10] && temM6[10]) ||
                     //verifica 12 fios tri 220V
-                     ((warning_110M4[1] || warning_110M5[1] || warning_110M6[1]) &&
-                      (warning_110M4[3] || warning_110M5[3] || warning_110M6[3]) &&
-                      (warning_110M4[5] || warning_110M5[5] || warning_110M6[5]) &&
-                      (warning_110M1[6] || warning_110M2[6] || warning_110M3[6]) &&
-                      (warning_110M1[8] || warning_110M2[8] || warning_110M3[8]) &&
-                      (warning_110M1[10] || warning_110M2[10] || warning_110M3[10]))))
+                     ((temM4[1] || temM5[1] || temM6[1]) &&
+                      (temM4[3] || temM5[3] || temM6[3]) &&
+                      (temM4[5] || temM5[5] || temM6[5]) &&
+                      (temM1[6] || temM2[6] || temM3[6]) &&
+                      (temM1[8] || temM2[8] || temM3[8]) &&
+                      (temM1[10] || temM2[10] || temM3[10]))))
                 {
                     // The direction flag is set before the power check, so one reversed group on
                     // its own also reverses the rotor.

@@ -431,8 +431,8 @@ public class LampadaTeste {
 		g_ligada = false;
 		if (_vetModulo[0] != null && _vetModulo[1] != null) {
 			int i = 0;
-			bool vcc = false, vS = false, vT = false, vN = false, vZ = false;
-			bool vcc2 = false, vS2 = false, vT2 = false, vN2 = false, vZ2 = false;
+			bool vR = false, vS = false, vT = false, vN = false, vZ = false;
+			bool vR2 = false, vS2 = false, vT2 = false, vN2 = false, vZ2 = false;
 			bool vNeg = false, vNeg2 = false;
 			bool des = false, des2 = false;
 			for (i = 0; i < _vetModulo[0].VetTensaoBornesEntrada[_vetId[0]].Count; i++) {
@@ -441,7 +441,7 @@ public class LampadaTeste {
 				// lamp against a negative terminal.
 				if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao <= TpTensaoEnum.Z) {
 					if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.R) {
-						vcc = true;
+						vR = true;
 					} else if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.S) {
 						vS = true;
 					} else if (_vetModulo[0].VetTensaoBornesEntrada[_vetId[0]][i].TpTensao == TpTensaoEnum.T) {
@@ -460,7 +460,7 @@ public class LampadaTeste {
 			for (i = 0; i < _vetModulo[0].VetTensaoBornesSaida[_vetId[0]].Count; i++) {
 				if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao <= TpTensaoEnum.Z) {
 					if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.R) {
-						vcc = true;
+						vR = true;
 					} else if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.S) {
 						vS = true;
 					} else if (_vetModulo[0].VetTensaoBornesSaida[_vetId[0]][i].TpTensao == TpTensaoEnum.T) {
@@ -479,7 +479,7 @@ public class LampadaTeste {
 			for (i = 0; i < _vetModulo[1].VetTensaoBornesEntrada[_vetId[1]].Count; i++) {
 				if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao <= TpTensaoEnum.Z) {
 					if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.R) {
-						vcc2 = true;
+						vR2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.S) {
 						vS2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesEntrada[_vetId[1]][i].TpTensao == TpTensaoEnum.T) {
@@ -498,7 +498,7 @@ public class LampadaTeste {
 			for (i = 0; i < _vetModulo[1].VetTensaoBornesSaida[_vetId[1]].Count; i++) {
 				if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao <= TpTensaoEnum.Z) {
 					if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.R) {
-						vcc2 = true;
+						vR2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.S) {
 						vS2 = true;
 					} else if (_vetModulo[1].VetTensaoBornesSaida[_vetId[1]][i].TpTensao == TpTensaoEnum.T) {
@@ -517,9 +517,9 @@ public class LampadaTeste {
 
 			// Equal types on both sides never light the lamp. A probe whose terminal has empty
 			// voltage lists sets no flag, so the lamp stays off.
-			if ((vcc && vS2) || (vS && vcc2) || (vcc && vT2) || (vT && vcc2) || (vS && vT2) || (vT && vS2)
-				|| (vN && vcc2) || (vcc && vN2) || (vN && vS2) || (vS && vN2) || (vN && vT2) || (vT && vN2)
-				|| (vZ && vcc2) || (vcc && vZ2) || (vZ && vS2) || (vS && vZ2) || (vZ && vT2) || (vT && vZ2)
+			if ((vR && vS2) || (vS && vR2) || (vR && vT2) || (vT && vR2) || (vS && vT2) || (vT && vS2)
+				|| (vN && vR2) || (vR && vN2) || (vN && vS2) || (vS && vN2) || (vN && vT2) || (vT && vN2)
+				|| (vZ && vR2) || (vR && vZ2) || (vZ && vS2) || (vS && vZ2) || (vZ && vT2) || (vT && vZ2)
 				|| (des && vNeg2) || (vNeg && des2)) {
 				g_ligada = true;
 			}
