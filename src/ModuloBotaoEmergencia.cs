@@ -30,14 +30,14 @@ public class ModuloBotaoEmergencia : ModuloBase
             {
                 if (!taLigado)
                 {
-                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[4]);
+                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.PressEmergencia]);
                     taLigado = true;
                     _botao.transform.localPosition = new Vector3(0, 0.22f, 0.3475f);
                     Win.g_res.levelMain.validaManager.Validar();
                 }
                 else
                 {
-                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[5]);
+                    Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.SoltaEmergencia]);
                     taLigado = false;
                     _botao.transform.localPosition = new Vector3(0, 0.2f, 0.46f);
                     Win.g_res.levelMain.validaManager.Validar();

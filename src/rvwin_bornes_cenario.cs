@@ -109,7 +109,7 @@ public class InteracaoCenario {
 							Fio.g_vetFio.Add(Fio.g_fio);
 							Fio.g_fio = null;
 							Fio.g_instalandoFio = false;
-							Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[6]);
+							Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.PlugPinoBanana]);
 						}
 					}
 				}
@@ -139,7 +139,7 @@ public class InteracaoCenario {
 						Fio.g_fio = (Fio)ModuloBase.GetInstance(-1, LevelMain.g_Instancia, false, null, Vector3.zero);
 						Fio.g_fio.AdicionaPinosBanana(LevelMain.g_mouseHitTransform.gameObject);
 						Fio.g_instalandoFio = true;
-						Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[6]);
+						Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.PlugPinoBanana]);
 					}
 				}
 			} else if (ModuloBase.g_modulo && LevelMain.g_mouseInteracaoCenario == ItensInteracaoEnum.MODULO && LevelMain.g_Instancia < 0) {
@@ -290,7 +290,7 @@ public class InteracaoCenario {
 						}
 
 						ModuloBase.g_VetModulos.Add(ModuloBase.g_modulo);
-						Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[0]);
+						Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.InsereModulo]);
 
 						foreach (Renderer renderer in ModuloBase.g_modulo.VetChildRenderers)
 						{
@@ -315,7 +315,7 @@ public class InteracaoCenario {
 					// volta pra antiga posicao
 					ModuloBase.g_modulo.transform.position = _positionAnt;
 				} else if (ModuloBase.g_modulo.transform.position != _positionAnt) {
-					Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[0]); // Som de mover o modulo.
+					Camera.main.GetComponent<AudioSource>().PlayOneShot(Win.g_res.vetSons[(int)SomEnum.InsereModulo]); // Som de mover o modulo.
 				}
 			}
 
