@@ -168,13 +168,13 @@ public static class Funcoes
 
         // Window 9 holds the circuit slots. An existing slot is cleared and reused, and a new one
         // is created only when the slot is empty.
-        Ckt c = ((WinStatusUsuario)Win.g_res.vetWin[9]).user.vetCkts[WinCkt.g_idCkt]; 
+        Ckt c = ((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.vetCkts[WinCkt.g_idCkt]; 
         if (c != null)
             c.Limpa();
         else
         {
             c = new Ckt();
-            ((WinStatusUsuario)Win.g_res.vetWin[9]).user.vetCkts[WinCkt.g_idCkt] = c;
+            ((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.vetCkts[WinCkt.g_idCkt] = c;
         }
         c.ckt = arq;
         c.relTxt = CorrecaoManager.g_relTxt;
@@ -183,7 +183,7 @@ public static class Funcoes
         c.qtdCurtoCkt = CorrecaoManager.g_qtdCurtoCkt;
         // A score of -1 marks a save that was made without grading.
         c.nota = comCorrecao ? CorrecaoManager.g_nota : -1;
-        ((WinLogin)Win.g_res.vetWin[0]).user.SaveArq(string.Empty);
+        ((WinLogin)Win.g_res.vetWin[(int)WinEnum.Login]).user.SaveArq(string.Empty);
     }
 
     /// <summary>
@@ -203,7 +203,7 @@ public static class Funcoes
         ModuloBase mod = null;
         Fio fio = null;
         GameObject qdr;
-        string arq = ((WinStatusUsuario)Win.g_res.vetWin[9]).user.vetCkts[WinCkt.g_idCkt].ckt;
+        string arq = ((WinStatusUsuario)Win.g_res.vetWin[(int)WinEnum.StatusUsuario]).user.vetCkts[WinCkt.g_idCkt].ckt;
 
         //Converte a atring para um ArrayList de ArrayList
         string[] vetModFio = arq.Split(new char[] { '_' });
@@ -258,9 +258,9 @@ public static class Funcoes
                 qdr = GameObject.Find("pos_modulos_" + pos);
                 // Panel 5 sits a further 0.225 forward on z than the other panels.
                 if (pos == 5)
-                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f + 0.225f));
+                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + InteracaoCenario.c_offsetZ + 0.225f));
                 else
-                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + 0.15f));
+                    mod = ModuloBase.GetInstance(id, (ModuloEnum)tipo, false, vetFloat, new Vector3(x, qdr.transform.position.y, qdr.transform.position.z + InteracaoCenario.c_offsetZ));
                 mod.transform.parent = qdr.transform; 
                 // The kinds LevelMain.StartInstances places as predefined, the power supply, the
                 // motors and the autotransformer, are always locked after loading.

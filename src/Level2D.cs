@@ -17,7 +17,7 @@ public class Level2D : MonoBehaviour
         LevelMain.g_Cursor = CursorEnum.Normal;
         // Assumes slot 0 of the shared window table holds the login window; the cast fails
         // otherwise.
-        this.winLogin = (WinLogin) Win.g_res.vetWin[0];
+        this.winLogin = (WinLogin) Win.g_res.vetWin[(int)WinEnum.Login];
     }
 
     public void Update()
@@ -41,14 +41,14 @@ public class Level2D : MonoBehaviour
     public void OnGUI()
     {
         GUI.skin = Win.g_res.guiSkin;
-        GUI.Box(new Rect(0f, 0f, (float) Screen.width, 58f), string.Empty, GUI.skin.customStyles[2]);
-        GUI.Box(new Rect(0f, 58f, (float) Screen.width, 35f), string.Empty, GUI.skin.customStyles[5]);
-        GUI.Box(new Rect(0f, 93f, (float) Screen.width, 4f), string.Empty, GUI.skin.customStyles[2]);
+        GUI.Box(new Rect(0f, 0f, Screen.width, 58f), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
+        GUI.Box(new Rect(0f, 58f, Screen.width, 35f), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxEscuroRectSemBorda]);
+        GUI.Box(new Rect(0f, 93f, Screen.width, 4f), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
         // When the protection check has failed, only quit and the protection screen are offered
         // and no window is drawn.
         if (Win.g_res.protecao.Status == StatusProtEnum.FALHOU)
         {
-            if (GUI.Button(new Rect((float) (Screen.width - 0x48), 22f, 50f, 25f), "salir", GUI.skin.customStyles[3]))
+            if (GUI.Button(new Rect(Screen.width - 72, 22f, 50f, 25f), "salir", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
             {
                 Application.Quit();
             }
@@ -58,17 +58,17 @@ public class Level2D : MonoBehaviour
         {
             if (Win.g_res.WinVisible == WinEnum.Login)
             {
-                GUI.Label(new Rect((float) (Screen.width - 0x14f), 22f, 160f, 25f), "¿Tu primer acceso?");
-                if (GUI.Button(new Rect((float) (Screen.width - 0xd4), 22f, 130f, 25f), "Creación de login", GUI.skin.customStyles[3]))
+                GUI.Label(new Rect(Screen.width - 335, 22f, 160f, 25f), "¿Tu primer acceso?");
+                if (GUI.Button(new Rect(Screen.width - 212, 22f, 130f, 25f), "Creación de login", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
                 {
                     Win.g_res.WinVisible = WinEnum.CriarLogin;
                 }
             }
-            else if (GUI.Button(new Rect((float) (Screen.width - 0x93), 22f, 65f, 25f), "login", GUI.skin.customStyles[3]))
+            else if (GUI.Button(new Rect(Screen.width - 147, 22f, 65f, 25f), "login", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
             {
                 Win.g_res.WinVisible = WinEnum.Login;
             }
-            if (GUI.Button(new Rect((float) (Screen.width - 0x4d), 22f, 55f, 25f), "salir", GUI.skin.customStyles[3]))
+            if (GUI.Button(new Rect(Screen.width - 77, 22f, 55f, 25f), "salir", GUI.skin.customStyles[(int)CustomStyle.BtClaroRectSemBorda]))
             {
                 Application.Quit();
             }
@@ -77,22 +77,22 @@ public class Level2D : MonoBehaviour
         {
             if (Win.g_res.protecao.Status == StatusProtEnum.OK)
             {
-                if (GUI.Button(new Rect((float) (Screen.width - 0xcb), 8f, 82f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(Win.g_res.WinVisible == WinEnum.EditarLogin) ? 0x31 : 0x30]), GUI.skin.customStyles[0x17]) || GUI.Button(new Rect((float) (Screen.width - 0xd8), 63f, 110f, 25f), "Editar login", GUI.skin.customStyles[(Win.g_res.WinVisible == WinEnum.EditarLogin) ? 3 : 4]))
+                if (GUI.Button(new Rect(Screen.width - 203, 8f, 82f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(int)((Win.g_res.WinVisible == WinEnum.EditarLogin) ? TexEnum.BtEditarOn : TexEnum.BtEditarOff)]), GUI.skin.customStyles[(int)CustomStyle.BtGenerico]) || GUI.Button(new Rect(Screen.width - 216, 63f, 110f, 25f), "Editar login", GUI.skin.customStyles[(int)((Win.g_res.WinVisible == WinEnum.EditarLogin) ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
                 {
                     // Clicking again while editing returns to the role's main screen: StatusUsuarios
                     // for teachers, StatusUsuario otherwise.
                     Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.EditarLogin) ? WinEnum.EditarLogin : ((!this.winLogin.EhProf) ? WinEnum.StatusUsuario : WinEnum.StatusUsuarios);
                 }
-                GUI.Box(new Rect((float) (Screen.width - 0x66), 65f, 1f, 20f), string.Empty, GUI.skin.customStyles[2]);
+                GUI.Box(new Rect(Screen.width - 102, 65f, 1f, 20f), string.Empty, GUI.skin.customStyles[(int)CustomStyle.BoxMedioRectSemBorda]);
             }
-            if (GUI.Button(new Rect((float) (Screen.width - 0x56), 8f, 58f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(Win.g_res.WinVisible == WinEnum.Opcoes) ? 0x33 : 50]), GUI.skin.customStyles[0x17]) || GUI.Button(new Rect((float) (Screen.width - 96f), 63f, 80f, 25f), "Opciones", GUI.skin.customStyles[(Win.g_res.WinVisible == WinEnum.Opcoes) ? 3 : 4]))
+            if (GUI.Button(new Rect(Screen.width - 86, 8f, 58f, 50f), new GUIContent(string.Empty, Win.g_res.vetTex[(int)((Win.g_res.WinVisible == WinEnum.Opcoes) ? TexEnum.BtOpcoesOn : TexEnum.BtOpcoesOff)]), GUI.skin.customStyles[(int)CustomStyle.BtGenerico]) || GUI.Button(new Rect(Screen.width - 96f, 63f, 80f, 25f), "Opciones", GUI.skin.customStyles[(int)((Win.g_res.WinVisible == WinEnum.Opcoes) ? CustomStyle.BtClaroRectSemBorda : CustomStyle.BtTransp)]))
             {
                 Win.g_res.WinVisible = (Win.g_res.WinVisible != WinEnum.Opcoes) ? WinEnum.Opcoes : ((!this.winLogin.EhProf) ? WinEnum.StatusUsuario : WinEnum.StatusUsuarios);
             }
         }
         // Drawn after the header buttons so it sits on top of them; y of -2 shifts it slightly
         // above the screen edge.
-        GUI.DrawTexture(new Rect(0f, -2f, (float) Win.g_res.vetTex[4].width, (float) Win.g_res.vetTex[4].height), Win.g_res.vetTex[4]);
+        GUI.DrawTexture(new Rect(0f, -2f, Win.g_res.vetTex[(int)TexEnum.Logo].width, Win.g_res.vetTex[(int)TexEnum.Logo].height), Win.g_res.vetTex[(int)TexEnum.Logo]);
         if ((Win.g_res.WinVisible != WinEnum.Nada) && (Win.g_res.protecao.Status != StatusProtEnum.FALHOU))
         {
             Win.g_res.vetWin[(int) Win.g_res.WinVisible].Draw();

@@ -72,7 +72,7 @@ public class WinComponentes : Win
     {
       const int bh = 256;
       GUI.Box(new Rect(w + 30, 110, bh + 38, bh + 79), string.Empty);
-      GUI.skin.label.fontSize = 18;
+      GUI.skin.label.fontSize = Funcoes.c_tamFonteTituloPecas;
       GUI.Label(new Rect(w + 48, 110, bh, 56), "Módulo " + ModuloBase.vetDescrModulos[(int)idModulo]);
       GUI.Box(new Rect(w + 48, 175, bh, bh), string.Empty, GUI.skin.customStyles[(int)CustomStyle.IcoContainer]);
       GUI.DrawTexture(new Rect(w + 48, 175, bh, bh), g_res.vetIcoModels[(int)idModulo]);
